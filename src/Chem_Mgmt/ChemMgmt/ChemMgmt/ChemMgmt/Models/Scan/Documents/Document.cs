@@ -1,0 +1,31 @@
+using System;
+using SQLite;
+
+namespace EvveDor.Mobile.Models.Scan.Documents
+{
+	public class Document
+	{
+		[PrimaryKey]
+		public int ID { get; set; }
+
+		public int CellType { get; set; }
+
+		public string UPCCode { get; set; }
+
+		public string Name { get; set; }
+
+		public string Manufacturer { get; set; }
+
+		public string Location { get; set; }
+
+		public string LibraryId { get; set; }
+
+		public DateTime Date { get; set; }
+
+		public DateTime? RevisionDate { get; set; }
+
+		public bool IsContainer { get; set; }
+
+		public int CUID { get; set; }
+	}
+}

@@ -1,0 +1,11 @@
+namespace EvveDor.Mobile.Interfaces.Documents.Labels.CustomLabel
+{
+    public enum CustomFieldType
+    {
+        Textbox = 1,
+        Textarea,
+        Dropdown,
+        RadioButtonGroup,
+        CheckboxGroup
+    }
+}

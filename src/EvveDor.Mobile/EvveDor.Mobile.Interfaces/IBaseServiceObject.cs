@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace EvveDor.Mobile.Interfaces
+{
+    public interface IBaseServiceObject
+    {
+        [JsonProperty]
+        public int id { get; set; }
+
+        [JsonProperty]
+        public string name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EvveDor.Mobile.Interfaces
+{
+    public interface IToast
+    {
+        void DisplayToast(string message);
+    }
+}

@@ -1,0 +1,11 @@
+namespace EvveDor.Mobile.Interfaces
+{
+    public interface IToken
+    {
+        string ApiId { get; }
+
+        string ApiKey { get; }
+
+        int CUID { get; }
+    }
+}

@@ -1,0 +1,10 @@
+using Newtonsoft.Json;
+
+namespace EvveDor.Mobile.Models.Containers
+{
+	[JsonObject]
+	public class Pressure : BaseServiceObject
+	{
+
+	}
+}

@@ -1,0 +1,9 @@
+using Newtonsoft.Json;
+
+namespace EvveDor.Mobile.Models.Containers
+{
+	[JsonObject]
+	public class Status : BaseServiceObject
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System.Net.Http;
+using Xamarin.Essentials;
+
+namespace EvveDor.Mobile.Models.Domain
+{ 
+    public class DomainSSOResponse
+    {
+        public string Domain { get; set; }
+        public string SsoRedirect { get; set; }
+    }
+}

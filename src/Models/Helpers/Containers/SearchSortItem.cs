@@ -1,0 +1,7 @@
+namespace EvveDor.Mobile.Models.Helpers.Containers
+{
+    public class SearchSortItem : FilterItem
+    {
+
+    }
+}

@@ -1,0 +1,13 @@
+using Android.Content;
+
+namespace EvveDor.Mobile.SydneyAndroid.Receivers
+{
+    [BroadcastReceiver(Enabled = true)]
+    public class AutoUpdateReceiver : BroadcastReceiver
+    {
+        public override void OnReceive(Context context, Intent intent)
+        {
+            InvokeAbortBroadcast();
+        }
+    }
+}
