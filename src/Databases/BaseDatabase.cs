@@ -29,11 +29,11 @@ namespace EvveDor.Mobile.Databases
                 _dbConnection.CreateTableAsync<EventTracker>();
 
                 _dbConnection.CreateTableAsync<DownloadOptions>();
-                _dbConnection.CreateTableAsync<Documents>();
+                _dbConnection.CreateTableAsync<Models.Database.Documents>();
                 _dbConnection.CreateTableAsync<DocumentLocations>();
 
                 _dbConnection.CreateTableAsync<DocumentCustomGroups>();
-                _dbConnection.CreateTableAsync<Locations>();
+                _dbConnection.CreateTableAsync<Models.Database.Locations>();
                 _dbConnection.CreateTableAsync<CustomGroups>();
 
                 _dbConnection.CreateTableAsync<SearchTermTable>();

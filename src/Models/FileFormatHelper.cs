@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvveDor.Mobile.Interfaces;
-using static EvveDor.Mobile.Models.AttachedFiles;
+using EvveDor.Mobile.Models.AttachedFiles;
 
 namespace EvveDor.Mobile.Models
 {

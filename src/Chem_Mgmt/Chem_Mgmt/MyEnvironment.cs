@@ -46,7 +46,7 @@ namespace EvveDor.Mobile
 
         public static string CurrentEnvironment
         {
-            get { return Environment; } 
+            get { return WebServices.ServiceClient.ToRequestUrl(Environment); } 
         }
    
         public static string Environment { get; set; }

@@ -8,6 +8,8 @@ using EvveDor.Mobile.Models.Scan.Containers;
 
 namespace EvveDor.Mobile.Databases.Scan
 {
+    using Container = Models.Scan.Containers.Container;
+
     /// <summary>
     /// Class that holds SQLite queries for containers to and from
     /// android devices.

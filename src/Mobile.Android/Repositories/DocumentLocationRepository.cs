@@ -43,7 +43,7 @@ namespace EvveDor.Mobile.Repositories
             return await DocumentLocationDatabase.GetDocumentLocationsAsync(cuid, docId);
         }
 
-        public async Task SaveDocumentLocationsAsync(int cuid, int documentId, List<Documents.DocumentLocation> locations)
+        public async Task SaveDocumentLocationsAsync(int cuid, int documentId, List<Models.Documents.DocumentLocation> locations)
         {
             foreach (var location in locations)
             {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
-using EvveDor.Mobile.Interfaces.MyDocuments;
 using EvveDor.Mobile.Models.Containers;
-using EvveDor.Mobile.Models.MyDocuments.Chemicals;
-using static EvveDor.Mobile.Interfaces.MyDocuments.Chemical.ChemicalDetails;
 
 namespace EvveDor.Mobile.Models.Documents
 {
@@ -124,7 +121,7 @@ namespace EvveDor.Mobile.Models.Documents
         [JsonProperty]
         public List<DocumentGroups> document_groups { get; set; }
 
-        public List<Container> DocumentContainer { get; set; }
+        public List<Models.Containers.Container> DocumentContainer { get; set; }
 
         [JsonProperty]
         public List<DocumentLocation> document_locations { get; set; }

@@ -1,5 +1,4 @@
 using System.Net.Http;
-using Xamarin.Essentials;
 
 namespace EvveDor.Mobile.Models.Domain
 { 

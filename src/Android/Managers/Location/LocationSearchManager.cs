@@ -15,7 +15,7 @@ namespace EvveDor.Mobile.Managers.Location
             _LocationSearch = locationSearch;
         }
 
-        public Task<LocationSearchResults> Search(SearchParameters searchParameters)
+        public Task<LocationSearchResults> Search(Models.Location.SearchParameters searchParameters)
         {
             return _LocationSearch.Search(searchParameters);
         }

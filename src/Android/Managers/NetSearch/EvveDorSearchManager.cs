@@ -1,6 +1,7 @@
 using EvveDor.Mobile.Interfaces.EvveDorSearch;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.EvveDorSearch;
+using SearchParameters = EvveDor.Mobile.Models.EvveDorSearch.SearchParameters;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

@@ -1,5 +1,5 @@
 using EvveDor.Mobile.Models.Documents;
-using EvveDor.Mobile.Models.Settings;
+using static EvveDor.Mobile.Models.Settings;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -117,14 +117,14 @@ namespace EvveDor.Mobile.Helpers
 
                 if (productSummaryUrlDisplayType == ProductSummaryUrlDisplayType.UniqueVersion)
                 {
-                    if(productSummaryUrlOpenType== ProductSummaryUrlOpenType.Pdf)
+                    if(productSummaryUrlOpenType== ProductSummaryUrlOpenType.PDF)
                         docType = "pdf/" + Document.library_id;
                     else
                         docType = "ebinder/" + Document.document_id.ToString();
                 }
                 else
                 {
-                    if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.Pdf)
+                    if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.PDF)
                         docType = "ebinder/pdf/?productID=" + Document.product_id.ToString();
                     else
                         docType = "ebinder/latest-version/" + Document.product_id.ToString();
@@ -154,14 +154,14 @@ namespace EvveDor.Mobile.Helpers
 
                     if (productSummaryUrlDisplayType == ProductSummaryUrlDisplayType.UniqueVersion)
                     {
-                        if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.Pdf)
+                        if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.PDF)
                             docType = "pdf/" + document.library_id;
                         else
                             docType = "ebinder/" + document.document_id.ToString();
                     }
                     else
                     {
-                        if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.Pdf)
+                        if (productSummaryUrlOpenType == ProductSummaryUrlOpenType.PDF)
                             docType = "ebinder/pdf/?productID=" + document.product_id.ToString();
                         else
                             docType = "ebinder/latest-version/" + document.product_id.ToString();

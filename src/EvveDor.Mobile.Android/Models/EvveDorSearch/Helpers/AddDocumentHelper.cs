@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
-using EvveDor.Mobile.Extensions;
 using EvveDor.Mobile.Models.ApprovalWorkFlow;
 using EvveDor.Mobile.Models.AttachedFiles;
 using EvveDor.Mobile.Models.Queue;
@@ -16,7 +15,7 @@ using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.Permissions.EvveDorSearch;
 using EvveDor.Mobile.WebServices;
 
-using static EvveDor.Mobile.Settings.Settings;
+using EvveDor.Mobile.Settings.Settings;
 
 namespace EvveDor.Mobile.Models.EvveDorSearch.Helpers
 {

@@ -10,7 +10,7 @@ namespace EvveDor.Mobile.Interfaces.Documents.Labels
 {
     public interface ILabelsFactory
     {
-        Task<IList<UserLabel>> GetUserLabels();
+        Task<IList<Models.Documents.Labels.UserLabel.UserLabel>> GetUserLabels();
 
         Task<IList<CustomLabelInformation>> GetCustomLabels();
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.EvveDorSearch;
+using SearchParameters = EvveDor.Mobile.Models.EvveDorSearch.SearchParameters;
 using EvveDor.Mobile.Interfaces.EvveDorSearch;
 
 namespace EvveDor.Mobile.WebServices.EvveDorSearch

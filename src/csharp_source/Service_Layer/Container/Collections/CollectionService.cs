@@ -18,7 +18,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
             ServiceClient.APIKey = token.ApiKey;
         }
 
-        public async Task<(bool success, int eBinderCollectionId)> AddEdit(Collection collection)
+        public async Task<(bool Success, int EbinderCollectionID)> AddEdit(Collection collection)
         {
             string methodPath = "collection";
 
@@ -30,7 +30,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
             };
 
             var (addEditResponse, addEditResult) = await Task.Run(() =>
-                ServiceClient.MakeRequest<(bool, int)>(methodPath, parameters, true, WebRequest.Methods.Http.Put));
+                ServiceClient.MakeRequest<(bool, int)>(methodPath, parameters, true, WebRequestMethods.Http.Put));
             return (addEditResponse, addEditResult);
         }
 
@@ -44,7 +44,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
                 ebinder_container_ids = ebinderContainerIds
             };
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, WebRequest.Methods.Http.Put));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, WebRequestMethods.Http.Put));
             return response;
         }
 
@@ -58,7 +58,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
                 ebinder_container_ids = ebinderContainerIds
             };
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, WebRequest.Methods.Http.Delete));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, WebRequestMethods.Http.Delete));
             return response;
         }
 
@@ -66,7 +66,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
         {
             string methodPath = $"collection/{ebinderCollectionId}";
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, null, true, WebRequest.Methods.Http.Delete));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, null, true, WebRequestMethods.Http.Delete));
             return response;
         }
 
@@ -101,7 +101,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
                 EbinderCollectionID = searchParam.EbinderCollectionID
             };
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<SearchResults<Container>>(methodPath, parameters, true, WebRequest.Methods.Http.Post));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<SearchResults<Container>>(methodPath, parameters, true, WebRequestMethods.Http.Post));
             return response;
         }
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EvveDor.Mobile.Models.ApprovalWorkFlow;
-using EvveDor.Mobile.Models.Custom;
 using EvveDor.Mobile.Settings.Settings;
 
 namespace EvveDor.Mobile.Models.Users

@@ -1,0 +1,6 @@
+namespace EvveDor.Mobile.Interfaces.Documents.Labels.CustomLabel
+{
+    public interface ICustomLabelInformation
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace EvveDor.Mobile.Interfaces.Documents.Labels.Ghs
+{
+    public interface IGhsContainerLabelPdfParameters
+    {
+    }
+}

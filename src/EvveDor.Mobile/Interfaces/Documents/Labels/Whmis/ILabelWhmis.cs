@@ -1,0 +1,6 @@
+namespace EvveDor.Mobile.Interfaces.Documents.Labels.Whmis
+{
+    public interface ILabelWhmis
+    {
+    }
+}
