@@ -404,9 +404,9 @@ namespace EvveDor.Mobile.Repositories
         {
             multiScanResult = new List<ScanResult>();
             var containerPermission = new Permissions.Indexing.Container(UserPermissions.CurrentUser.UserRole.permissions);
-            var physicalPropertiesPermission = new PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
+            var physicalPropertiesPermission = new Permissions.Indexing.PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
             var sdsSummaryPermission = new DocumentSummary(UserPermissions.CurrentUser.UserRole.permissions);
-            var documentPermission = new Documents(UserPermissions.CurrentUser.UserRole.permissions);
+            var documentPermission = new Permissions.Document.Documents(UserPermissions.CurrentUser.UserRole.permissions);
 
             if (containerPermission.Access)
             {
@@ -443,9 +443,9 @@ namespace EvveDor.Mobile.Repositories
         {
             multiScanResult = new List<ScanResult>();
             var containerPermission = new Permissions.Indexing.Container(UserPermissions.CurrentUser.UserRole.permissions);
-            var physicalPropertiesPermission = new PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
+            var physicalPropertiesPermission = new Permissions.Indexing.PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
             var sdsSummaryPermission = new DocumentSummary(UserPermissions.CurrentUser.UserRole.permissions);
-            var documentPermission = new Documents(UserPermissions.CurrentUser.UserRole.permissions);
+            var documentPermission = new Permissions.Document.Documents(UserPermissions.CurrentUser.UserRole.permissions);
 
             if (containerPermission.Access)
             {
