@@ -1,0 +1,300 @@
+// Stand-in for the Android platform: AndroidX.AppCompat, AndroidX.Core, AndroidX.Preference, AndroidX.DrawerLayout, AndroidX.ViewPager, AndroidX.CardView.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Content.Res;
+using Android.Views;
+using Android.Widget;
+
+namespace AndroidX.AppCompat.App
+{
+    /// <summary>An activity with an action bar.</summary>
+    public partial class AppCompatActivity : AndroidX.Fragment.App.FragmentActivity
+    {
+        ActionBar supportActionBar;
+
+        public ActionBar SupportActionBar => supportActionBar ??= new ActionBar(this);
+    }
+
+    /// <summary>The bar at the top of an activity: title, subtitle, the home button.</summary>
+    public partial class ActionBar : Java.Lang.Object
+    {
+        readonly Activity activity;
+        string title;
+
+        internal ActionBar(Activity activity) { this.activity = activity; }
+
+        public string Title
+        {
+            get => title ?? activity.Title;
+            set => title = value;
+        }
+
+        public string Subtitle { get; set; }
+
+        internal bool IsShowing { get; private set; } = true;
+        internal bool DisplayHomeAsUpEnabled { get; private set; }
+        internal bool DisplayShowHomeEnabled { get; private set; }
+        internal bool DisplayShowTitleEnabled { get; private set; } = true;
+        internal bool HomeButtonEnabled { get; private set; }
+
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
+        public void SetDisplayShowHomeEnabled(bool showHome) => DisplayShowHomeEnabled = showHome;
+        public void SetDisplayShowTitleEnabled(bool showTitle) => DisplayShowTitleEnabled = showTitle;
+        public void SetHomeButtonEnabled(bool enabled) => HomeButtonEnabled = enabled;
+        public void Hide() => IsShowing = false;
+    }
+
+    public partial class AlertDialog : Android.App.Dialog
+    {
+        protected AlertDialog(Context context) : base(context) { }
+    }
+
+    public partial class AppCompatDialogFragment : AndroidX.Fragment.App.DialogFragment
+    {
+    }
+
+    /// <summary>Ties a drawer layout to the action bar's home button.</summary>
+    public partial class ActionBarDrawerToggle : Java.Lang.Object, AndroidX.DrawerLayout.Widget.DrawerLayout.IDrawerListener
+    {
+        readonly AndroidX.DrawerLayout.Widget.DrawerLayout drawerLayout;
+
+        public ActionBarDrawerToggle(Activity activity, AndroidX.DrawerLayout.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes)
+        {
+            this.drawerLayout = drawerLayout;
+        }
+
+        public void SyncState() { }
+
+        public void OnConfigurationChanged(Configuration newConfig) { }
+
+        /// <summary>The home button opens or closes the drawer.</summary>
+        public bool OnOptionsItemSelected(IMenuItem item)
+        {
+            if (item == null || item.ItemId != Android.Resource.Id.Home) return false;
+            if (drawerLayout.IsDrawerOpen) drawerLayout.CloseDrawer(null);
+            else drawerLayout.OpenDrawer(null);
+            return true;
+        }
+
+        public virtual void OnDrawerOpened(View drawerView) { }
+        public virtual void OnDrawerClosed(View drawerView) { }
+    }
+}
+
+namespace AndroidX.AppCompat.Widget
+{
+    /// <summary>A toolbar: title, and menu items from a menu resource.</summary>
+    public partial class Toolbar : ViewGroup
+    {
+        public Toolbar(Context context) : base(context) { }
+
+        internal IMenu Menu { get; } = new Menu();
+
+        public void InflateMenu(int resId) => Android.App.Application.Platform.InflateMenu(Context, resId, Menu);
+    }
+
+    public partial class SwitchCompat : CompoundButton
+    {
+        public SwitchCompat(Context context) : base(context) { }
+    }
+
+    /// <summary>A menu popping up by a view; MenuItemClick when the host picks an item.</summary>
+    public partial class PopupMenu : Java.Lang.Object
+    {
+        readonly Context context;
+
+        public PopupMenu(Context context, View anchor) : this(context, anchor, (int)GravityFlags.NoGravity) { }
+
+        public PopupMenu(Context context, View anchor, int gravity)
+        {
+            this.context = context;
+            Anchor = anchor;
+        }
+
+        internal View Anchor { get; }
+        internal bool IsShowing { get; private set; }
+
+        public IMenu Menu { get; } = new Menu();
+
+        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
+
+        public void Inflate(int menuRes) => Android.App.Application.Platform.InflateMenu(context, menuRes, Menu);
+        public void Show() => IsShowing = true;
+        public void Dismiss() => IsShowing = false;
+
+        /// <summary>A tap on an item of the shown menu.</summary>
+        internal bool PerformItemClick(IMenuItem item)
+        {
+            IsShowing = false;
+            if (MenuItemClick == null) return false;
+            var e = new MenuItemClickEventArgs(true, item);
+            MenuItemClick(this, e);
+            return e.Handled;
+        }
+
+        public partial class MenuItemClickEventArgs : EventArgs
+        {
+            public MenuItemClickEventArgs(bool handled, IMenuItem item)
+            {
+                Handled = handled;
+                Item = item;
+            }
+
+            internal bool Handled { get; set; }
+            public IMenuItem Item { get; }
+        }
+    }
+}
+
+namespace AndroidX.Core.Content
+{
+    public partial class ContextCompat : Java.Lang.Object
+    {
+        /// <summary>A colour resource's value (the host reads values/colors.xml).</summary>
+        public static int GetColor(Context context, int id) => Android.App.Application.Platform.GetColor(id);
+    }
+
+    /// <summary>Content URIs for the app's own files.</summary>
+    public partial class FileProvider : ContextCompat
+    {
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+            => Android.Net.Uri.Parse("content://" + authority + "/files/" + Uri.EscapeDataString(file.Name));
+    }
+}
+
+namespace AndroidX.Core.View
+{
+    public sealed partial class MenuItemCompat : Java.Lang.Object
+    {
+        public partial interface IOnActionExpandListener : Android.Runtime.IJavaObject
+        {
+            bool OnMenuItemActionCollapse(IMenuItem item);
+            bool OnMenuItemActionExpand(IMenuItem item);
+        }
+    }
+}
+
+namespace AndroidX.Preference
+{
+    public partial class PreferenceManager : Java.Lang.Object
+    {
+        /// <summary>The app's default preferences, kept in the platform's data folder.</summary>
+        public static ISharedPreferences GetDefaultSharedPreferences(Context context) => SharedPreferences.Open(context.PackageName + "_preferences");
+    }
+
+    /// <summary>Preferences: a dictionary of strings persisted as a file in the data folder.</summary>
+    sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
+    {
+        static readonly Dictionary<string, SharedPreferences> open = new Dictionary<string, SharedPreferences>();
+        readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        SharedPreferences(string path)
+        {
+            if (!System.IO.File.Exists(path)) return;
+            foreach (var line in System.IO.File.ReadAllLines(path))
+            {
+                int tab = line.IndexOf('\t');
+                if (tab > 0) values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1));
+            }
+        }
+
+        public static SharedPreferences Open(string name)
+        {
+            var path = System.IO.Path.Combine(Android.App.Application.DataDirectory, "shared_prefs", name + ".txt");
+            lock (open)
+            {
+                if (!open.TryGetValue(path, out var prefs)) open[path] = prefs = new SharedPreferences(path);
+                return prefs;
+            }
+        }
+
+        public string GetString(string key, string defValue)
+        {
+            lock (values) return values.TryGetValue(key, out var v) ? v : defValue;
+        }
+    }
+}
+
+namespace AndroidX.DrawerLayout.Widget
+{
+    /// <summary>A layout with a drawer that slides in from the side.</summary>
+    public partial class DrawerLayout : ViewGroup
+    {
+        readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
+
+        public DrawerLayout(Context context) : base(context) { }
+
+        internal bool IsDrawerOpen { get; private set; }
+
+        public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
+
+        /// <summary>There are no shadows here.</summary>
+        public void SetDrawerShadow(int resId, int gravity) { }
+
+        internal void OpenDrawer(View drawerView)
+        {
+            if (IsDrawerOpen) return;
+            IsDrawerOpen = true;
+            foreach (var l in listeners.ToArray()) l.OnDrawerOpened(drawerView);
+        }
+
+        public void CloseDrawer(View drawerView)
+        {
+            if (!IsDrawerOpen) return;
+            IsDrawerOpen = false;
+            foreach (var l in listeners.ToArray()) l.OnDrawerClosed(drawerView);
+        }
+
+        public partial interface IDrawerListener : Android.Runtime.IJavaObject
+        {
+            void OnDrawerOpened(View drawerView);
+            void OnDrawerClosed(View drawerView);
+        }
+    }
+}
+
+namespace AndroidX.ViewPager.Widget
+{
+    /// <summary>Pages side by side; the current page and its change listeners.</summary>
+    public partial class ViewPager : ViewGroup
+    {
+        readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
+
+        public ViewPager(Context context) : base(context) { }
+
+        public PagerAdapter Adapter { get; set; }
+
+        public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
+
+        public partial interface IOnPageChangeListener : Android.Runtime.IJavaObject
+        {
+            void OnPageSelected(int position);
+        }
+
+        public partial class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
+        {
+            public virtual void OnPageSelected(int position) { }
+        }
+    }
+
+    public abstract partial class PagerAdapter : Java.Lang.Object
+    {
+        public abstract int Count { get; }
+
+        /// <summary>Raised when the pages changed and the pager should show them again.</summary>
+        internal event EventHandler DataSetChanged;
+
+        public virtual void NotifyDataSetChanged() => DataSetChanged?.Invoke(this, EventArgs.Empty);
+    }
+}
+
+namespace AndroidX.CardView.Widget
+{
+    public partial class CardView : FrameLayout
+    {
+        public CardView(Context context) : base(context) { }
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the Android platform: Android.OS.
+using System;
+using System.Collections.Generic;
+
+namespace Android.OS
+{
+    /// <summary>Typed values by key.</summary>
+    public sealed partial class Bundle : Java.Lang.Object
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+        internal IReadOnlyDictionary<string, object> Values => values;
+
+        public void PutInt(string key, int value) => values[key] = value;
+    }
+
+    public enum BuildVersionCodes
+    {
+        M = 23,
+        Tiramisu = 33,
+    }
+
+    /// <summary>The stand-in device: a phone on Android 13.</summary>
+    public static partial class Build
+    {
+        public static string Model => "EvveDor stand-in";
+
+        public static partial class VERSION
+        {
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.Tiramisu;
+            public static string Release => "13";
+        }
+    }
+
+    public partial interface IBinder : Android.Runtime.IJavaObject
+    {
+    }
+
+    public partial class Binder : Java.Lang.Object, IBinder
+    {
+    }
+
+    /// <summary>The device's shared storage; the app names it only in a using alias.</summary>
+    public static partial class Environment
+    {
+    }
+}
