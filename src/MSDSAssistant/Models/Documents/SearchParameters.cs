@@ -74,7 +74,9 @@ namespace EvveDor.Mobile.Models.Documents
         {
             Active = 1,
             Deleted = 2,
-            Archived = 3
+            Archived = 3,
+            AllNotArchived = 1,
+            ArchivedOnly = 3
         }
 
         public enum SearchField

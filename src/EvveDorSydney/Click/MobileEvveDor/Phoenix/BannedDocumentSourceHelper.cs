@@ -60,7 +60,7 @@ namespace EvveDor.Mobile.Helpers
         {
             var result = new Tuple<bool, string>(false, string.Empty);
 
-            if ((!document.banned && !document.has_banned_ingredient) || document.banned_document_source_id == Document.BannedDocumentSourceID.Unspecified)
+            if ((!document.banned && !document.has_banned_ingredient) || document.banned_document_source_id == Document.BannedDocumentSourceID.None)
             {
                 return result;
             }

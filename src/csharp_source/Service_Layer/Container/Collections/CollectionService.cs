@@ -58,7 +58,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
                 ebinder_container_ids = ebinderContainerIds
             };
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, WebRequestMethods.Http.Delete));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, true, "DELETE"));
             return response;
         }
 
@@ -66,7 +66,7 @@ namespace EvveDor.Mobile.WebServices.Containers.Collections
         {
             string methodPath = $"collection/{ebinderCollectionId}";
 
-            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, null, true, WebRequestMethods.Http.Delete));
+            var response = await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, null, true, "DELETE"));
             return response;
         }
 

@@ -38,7 +38,7 @@ namespace EvveDor.Mobile.Factories.Helpers.PhysicalStates
 		async System.Threading.Tasks.Task<IList<PhysicalState>> GetPhysicalStates()
 		{
 			PhysicalStatesItems = new List<PhysicalState>();
-			PhysicalProperties physicalProperties = new PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
+			Permissions.Indexing.PhysicalProperties physicalProperties = new Permissions.Indexing.PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
 			if (physicalProperties.Access)
 			{
 				var result = await ApplicationStart.BarcodePropertiesManager.GetPhysicalStates ();

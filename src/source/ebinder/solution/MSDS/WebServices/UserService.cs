@@ -124,7 +124,7 @@ namespace EvveDor.Mobile.WebServices
 
             UserPermissions.CurrentUser = CurrentUser;
 
-            Documents documents = new Documents(CurrentUser.UserRole.permissions);
+            var documents = new Permissions.Document.Documents(CurrentUser.UserRole.permissions);
 
             if (!documents.Access())
             {
