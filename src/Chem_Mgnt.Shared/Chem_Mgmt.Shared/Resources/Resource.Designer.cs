@@ -5,7 +5,7 @@ namespace EvveDor.Mobile.SydneyAndroid {
 	
 	public partial class Resource {
 		
-		public class String {
+		public partial class String {
 			
 			// aapt resource value: 0x7f0e003f
 			public const int Actions = 2131623999;
