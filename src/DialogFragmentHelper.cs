@@ -16,7 +16,6 @@ using EvveDor.Mobile.Models.ApprovalWorkFlow;
 using EvveDor.Mobile.Models.Containers;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.Scan;
-using EvveDor.Mobile.Models.UserManagement;
 using EvveDor.Mobile.Resources;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow;
@@ -27,7 +26,6 @@ using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Inventory.Containe
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow;
-using EvveDor.Mobile.SydneyAndroid.Adapters.Containers;
 using EvveDor.Mobile.SydneyAndroid.Adapters.DraraNiaSearch;
 using EvveDor.Mobile.SydneyAndroid.Fragments;
 using EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement;
@@ -37,13 +35,29 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
 {
     public class DialogFragmentHelper : AndroidX.Fragment.App.DialogFragment
     {
+        /// <summary>Dialog ids SettingsFragment names.</summary>
+        public enum DialogIDs
+        {
+            CLEAR_DATA = 15,
+            LOGOUT = 16
+        }
+
+        /// <summary>Dialog ids the EvveDor Search screens name.</summary>
+        public enum DialogEnum
+        {
+            EvveDorSearchSortBy = 33,
+            EvveDorSearchRevisionDateFilter = 34,
+            EvveDorSearchRegulatoryFormatFilter = 35,
+            AccessToTrainedDocumentRevoked = 42
+        }
+
         private RadioButton all;
         private RadioButton active;
         private RadioButton inActive;
 
-        public AddEditContainerActivity AddEditContainerActivity { get; set; }
+        public ModifyContainerActivity AddEditContainerActivity { get; set; }
         public AlertDialog.Builder Builder { get; set; }
-        public ContainerDetailsActivity ContainerDetailsActivity { get; set; }
+        public EditViewContainerActivity ContainerDetailsActivity { get; set; }
         public CollectionsActivity CollectionsActivity { get; set; }
         public ModifyContainerActivity ModifyContainerActivity { get; set; }
         public ContainerManagementFragment ContainerManagementFragment { get; set; }
@@ -156,7 +170,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             }
             else
             {
-                Intent intent = new Intent(MyContext, typeof(ContainerDetailsActivity));
+                Intent intent = new Intent(MyContext, typeof(EditViewContainerActivity));
                 StartActivity(intent);
             }
             CloseMyDialog();
@@ -268,7 +282,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             
             await EbinderCardsFragment.EbinderFragment.Search(
                 EbinderCardsFragment.EbinderFragment.SearchBar.Text,
-                doNotRefreshList: false
+                false
             );
         }
 
@@ -278,7 +292,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             
             await EbinderCardsFragment.EbinderFragment.Search(
                 EbinderCardsFragment.EbinderFragment.SearchBar.Text, 
-                doNotRefreshList: false);
+                false);
 
             CloseMyDialog();
         }
@@ -289,7 +303,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
 
             await EbinderCardsFragment.EbinderFragment.Search(
                 EbinderCardsFragment.EbinderFragment.SearchBar.Text,
-                doNotRefreshList: false);
+                false);
 
             CloseMyDialog();
         }
@@ -363,7 +377,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             catch (System.Net.WebException ex)
             {
                 ExceptionHandler = new ExceptionHandler();
-                ExceptionHandler.HandleException(MyContext, ex: ex);
+                ExceptionHandler.HandleException(MyContext, ex);
             }
             catch (Exception)
             {
@@ -788,12 +802,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
 
                             if (AddEditContainerActivity != null)
                             {
-                                Builder.SetPositiveButton("Add", AddEditContainerActivity.AddNewContainerType);
+                                Builder.SetPositiveButton("Add", AddEditContainerActivity.modifyContainerForm.AddNewContainerType);
                                 Builder.SetNegativeButton("Cancel", CancelClicked);
 
                                 UpdatePasswordUsername.AfterTextChanged += (sender, e) =>
                                 {
-                                    AddEditContainerActivity.NewContainerType = UpdatePasswordUsername.Text;
+                                    AddEditContainerActivity.modifyContainerForm.NewContainerType = UpdatePasswordUsername.Text;
                                 };
                             }
                             else if (ModifyContainerActivity != null)
@@ -1123,13 +1137,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
         {
             var sortBy = MyContext.GetEvveDorSearchSortBy();
             return new List<SingleItemModal>() {
-                new SingleItemModal(0, "Relevancy", sortBy == Models.EvveDorSearch.SearchParameters.SortField.Relevancy),
-                new SingleItemModal(1, "Product Name A - Z", sortBy == Models.EvveDorSearch.SearchParameters.SortField.ProductNameAsc),
-                new SingleItemModal(2, "Product Name Z - A", sortBy == Models.EvveDorSearch.SearchParameters.SortField.ProductNameDesc),
-                new SingleItemModal(3, "Manufacturer A - Z", sortBy == Models.EvveDorSearch.SearchParameters.SortField.ManufacturerNameAsc),
-                new SingleItemModal(4, "Manufacturer Z - A", sortBy == Models.EvveDorSearch.SearchParameters.SortField.ManufacturerNameDesc),
-                new SingleItemModal(7, "Revision Date Ascending", sortBy == Models.EvveDorSearch.SearchParameters.SortField.RevisionDateAsc),
-                new SingleItemModal(8, "Revision Date Descending", sortBy == Models.EvveDorSearch.SearchParameters.SortField.RevisionDateDesc)
+                new SingleItemModal(0, "Relevancy", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.Relevancy),
+                new SingleItemModal(1, "Product Name A - Z", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.ProductNameAsc),
+                new SingleItemModal(2, "Product Name Z - A", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.ProductNameDesc),
+                new SingleItemModal(3, "Manufacturer A - Z", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.ManufacturerNameAsc),
+                new SingleItemModal(4, "Manufacturer Z - A", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.ManufacturerNameDesc),
+                new SingleItemModal(7, "Revision Date Ascending", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.RevisionDateAsc),
+                new SingleItemModal(8, "Revision Date Descending", sortBy == EvveDor.Mobile.Models.EvveDorSearch.SearchParameters.SortField.RevisionDateDesc)
             };
         }
 

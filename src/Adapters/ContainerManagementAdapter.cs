@@ -6,18 +6,18 @@ using EvveDor.Mobile.Models.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
-using EvveDor.Mobile.SydneyAndroid.Activities.IndexActivities;
 using EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.ContainerManagement;
-using EvveDor.Mobile.SydneyAndroid.ViewHolder.Indexing;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement
 {
+    using Container = EvveDor.Mobile.Models.Containers.Container;
+
     public class ContainerManagementAdapter : RecyclerView.Adapter
     {
         private Action<ViewHolderEventArgs> OnCheckBoxChecked;
@@ -218,7 +218,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement
                     }
                     else
                     {
-                        if (this.MyContext.CurrentUser.UserRole.type == Models.Role.RoleType.Viewer)
+                        if (this.MyContext.CurrentUser.UserRole.type == EvveDor.Mobile.Models.Role.RoleType.Viewer)
                             Android.Widget.Toast.MakeText(this.MyContext, "You are not authorized to view information for containers.", Android.Widget.ToastLength.Long).Show();
                         else
                             Android.Widget.Toast.MakeText(this.MyContext, "You are not authorized to view information about containers. Please contact your administrator for assistance.", Android.Widget.ToastLength.Long).Show();
@@ -308,8 +308,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement
 
         private void ShowActions(Container container)
         {
-            var caller = (AdapterCaller == Caller.ContainerManagement) ? ChangePhotoDialogFragment.Caller.ContainerManagement : ChangePhotoDialogFragment.Caller.ContainerManagementOutbox; 
-            ChangePhotoDialogFragment dialog = ChangePhotoDialogFragment.NewInstance(MyContext, caller, container);
+            var caller = (AdapterCaller == Caller.ContainerManagement) ? ChangePhotoDialogFragment.Caller.ContainerManagement : ChangePhotoDialogFragment.Caller.Collection; 
+            ChangePhotoDialogFragment dialog = ChangePhotoDialogFragment.NewInstance(MyContext, caller, container, container.file_identifier != null && container.image_status);
             dialog.Show(this.MyContext.SupportFragmentManager, "1");
         }
 

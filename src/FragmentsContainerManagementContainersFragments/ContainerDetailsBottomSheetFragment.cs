@@ -204,7 +204,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement.Containers
                 Dismiss();
                 Dispose();
 
-                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.frameMainContent);
+                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.content_frame);
 
                 switch (this.DialogCaller)
                 {

@@ -106,7 +106,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             TextView status = view.FindViewById<TextView>(Resource.Id.txtStatus);
             TextView addToCollection = view.FindViewById<TextView>(Resource.Id.txtAddToCollection);
             TextView removeFromCollection = view.FindViewById<TextView>(Resource.Id.txtRemoveFromCollection);
-            View dividerMove = view.FindViewById<TextView>(Resource.Id.viewDivider2);
+            View dividerMove = view.FindViewById<View>(Resource.Id.viewDivider2);
             dividerMove.Visibility = ViewStates.Gone;
 
             MyContext.ShowProgressbar(true, "", "");
@@ -171,7 +171,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
 
             if (Container == null)
             {
-                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.frameMainContent);
+                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.content_frame);
 
                 switch (this.DialogCaller)
                 {
@@ -239,7 +239,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             //if container is null, get the selected container from the list; otherwise, add the current container
             if (Container == null)
             {
-                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.frameMainContent);
+                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.content_frame);
 
                 switch (this.DialogCaller)
                 {
@@ -417,7 +417,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
                 Dismiss();
                 Dispose();
 
-                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.frameMainContent);
+                Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(EvveDor.Mobile.SydneyAndroid.Resource.Id.content_frame);
 
                 switch (this.DialogCaller)
                 {
@@ -443,7 +443,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             Dismiss();
             Dispose();
 
-            Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.frameMainContent);
+            Fragment fragment = MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.content_frame);
 
             if (this.DialogCaller == Caller.Collection)
                 ((CollectionActivity)MyContext).ShowRemoveFromCollectionWarning(Container);

@@ -113,6 +113,18 @@ namespace EvveDor.Mobile.SydneyAndroid {
 		
 		public partial class Id {
 			
+
+
+
+
+			// aapt resource value: 0x7F0D0576
+			public const int more_actions = 2131559798;
+			// aapt resource value: 0x7F0D0575
+			public const int productDetailsList = 2131559797;
+			// aapt resource value: 0x7F0D0574
+			public const int selectProduct = 2131559796;
+			// aapt resource value: 0x7F0D0573
+			public const int products_list = 2131559795;
 			// aapt resource value: 0x7f0d03d7
 			public const int AddContainerModifyContainerToolbarSave = 2131559383;
 			
@@ -1352,6 +1364,12 @@ namespace EvveDor.Mobile.SydneyAndroid {
 		
 		public partial class Layout {
 			
+
+
+			// aapt resource value: 0x7F030171
+			public const int product_details = 2130903409;
+			// aapt resource value: 0x7F030170
+			public const int products = 2130903408;
 			// aapt resource value: 0x7f030104
 			public const int AddEditInventoryDataDialogFragment = 2130903300;
 			

@@ -17,6 +17,35 @@ namespace AndroidX.Fragment.App
         FragmentManager supportFragmentManager;
 
         public FragmentManager SupportFragmentManager => supportFragmentManager ??= new FragmentManager(this);
+
+        /// <summary>Back pops the fragment back stack first.</summary>
+        public override void OnBackPressed()
+        {
+            if (supportFragmentManager != null && supportFragmentManager.PopBackStackNow()) return;
+            base.OnBackPressed();
+        }
+
+        internal override void DispatchState() => supportFragmentManager?.MoveToState(State);
+
+        internal override void PerformCreateOptionsMenu()
+        {
+            var menu = new Menu();
+            bool show = OnCreateOptionsMenu(menu);
+            if (supportFragmentManager != null)
+                foreach (var f in supportFragmentManager.MenuFragments) f.OnCreateOptionsMenu(menu, MenuInflater);
+            show &= OnPrepareOptionsMenu(menu);
+            if (supportFragmentManager != null)
+                foreach (var f in supportFragmentManager.MenuFragments) f.OnPrepareOptionsMenu(menu);
+            SetOptionsMenu(show || menu.Items.Count > 0 ? menu : null);
+        }
+
+        internal override bool PerformOptionsItemSelected(IMenuItem item)
+        {
+            if (OnOptionsItemSelected(item)) return true;
+            if (supportFragmentManager != null)
+                foreach (var f in supportFragmentManager.MenuFragments) if (f.OnOptionsItemSelected(item)) return true;
+            return base.PerformOptionsItemSelected(item);
+        }
     }
 
     /// <summary>A part of an activity's screen with its own view and lifecycle.</summary>
@@ -33,13 +62,16 @@ namespace AndroidX.Fragment.App
         public FragmentManager FragmentManager { get; internal set; }
 
         /// <summary>The view OnCreateView returned.</summary>
-        internal View View { get; set; }
+        public View View { get; internal set; }
 
         public Bundle Arguments { get; set; }
         public bool HasOptionsMenu { get; set; }
         public bool RetainInstance { get; set; }
         public bool IsHidden { get; internal set; }
         internal string Tag { get; set; }
+
+        /// <summary>Where the fragment's lifecycle has got to (Created, Started, Resumed), as the manager runs it.</summary>
+        internal Activity.LifeState State { get; set; }
 
         public void StartActivity(Intent intent) => Activity?.StartActivity(intent);
 
@@ -93,7 +125,11 @@ namespace AndroidX.Fragment.App
         }
     }
 
-    /// <summary>The fragments of an activity; transactions are kept and run by the fragment manager.</summary>
+    /// <summary>
+    /// The fragments of an activity. Committed transactions run on the next pass of the looper: a
+    /// fragment added to a container gets OnCreate, OnCreateView (its view goes into the container),
+    /// OnActivityCreated, then the activity's Start/Resume; a dialog fragment is shown as the top dialog.
+    /// </summary>
     public partial class FragmentManager : Java.Lang.Object
     {
         readonly List<(Fragment Fragment, int ContainerId)> added = new List<(Fragment, int)>();
@@ -103,6 +139,12 @@ namespace AndroidX.Fragment.App
         internal FragmentManager(FragmentActivity activity) { Activity = activity; }
 
         internal FragmentActivity Activity { get; }
+
+        /// <summary>The fragments that add to the options menu, in the order they were added.</summary>
+        internal IEnumerable<Fragment> MenuFragments => added.ConvertAll(a => a.Fragment).FindAll(f => f.HasOptionsMenu && !f.IsHidden);
+
+        /// <summary>The fragments added, in order.</summary>
+        internal IEnumerable<Fragment> Fragments => added.ConvertAll(a => a.Fragment);
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
@@ -119,7 +161,6 @@ namespace AndroidX.Fragment.App
             Android.App.Application.Platform.Post(() => ExecutePendingTransactions());
         }
 
-        /// <summary>Runs the committed transactions: the fragments' records change here, their views are the host's.</summary>
         public bool ExecutePendingTransactions()
         {
             if (pending.Count == 0) return false;
@@ -138,31 +179,106 @@ namespace AndroidX.Fragment.App
             switch (op.Kind)
             {
                 case FragmentTransaction.OperationKind.Add:
-                    Attach(op.Fragment, op.ContainerId, op.Tag);
+                    Attach(op.Fragment, op.ContainerId, op.Tag, null);
                     break;
                 case FragmentTransaction.OperationKind.Replace:
-                    added.RemoveAll(a => a.ContainerId == op.ContainerId && a.ContainerId != 0 && Detach(a.Fragment));
-                    Attach(op.Fragment, op.ContainerId, op.Tag);
+                    op.Replaced.Clear();
+                    foreach (var old in added.FindAll(a => a.ContainerId == op.ContainerId && a.ContainerId != 0))
+                    {
+                        op.Replaced.Add(old.Fragment);
+                        Detach(old.Fragment);
+                    }
+                    Attach(op.Fragment, op.ContainerId, op.Tag, null);
                     break;
                 case FragmentTransaction.OperationKind.Remove:
-                    added.RemoveAll(a => a.Fragment == op.Fragment && Detach(a.Fragment));
+                    op.RemovedFrom = added.Find(a => a.Fragment == op.Fragment).ContainerId;
+                    Detach(op.Fragment);
                     break;
             }
         }
 
-        void Attach(Fragment fragment, int containerId, string tag)
+        /// <summary>Back: the last transaction on the back stack is undone; false when the stack is empty.</summary>
+        internal bool PopBackStackNow()
+        {
+            ExecutePendingTransactions();
+            if (backStack.Count == 0) return false;
+            var transaction = backStack.Pop();
+            for (int i = transaction.Operations.Count - 1; i >= 0; i--)
+            {
+                var op = transaction.Operations[i];
+                switch (op.Kind)
+                {
+                    case FragmentTransaction.OperationKind.Add:
+                        Detach(op.Fragment);
+                        break;
+                    case FragmentTransaction.OperationKind.Replace:
+                        Detach(op.Fragment);
+                        foreach (var old in op.Replaced) Attach(old, op.ContainerId, old.Tag, null);
+                        break;
+                    case FragmentTransaction.OperationKind.Remove:
+                        Attach(op.Fragment, op.RemovedFrom, op.Fragment.Tag, null);
+                        break;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>A fragment a layout names (&lt;fragment android:name=...&gt;): it is added at once, its view into the layout's frame.</summary>
+        internal void AttachInflated(Fragment fragment, ViewGroup frame) => Attach(fragment, 0, null, frame);
+
+        void Attach(Fragment fragment, int containerId, string tag, ViewGroup frame)
         {
             fragment.Activity = Activity;
             fragment.FragmentManager = this;
             fragment.Tag = tag;
             added.Add((fragment, containerId));
+            fragment.OnCreate(null);
+            fragment.State = Android.App.Activity.LifeState.Created;
+            var dialogFragment = frame == null && containerId == 0 ? fragment as DialogFragment : null;
+            if (dialogFragment != null) dialogFragment.Dialog = dialogFragment.OnCreateDialog(null);
+            var container = frame ?? (containerId != 0 ? Activity.FindViewById<ViewGroup>(containerId) : null);
+            if (containerId != 0 && container == null) throw new ArgumentException("No view found for id 0x" + containerId.ToString("x") + " for fragment " + fragment.GetType().Name);
+            var view = fragment.OnCreateView(LayoutInflater.From(Activity), container, null);
+            fragment.View = view;
+            if (view != null && container != null && view.Parent == null) container.AddView(view);
+            fragment.OnActivityCreated(null);
+            if (dialogFragment != null) Android.App.Application.Platform.ShowDialog(dialogFragment);
+            Move(fragment, Activity.State);
+            if (fragment.HasOptionsMenu) Activity.InvalidateOptionsMenu();
         }
 
-        static bool Detach(Fragment fragment)
+        internal void DetachNow(Fragment fragment) => Detach(fragment);
+
+        void Detach(Fragment fragment)
         {
+            int at = added.FindIndex(a => a.Fragment == fragment);
+            if (at < 0) return;
+            added.RemoveAt(at);
+            Move(fragment, Android.App.Activity.LifeState.Created);
+            if (fragment.View?.Parent is ViewGroup parent) parent.RemoveView(fragment.View);
+            if (fragment is DialogFragment) Android.App.Application.Platform.DismissDialog(fragment);
+            if (fragment.HasOptionsMenu) Activity.InvalidateOptionsMenu();
             fragment.Activity = null;
             fragment.View = null;
-            return true;
+            fragment.State = Android.App.Activity.LifeState.Initialized;
+        }
+
+        /// <summary>The activity's state changed: its fragments follow.</summary>
+        internal void MoveToState(Android.App.Activity.LifeState state)
+        {
+            foreach (var fragment in added.ConvertAll(a => a.Fragment)) Move(fragment, state);
+        }
+
+        static void Move(Fragment fragment, Android.App.Activity.LifeState target)
+        {
+            var Created = Android.App.Activity.LifeState.Created;
+            var Started = Android.App.Activity.LifeState.Started;
+            var Resumed = Android.App.Activity.LifeState.Resumed;
+            if (target == Android.App.Activity.LifeState.Destroyed) target = Created;
+            if (fragment.State == Created && target >= Started) { fragment.OnStart(); fragment.State = Started; }
+            if (fragment.State == Started && target == Resumed) { fragment.OnResume(); fragment.State = Resumed; }
+            if (fragment.State == Resumed && target < Resumed) { fragment.OnPause(); fragment.State = Started; }
+            if (fragment.State == Started && target < Started) { fragment.OnStop(); fragment.State = Created; }
         }
     }
 
@@ -190,6 +306,10 @@ namespace AndroidX.Fragment.App
             public Fragment Fragment { get; }
             public int ContainerId { get; }
             public string Tag { get; }
+
+            /// <summary>What running the operation took away, for the back stack to put back.</summary>
+            public List<Fragment> Replaced { get; } = new List<Fragment>();
+            public int RemovedFrom { get; set; }
         }
 
         internal IReadOnlyList<Operation> Operations => operations;

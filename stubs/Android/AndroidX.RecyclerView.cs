@@ -54,6 +54,9 @@ namespace AndroidX.RecyclerView.Widget
 
         public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
 
+        /// <summary>The swipe helpers attached to the list.</summary>
+        internal IEnumerable<ItemTouchHelper> TouchHelpers => decorations.FindAll(d => d is ItemTouchHelper).ConvertAll(d => (ItemTouchHelper)d);
+
         /// <summary>The whole list is on screen: it can scroll in neither direction.</summary>
         public bool CanScrollVertically(int direction) => false;
 
@@ -190,7 +193,24 @@ namespace AndroidX.RecyclerView.Widget
         internal Callback TouchCallback { get; }
         internal RecyclerView RecyclerView { get; private set; }
 
-        public void AttachToRecyclerView(RecyclerView recyclerView) => RecyclerView = recyclerView;
+        public void AttachToRecyclerView(RecyclerView recyclerView)
+        {
+            RecyclerView = recyclerView;
+            recyclerView?.AddItemDecoration(this);
+        }
+
+        /// <summary>The host's `swipe`: row <paramref name="position"/> swiped in <paramref name="direction"/> (Left or Right), if the callback allows it.</summary>
+        internal bool PerformSwipe(int position, int direction)
+        {
+            var holder = RecyclerView?.FindViewHolderForAdapterPosition(position);
+            if (holder == null || !TouchCallback.IsItemViewSwipeEnabled) return false;
+            int swipeFlags = (TouchCallback.GetMovementFlags(RecyclerView, holder) >> 8) & 0xff;
+            int relative = direction == Left ? Start : End;
+            if ((swipeFlags & (direction | relative)) == 0) return false;
+            TouchCallback.OnSwiped(holder, (swipeFlags & direction) != 0 ? direction : relative);
+            TouchCallback.ClearView(RecyclerView, holder);
+            return true;
+        }
 
         public abstract partial class Callback : Java.Lang.Object
         {

@@ -122,13 +122,22 @@ namespace AndroidX.AppCompat.Widget
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
 
         public void Inflate(int menuRes) => Android.App.Application.Platform.InflateMenu(context, menuRes, Menu);
-        public void Show() => IsShowing = true;
-        public void Dismiss() => IsShowing = false;
+        public void Show()
+        {
+            IsShowing = true;
+            Android.App.Application.Platform.ShowDialog(this);
+        }
+
+        public void Dismiss()
+        {
+            IsShowing = false;
+            Android.App.Application.Platform.DismissDialog(this);
+        }
 
         /// <summary>A tap on an item of the shown menu.</summary>
         internal bool PerformItemClick(IMenuItem item)
         {
-            IsShowing = false;
+            Dismiss();
             if (MenuItemClick == null) return false;
             var e = new MenuItemClickEventArgs(true, item);
             MenuItemClick(this, e);
@@ -185,19 +194,30 @@ namespace AndroidX.Preference
         public static ISharedPreferences GetDefaultSharedPreferences(Context context) => SharedPreferences.Open(context.PackageName + "_preferences");
     }
 
-    /// <summary>Preferences: a dictionary of strings persisted as a file in the data folder.</summary>
-    sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
+    /// <summary>Preferences: typed values by key, persisted as a file in the data folder.</summary>
+    sealed partial class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         static readonly Dictionary<string, SharedPreferences> open = new Dictionary<string, SharedPreferences>();
-        readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        readonly string path;
 
+        /// <summary>Each line: key, type (s, i, b) and value, tab-separated and escaped.</summary>
         SharedPreferences(string path)
         {
+            this.path = path;
             if (!System.IO.File.Exists(path)) return;
             foreach (var line in System.IO.File.ReadAllLines(path))
             {
-                int tab = line.IndexOf('\t');
-                if (tab > 0) values[Uri.UnescapeDataString(line.Substring(0, tab))] = Uri.UnescapeDataString(line.Substring(tab + 1));
+                var parts = line.Split('\t');
+                if (parts.Length != 3) continue;
+                var key = Uri.UnescapeDataString(parts[0]);
+                var text = Uri.UnescapeDataString(parts[2]);
+                switch (parts[1])
+                {
+                    case "i": values[key] = int.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "b": values[key] = text == "true"; break;
+                    default: values[key] = text; break;
+                }
             }
         }
 
@@ -211,9 +231,57 @@ namespace AndroidX.Preference
             }
         }
 
-        public string GetString(string key, string defValue)
+        public string GetString(string key, string defValue) => Get(key, defValue);
+        public int GetInt(string key, int defValue) => Get(key, defValue);
+        public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
+
+        T Get<T>(string key, T defValue)
         {
-            lock (values) return values.TryGetValue(key, out var v) ? v : defValue;
+            lock (values) return values.TryGetValue(key, out var v) && v is T t ? t : defValue;
+        }
+
+        public ISharedPreferencesEditor Edit() => new Editor(this);
+
+        void Apply(Dictionary<string, object> changes)
+        {
+            lock (values)
+            {
+                foreach (var change in changes)
+                {
+                    if (change.Value == null) values.Remove(change.Key);
+                    else values[change.Key] = change.Value;
+                }
+                var lines = new List<string>();
+                foreach (var pair in values)
+                {
+                    string type = pair.Value is int ? "i" : pair.Value is bool ? "b" : "s";
+                    string text = pair.Value is bool b ? (b ? "true" : "false") : Convert.ToString(pair.Value, System.Globalization.CultureInfo.InvariantCulture);
+                    lines.Add(Uri.EscapeDataString(pair.Key) + "\t" + type + "\t" + Uri.EscapeDataString(text ?? ""));
+                }
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+                System.IO.File.WriteAllLines(path, lines);
+            }
+        }
+
+        /// <summary>Pending changes; a null value removes the key.</summary>
+        sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
+        {
+            readonly SharedPreferences prefs;
+            readonly Dictionary<string, object> changes = new Dictionary<string, object>();
+
+            public Editor(SharedPreferences prefs) { this.prefs = prefs; }
+
+            public ISharedPreferencesEditor PutString(string key, string value) { changes[key] = value; return this; }
+            public ISharedPreferencesEditor PutInt(string key, int value) { changes[key] = value; return this; }
+            public ISharedPreferencesEditor PutBoolean(string key, bool value) { changes[key] = value; return this; }
+            public ISharedPreferencesEditor Remove(string key) { changes[key] = null; return this; }
+
+            public bool Commit()
+            {
+                prefs.Apply(changes);
+                changes.Clear();
+                return true;
+            }
         }
     }
 }
@@ -258,16 +326,73 @@ namespace AndroidX.DrawerLayout.Widget
 
 namespace AndroidX.ViewPager.Widget
 {
-    /// <summary>Pages side by side; the current page and its change listeners.</summary>
+    /// <summary>
+    /// Pages side by side; the current page is shown: a fragment of a FragmentPagerAdapter, or the view
+    /// a plain adapter's InstantiateItem puts into the pager. Changing the page tells the listeners.
+    /// </summary>
     public partial class ViewPager : ViewGroup
     {
         readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
+        PagerAdapter adapter;
+        int currentItem;
+        bool layoutRequested;
+        AndroidX.Fragment.App.Fragment shownFragment;
 
         public ViewPager(Context context) : base(context) { }
 
-        public PagerAdapter Adapter { get; set; }
+        public PagerAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                if (adapter != null) adapter.DataSetChanged -= OnDataSetChanged;
+                adapter = value;
+                if (value != null) value.DataSetChanged += OnDataSetChanged;
+                currentItem = 0;
+                RequestLayout();
+            }
+        }
+
+        public int CurrentItem
+        {
+            get => currentItem;
+            set
+            {
+                int item = adapter == null ? value : Math.Max(0, Math.Min(value, adapter.Count - 1));
+                if (item == currentItem) return;
+                currentItem = item;
+                foreach (var l in listeners.ToArray()) l.OnPageSelected(item);
+                RequestLayout();
+            }
+        }
 
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
+
+        void OnDataSetChanged(object sender, EventArgs e) => RequestLayout();
+
+        void RequestLayout()
+        {
+            if (layoutRequested) return;
+            layoutRequested = true;
+            Android.App.Application.Platform.Post(LayoutPage);
+        }
+
+        void LayoutPage()
+        {
+            layoutRequested = false;
+            if (shownFragment != null) shownFragment.FragmentManager?.DetachNow(shownFragment);
+            shownFragment = null;
+            RemoveAllViews();
+            if (adapter == null || adapter.Count == 0) return;
+            if (adapter is AndroidX.Fragment.App.FragmentPagerAdapter fragments)
+            {
+                shownFragment = fragments.GetItem(currentItem);
+                (Context as AndroidX.Fragment.App.FragmentActivity)?.SupportFragmentManager.AttachInflated(shownFragment, this);
+                return;
+            }
+            // A plain adapter puts the page into the pager itself.
+            adapter.GetType().GetMethod("InstantiateItem", new[] { typeof(ViewGroup), typeof(int) })?.Invoke(adapter, new object[] { this, currentItem });
+        }
 
         public partial interface IOnPageChangeListener : Android.Runtime.IJavaObject
         {

@@ -41,6 +41,9 @@ namespace Android.App
         void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter);
         void UnregisterReceiver(BroadcastReceiver receiver);
         void Post(Action action);
+        bool IsMainThread { get; }
+        void ShowDialog(object dialog);
+        void DismissDialog(object dialog);
         View Inflate(Context context, int resource, ViewGroup root, bool attachToRoot);
         void InflateMenu(Context context, int menuRes, IMenu menu);
         void ShowToast(Toast toast);
@@ -60,6 +63,9 @@ namespace Android.App
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { }
         public void UnregisterReceiver(BroadcastReceiver receiver) { }
         public void Post(Action action) => action();
+        public bool IsMainThread => true;
+        public void ShowDialog(object dialog) { }
+        public void DismissDialog(object dialog) { }
         public View Inflate(Context context, int resource, ViewGroup root, bool attachToRoot) => root != null && attachToRoot ? root : new FrameLayout(context);
         public void InflateMenu(Context context, int menuRes, IMenu menu) { }
         public void ShowToast(Toast toast) { }
@@ -89,8 +95,11 @@ namespace Android.App
             }
         }
 
+        /// <summary>The label of the [Activity] attribute, set before OnCreate.</summary>
+        internal void SetTitleQuietly(string value) => title = value;
+
         public ScreenOrientation RequestedOrientation { get; set; } = ScreenOrientation.Unspecified;
-        internal bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; private set; }
 
         /// <summary>The layout resource given to SetContentView, and the view it became.</summary>
         internal int ContentLayoutId { get; private set; }
@@ -112,7 +121,12 @@ namespace Android.App
 
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
 
-        public void RunOnUiThread(Action action) => Application.Platform.Post(action);
+        /// <summary>Runs the action now when on the UI thread, else queues it there.</summary>
+        public void RunOnUiThread(Action action)
+        {
+            if (Application.Platform.IsMainThread) action();
+            else Application.Platform.Post(action);
+        }
 
         public virtual void Finish()
         {
@@ -121,14 +135,140 @@ namespace Android.App
             Application.Platform.Finish(this);
         }
 
+        internal void MarkFinishing() => IsFinishing = true;
+
         public virtual void StartActivityForResult(Intent intent, int requestCode)
         {
             Application.Platform.StartActivityForResult(this, intent, requestCode);
         }
 
+        /// <summary>The result the activity that started this one for a result receives when this one finishes.</summary>
+        internal Result ResultCode { get; private set; } = Result.Canceled;
+        internal Intent ResultData { get; private set; }
+
+        public void SetResult(Result resultCode) => SetResult(resultCode, null);
+
+        public void SetResult(Result resultCode, Intent data)
+        {
+            ResultCode = resultCode;
+            ResultData = data;
+        }
+
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
-        public virtual void InvalidateOptionsMenu() { }
+        /// <summary>The options menu is made again on the next pass of the looper.</summary>
+        public virtual void InvalidateOptionsMenu()
+        {
+            if (menuInvalidated) return;
+            menuInvalidated = true;
+            Application.Platform.Post(() =>
+            {
+                menuInvalidated = false;
+                if (State >= LifeState.Created && State < LifeState.Destroyed) PerformCreateOptionsMenu();
+            });
+        }
+
+        bool menuInvalidated;
+
+        #region Lifecycle, as the platform runs it
+
+        internal enum LifeState { Initialized, Created, Started, Resumed, Destroyed }
+
+        internal LifeState State { get; private set; }
+        bool stopped;
+
+        /// <summary>The options menu as last made by OnCreateOptionsMenu / OnPrepareOptionsMenu; null when not shown.</summary>
+        internal Menu OptionsMenu { get; private set; }
+
+        internal void SetOptionsMenu(Menu menu) => OptionsMenu = menu;
+
+        internal void PerformCreate(Bundle savedInstanceState)
+        {
+            OnCreate(savedInstanceState);
+            State = LifeState.Created;
+        }
+
+        internal void PerformPostCreate(Bundle savedInstanceState)
+        {
+            OnPostCreate(savedInstanceState);
+            OnTitleChanged(new Java.Lang.String(title ?? ""), default(Android.Graphics.Color));
+        }
+
+        internal void PerformStart()
+        {
+            if (State != LifeState.Created) return;
+            if (stopped) OnRestart();
+            stopped = false;
+            OnStart();
+            State = LifeState.Started;
+            DispatchState();
+        }
+
+        internal void PerformResume()
+        {
+            if (State != LifeState.Started) return;
+            OnResume();
+            State = LifeState.Resumed;
+            DispatchState();
+            PerformCreateOptionsMenu();
+        }
+
+        internal void PerformPause()
+        {
+            if (State != LifeState.Resumed) return;
+            State = LifeState.Started;
+            DispatchState();
+            OnPause();
+        }
+
+        internal void PerformStop()
+        {
+            if (State != LifeState.Started) return;
+            State = LifeState.Created;
+            stopped = true;
+            DispatchState();
+            OnStop();
+        }
+
+        internal void PerformDestroy()
+        {
+            if (State == LifeState.Destroyed) return;
+            State = LifeState.Destroyed;
+            DispatchState();
+            OnDestroy();
+        }
+
+        internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+
+        /// <summary>Brings the parts the activity hosts (fragments) to its state.</summary>
+        internal virtual void DispatchState() { }
+
+        internal virtual void PerformCreateOptionsMenu()
+        {
+            var menu = new Menu();
+            SetOptionsMenu(OnCreateOptionsMenu(menu) && OnPrepareOptionsMenu(menu) ? menu : null);
+        }
+
+        /// <summary>A menu item chosen: the activity, then what it hosts; an unhandled Up finishes an activity with a parent.</summary>
+        internal virtual bool PerformOptionsItemSelected(IMenuItem item)
+        {
+            if (OnOptionsItemSelected(item)) return true;
+            if (item.ItemId == Android.Resource.Id.Home && System.Reflection.CustomAttributeExtensions.GetCustomAttribute<ActivityAttribute>(GetType())?.ParentActivity != null)
+            {
+                Finish();
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>The back key: OnKeyDown first; when it does not take the key, OnBackPressed.</summary>
+        internal void PerformBack()
+        {
+            if (OnKeyDown(Keycode.Back, new KeyEvent())) return;
+            OnBackPressed();
+        }
+
+        #endregion
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnPostCreate(Bundle savedInstanceState) { }
@@ -137,6 +277,8 @@ namespace Android.App
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
         protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
         protected virtual void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color) { }
 
         public virtual void OnBackPressed() => Finish();
@@ -149,6 +291,13 @@ namespace Android.App
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
     }
 
+    public enum Result
+    {
+        Canceled = 0,
+        Ok = -1,
+        FirstUser = 1,
+    }
+
     public partial class Dialog : Java.Lang.Object, IDialogInterface
     {
         public Dialog(Context context) { Context = context; }
@@ -156,8 +305,17 @@ namespace Android.App
         internal Context Context { get; }
         internal bool IsShowing { get; private set; }
 
-        public virtual void Show() { IsShowing = true; }
-        internal void Dismiss() { IsShowing = false; }
+        public virtual void Show()
+        {
+            IsShowing = true;
+            Application.Platform.ShowDialog(this);
+        }
+
+        public void Dismiss()
+        {
+            IsShowing = false;
+            Application.Platform.DismissDialog(this);
+        }
     }
 
     /// <summary>A dialog of a title, a message or a view, and up to three buttons.</summary>

@@ -15,7 +15,15 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         public const string LayoutInflaterService = "layout_inflater";
 
-        readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
+        /// <summary>The device's system services, one each for the whole device; a layout inflater belongs to its context.</summary>
+        static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
+        Android.Views.LayoutInflater inflater;
+
+        /// <summary>A new device starts with new services (no alarms set...).</summary>
+        internal static void ResetSystemServices()
+        {
+            lock (systemServices) systemServices.Clear();
+        }
 
         public virtual Context ApplicationContext => Android.App.Application.Context;
         public virtual string PackageName => "com.evvedor.eBinder";
@@ -35,15 +43,22 @@ namespace Android.Content
 
         public virtual Java.Lang.Object GetSystemService(string name)
         {
-            lock (services)
+            if (name == LayoutInflaterService) return inflater ??= new Android.Views.LayoutInflater(this);
+            lock (systemServices)
             {
-                if (!services.TryGetValue(name, out var service))
+                if (!systemServices.TryGetValue(name, out var service))
                 {
                     service = CreateSystemService(name);
-                    if (service != null) services[name] = service;
+                    if (service != null) systemServices[name] = service;
                 }
                 return service;
             }
+        }
+
+        /// <summary>A system service already made, without making it.</summary>
+        internal static Java.Lang.Object RunningSystemService(string name)
+        {
+            lock (systemServices) return systemServices.TryGetValue(name, out var service) ? service : null;
         }
 
         Java.Lang.Object CreateSystemService(string name)
@@ -53,12 +68,11 @@ namespace Android.Content
                 case AlarmService: return new Android.App.AlarmManager();
                 case ConnectivityService: return new Android.Net.ConnectivityManager();
                 case InputMethodService: return new Android.Views.InputMethods.InputMethodManager();
-                case LayoutInflaterService: return new Android.Views.LayoutInflater(this);
                 default: return null;
             }
         }
 
-        internal string GetString(int resId) => Resources.GetString(resId);
+        public string GetString(int resId) => Resources.GetString(resId);
 
         /// <summary>Starts the activity the intent names (the host runs it).</summary>
         public virtual void StartActivity(Intent intent)
@@ -199,6 +213,19 @@ namespace Android.Content
     public partial interface ISharedPreferences : Android.Runtime.IJavaObject
     {
         string GetString(string key, string defValue);
+        int GetInt(string key, int defValue);
+        bool GetBoolean(string key, bool defValue);
+        ISharedPreferencesEditor Edit();
+    }
+
+    /// <summary>Changes to preferences, written together on Commit.</summary>
+    public partial interface ISharedPreferencesEditor : Android.Runtime.IJavaObject
+    {
+        ISharedPreferencesEditor PutString(string key, string value);
+        ISharedPreferencesEditor PutInt(string key, int value);
+        ISharedPreferencesEditor PutBoolean(string key, bool value);
+        ISharedPreferencesEditor Remove(string key);
+        bool Commit();
     }
 
     public partial interface IServiceConnection : Android.Runtime.IJavaObject

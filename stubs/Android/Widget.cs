@@ -291,6 +291,8 @@ namespace Android.Widget
 
         protected abstract IAdapter RawAdapter { get; }
 
+        internal int ItemCount => RawAdapter?.Count ?? 0;
+
         public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
 
         public virtual void SetSelection(int position) => Select(position, true);
@@ -303,14 +305,26 @@ namespace Android.Widget
             return true;
         }
 
-        /// <summary>Selects a row; ItemSelected is raised when <paramref name="notify"/> and the row changed.</summary>
+        int notifiedPosition = -1;
+
+        /// <summary>Selects a row; ItemSelected is raised when <paramref name="notify"/> and the row differs from the one last told.</summary>
         protected void Select(int position, bool notify)
         {
             if (RawAdapter == null || position < 0 || position >= RawAdapter.Count) return;
-            bool changed = position != SelectedItemPosition;
             SelectedItemPosition = position;
             SelectedView = RawAdapter.GetView(position, null, this);
-            if (changed && notify) ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, SelectedView, position, RawAdapter.GetItemId(position)));
+            if (notify) NotifySelection();
+        }
+
+        /// <summary>The host's `select`: the user picks row <paramref name="position"/>.</summary>
+        internal void PerformSelect(int position) => Select(position, true);
+
+        /// <summary>Tells the ItemSelected handlers of the selected row, once per change (as the layout pass does on Android).</summary>
+        internal void NotifySelection()
+        {
+            if (RawAdapter == null || SelectedItemPosition < 0 || SelectedItemPosition >= RawAdapter.Count || SelectedItemPosition == notifiedPosition) return;
+            notifiedPosition = SelectedItemPosition;
+            ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, SelectedView, SelectedItemPosition, RawAdapter.GetItemId(SelectedItemPosition)));
         }
 
         public partial class ItemClickEventArgs : EventArgs
@@ -356,22 +370,76 @@ namespace Android.Widget
         protected AbsListView(Context context) : base(context) { }
     }
 
-    /// <summary>A vertical list: its adapter, header views and checked item.</summary>
+    /// <summary>
+    /// A vertical list: its adapter, header views and checked item. After the adapter is set or its data
+    /// changes, the next pass of the looper makes the rows: the header views, then GetView for each item.
+    /// </summary>
     public partial class ListView : AbsListView
     {
         readonly List<View> headerViews = new List<View>();
+        IListAdapter adapter;
+        bool layoutRequested;
 
         public ListView(Context context) : base(context) { }
 
-        public IListAdapter Adapter { get; set; }
+        public IListAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                if (adapter is BaseAdapter old) old.DataSetChanged -= OnDataSetChanged;
+                adapter = value;
+                if (value is BaseAdapter added) added.DataSetChanged += OnDataSetChanged;
+                RequestLayout();
+            }
+        }
+
         protected override IAdapter RawAdapter => Adapter;
 
         internal IReadOnlyList<View> HeaderViews => headerViews;
         public int DividerHeight { get; set; }
         public int CheckedItemPosition { get; private set; } = -1;
 
-        public void AddHeaderView(View v) => headerViews.Add(v);
-        public bool RemoveHeaderView(View v) => headerViews.Remove(v);
+        public void AddHeaderView(View v)
+        {
+            headerViews.Add(v);
+            RequestLayout();
+        }
+
+        public bool RemoveHeaderView(View v)
+        {
+            RequestLayout();
+            return headerViews.Remove(v);
+        }
+
+        void OnDataSetChanged(object sender, EventArgs e) => RequestLayout();
+
+        void RequestLayout()
+        {
+            if (layoutRequested) return;
+            layoutRequested = true;
+            Android.App.Application.Platform.Post(LayoutRows);
+        }
+
+        /// <summary>The rows: header views first; positions count them, as on Android.</summary>
+        void LayoutRows()
+        {
+            layoutRequested = false;
+            RemoveAllViews();
+            foreach (var header in headerViews) AddView(header);
+            if (adapter == null) return;
+            int count = adapter.Count;
+            for (int i = 0; i < count; i++) AddView(adapter.GetView(i, null, this));
+        }
+
+        /// <summary>A tap on row <paramref name="position"/> (headers included).</summary>
+        internal bool PerformRowClick(int position)
+        {
+            if (position < 0 || position >= Children.Count) return false;
+            int item = position - headerViews.Count;
+            long id = adapter != null && item >= 0 && item < adapter.Count ? adapter.GetItemId(item) : -1;
+            return PerformItemClick(Children[position], position, id);
+        }
 
         public void SetItemChecked(int position, bool value)
         {
@@ -393,7 +461,11 @@ namespace Android.Widget
             set
             {
                 adapter = value;
-                if (value != null && value.Count > 0) Select(0, false);
+                if (value != null && value.Count > 0)
+                {
+                    Select(0, false);
+                    Android.App.Application.Platform.Post(NotifySelection);
+                }
             }
         }
 

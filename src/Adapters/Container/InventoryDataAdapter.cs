@@ -11,7 +11,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
 {
     public class InventoryDataAdapter : RecyclerView.Adapter
     {
-        public IList<Models.Containers.InventoryDataRecord> InventoryData { get; set; }
+        public IList<EvveDor.Mobile.Models.Containers.InventoryDataRecord> InventoryData { get; set; }
         private BaseActivity MyContext { get; set; }
         
         public EventHandler<int> OnItemClickEvent { get; set; }
@@ -21,9 +21,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
         public override int ItemCount => InventoryData.Count;
 
 
-        private Models.Containers.Container Container { get; set; }
+        private EvveDor.Mobile.Models.Containers.Container Container { get; set; }
 
-        public InventoryDataAdapter(BaseActivity context, IList<Models.Containers.InventoryDataRecord> inventoryData, Models.Containers.Container container)
+        public InventoryDataAdapter(BaseActivity context, IList<EvveDor.Mobile.Models.Containers.InventoryDataRecord> inventoryData, EvveDor.Mobile.Models.Containers.Container container)
         {
             MyContext = context;
             this.InventoryData = inventoryData;

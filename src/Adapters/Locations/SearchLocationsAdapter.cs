@@ -8,12 +8,9 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Models.Location;
-using EvveDor.Mobile.Models.User;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Filters;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
-using EvveDor.Mobile.SydneyAndroid.Default;
-using EvveDor.Mobile.SydneyAndroid.ViewHolder.Locations;
 using Exception = System.Exception;
 using String = Java.Lang.String;
 
@@ -65,12 +62,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             return SearchResult.results.Count;
         }
 
-        public List<Models.Locations> GetSelected()
+        public List<EvveDor.Mobile.Models.Locations> GetSelected()
         {
             return SearchResult.results.ToList().FindAll(x => x.selected);
         }
 
-        public List<Models.Locations> GetDeselected()
+        public List<EvveDor.Mobile.Models.Locations> GetDeselected()
         {
             return SearchResult.results.ToList().FindAll(x => !x.selected);
         }
@@ -87,7 +84,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             NotifyDataSetChanged();
         }
 
-        public void OnCheckBoxChecked(bool isChecked, Models.Locations location)
+        public void OnCheckBoxChecked(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             location.selected = isChecked;
             Owner.AddDocumentHelper.AddRemoveLocationId(isChecked, location.id);
@@ -99,7 +96,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             NotifyDataSetChanged();
         }
 
-        public void OnRadioChecked(bool isChecked, Models.Locations location)
+        public void OnRadioChecked(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             //Set all other Locations to deselected
             var selectedItem = SearchResult.results.Where(x => x.selected).SingleOrDefault();
@@ -115,7 +112,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             Owner.UpdateSelectedCount(count);
         }
 
-        private string GetAncestorName(Models.Locations item)
+        private string GetAncestorName(EvveDor.Mobile.Models.Locations item)
         {
             if (!string.IsNullOrEmpty(item.location_ancestors))
             {

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using Java.Lang;
 using EvveDor.Mobile.SydneyAndroid.Activities.PhysicalStates;
-using EvveDor.Mobile.SydneyAndroid.Default;
 using String = Java.Lang.String;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.PhysicalStates

@@ -8,11 +8,10 @@ using AndroidX.RecyclerView.Widget;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Models.Scan;
-using EvveDor.Mobile.SydneyAndroid.Activities.Deployment;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
-using EvveDor.Mobile.SydneyAndroid.Default;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan;
+using ScanCellType = EvveDor.Mobile.Models.Scan.ScanResult.ScanCellType;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
 {
@@ -46,7 +45,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
         //Bind the ScanHistories.
         private void BindScanHistory(RecyclerView.ViewHolder holder, ScanResult scanResult)
         {
-            if (scanResult.CellType == CellType.Container)
+            if (scanResult.CellType == ScanCellType.Container)
             {
                 var containerHolder = holder as ViewHolder.Scan.ContainerScanViewHolder;
                 containerHolder.Barcode.Text = scanResult.Barcode;
@@ -109,7 +108,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
                 {
                     //Get the card type at this position
                     var x = Rows[grouping].ElementAtOrDefault(position - 1);
-                    if (x.CellType == CellType.Container)//For P2 Container Row
+                    if (x.CellType == ScanCellType.Container)//For P2 Container Row
                         return Container_Item;
                     return Product_Item;
                 }

@@ -25,7 +25,6 @@ using EvveDor.Mobile.Permissions.Indexing;
 using EvveDor.Mobile.Permissions.EvveDorSearch;
 using EvveDor.Mobile.Repositories;
 using EvveDor.Mobile.Resources;
-using EvveDor.Mobile.Services;
 using EvveDor.Mobile.SydneyAndroid;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
@@ -79,11 +78,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
         private Task task;
         private MobileBarcodeScanner scanner;
 
-        public void MakePermissionRequest(bool openPdf, StoragePermissionRequest requestCaller, List<string> permissionsToRequest)
+        public void MakePermissionRequest(bool isOpenRequest, StoragePermissionRequest fileDownloadCaller, List<string> requestedPermissions)
         {
-            openPDF = openPdf;
-            PermissionRequestCaller = requestCaller;
-            waitingForPermission = PlatformChecks.RequestPermissions(this, permissionsToRequest.ToArray(), 101);
+            openPDF = isOpenRequest;
+            PermissionRequestCaller = fileDownloadCaller;
+            waitingForPermission = PlatformChecks.RequestPermissions(this, requestedPermissions.ToArray(), 101);
         }
 
         public override bool DispatchTouchEvent(MotionEvent ev)
@@ -220,7 +219,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
             }
         }
 
-        protected override void OnTitleChanged(Java.Lang.ICharSequence title, Color color)
+        protected override void OnTitleChanged(Java.Lang.ICharSequence title, Android.Graphics.Color color)
         {
             SupportActionBar.Title = title.ToString();
         }
@@ -338,7 +337,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
 
                 if (CurrentUser == null)
                 {
-                    CurrentUser = new User();
+                    CurrentUser = new EvveDor.Mobile.Models.Users.User();
                 }
 
                 UserPermissions.CurrentUser = CurrentUser;
@@ -347,7 +346,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
 
                 EbinderData = new List<Document>();
 
-                UserCustomGroups = new List<Groups>();
+                UserCustomGroups = new List<EvveDor.Mobile.Models.Groups>();
 
                 UserLocations = new List<EvveDor.Mobile.Models.Locations>();
 
@@ -477,7 +476,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
         {
             task = Task.Factory.StartNew(() =>
             {
-                AutoUpdate = new AutoUpdate(this);
+                AutoUpdate = new Helpers.AutoUpdate(this);
                 AutoUpdate.DoAutoUpdate(null);
             }, TaskCreationOptions.LongRunning);
         }
@@ -584,7 +583,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
             {
                 if (bundle == null)
                 {
-                    int currentPage = (CurrentUser.DefaultHomePage == EvveDor.Mobile.Settings.Settings.Tab.SelteVelSearch ? 1 : 0);
+                    int currentPage = (CurrentUser.DefaultHomePage == EvveDor.Mobile.Settings.Settings.Tab.SelteVelSearch ? System.Math.Max(0, NavDrawerMenu.FindIndex(m => m.Title == EvveDor.Mobile.Resources.NavDrawerMenu.Titles[1])) : 0);
                     LoadFragment(currentPage);
                 }
 

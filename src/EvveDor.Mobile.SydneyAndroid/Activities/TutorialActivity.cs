@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
-using EvveDor.Mobile.SydneyAndroid.Fragments.Tutorial;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Listeners;
 using Color = EvveDor.Mobile.Resources.Color;

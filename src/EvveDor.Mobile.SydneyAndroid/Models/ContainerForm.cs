@@ -1,7 +1,7 @@
 using Android.App;
 using Android.Widget;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
-using EvveDor.Mobile.Managers.Containers.Container;
+using static EvveDor.Mobile.Managers.Containers.Container;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Inventory.Container;
 using EvveDor.Mobile.SydneyAndroid.Helpers;

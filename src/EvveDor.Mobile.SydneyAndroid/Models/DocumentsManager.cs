@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 
 namespace EvveDor.Mobile.SydneyAndroid.Models
 {
-    public class DocumentsManager : IDocuments
+    public class DocumentsManager
 	{
 		private ImageButton CloudDownload { get; set; }
 		private Document Document { get; set; }
@@ -32,7 +32,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			EbinderCardsFragment = ebinderCardsFragment;
 		}
 
-		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment)
+		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment = null)
 		{
 			CloudDownload = cloudDownload;
 			SavingProgress = savingProgress;

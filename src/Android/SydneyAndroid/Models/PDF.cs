@@ -23,13 +23,12 @@ using EvveDor.Mobile.SydneyAndroid.Listeners;
 using Environment = Android.OS.Environment;
 using MimeTypeMap = Android.Webkit.MimeTypeMap;
 using Path = System.IO.Path;
-using PERMISSIONCONSTANTS = EvveDor.Mobile.SydneyAndroid.Constants.Permissions.Constants;
 
 #endregion
 
 namespace EvveDor.Mobile.SydneyAndroid.Models
 {
-    public class PDF : IPDF
+    public class PDF
     {
         #region properties
 
@@ -226,7 +225,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
                 var mimeType = GetFileMimeType(path);
                 var baseFilesPath = "file://" + MyContext.EbinderFilesPath;
                 var filename = LibraryId.ToLower().Contains(".pdf") ? LibraryId : LibraryId + ".pdf";
-                var uri = Android.Net.Uri.Parse(Path.Combine(baseFilesPath, filename));
+                var uri = Android.Net.Uri.Parse(string.IsNullOrEmpty(path) ? Path.Combine(baseFilesPath, filename) : "file://" + path);
 
                 if (uri != null)
                 {

@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using EvveDor.Mobile.Models;
-using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Inventory.Container;
 using EvveDor.Mobile.SydneyAndroid.Fragments;
 using System;
 using System.Collections.Generic;
@@ -14,13 +13,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
     public class GroupsModalAdapter : BaseAdapter<string>
     {
         public EbinderFilterAdapter EbinderFilterAdaptor { get; set; }
-        ICollection<Models.Groups> Groups { get; set; }
+        ICollection<EvveDor.Mobile.Models.Groups> Groups { get; set; }
         EbinderCardsFragment Owner { get; set; }
         int SelectedGroupID { get; set; }
         int SelectedRadioPosition { get; set; }
         RadioButton SelectedRadioButton { get; set; }
 
-        public GroupsModalAdapter(EbinderCardsFragment owner, ICollection<Models.Groups> groups, int selectedGroupId, EbinderFilterAdapter adapter)
+        public GroupsModalAdapter(EbinderCardsFragment owner, ICollection<EvveDor.Mobile.Models.Groups> groups, int selectedGroupId, EbinderFilterAdapter adapter)
         {
             Owner = owner;
             Groups = groups;

@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Views;
-using EvveDor.Mobile.Models.Role;
+using static EvveDor.Mobile.Models.Role;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Permissions.Indexing;
 using EvveDor.Mobile.Permissions;
@@ -59,7 +59,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
             activeImage.SetImageResource(activeImageResource);
 
             var _has_container = DocumentLocations.ElementAt(position).has_container;
-            if (Owner.CurrentUser.UserRole.type == RoleType.Viewer && new Container(UserPermissions.CurrentUser.UserRole.permissions).Access == false)
+            if (Owner.CurrentUser.UserRole.type == RoleType.Viewer && new EvveDor.Mobile.Permissions.Indexing.Container(UserPermissions.CurrentUser.UserRole.permissions).Access == false)
             {
                 _has_container = false;
             }
@@ -108,8 +108,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                     }
                 }
 
-                var container = new Container(UserPermissions.CurrentUser.UserRole.permissions);
-                new PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
+                var container = new EvveDor.Mobile.Permissions.Indexing.Container(UserPermissions.CurrentUser.UserRole.permissions);
+                new EvveDor.Mobile.Permissions.Indexing.PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
 
                 if (container.Access)
                 {

@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Models;
-using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Inventory;
 using EvveDor.Mobile.SydneyAndroid.Fragments;
 using System;
 using System.Collections.Generic;
@@ -19,9 +18,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
         int SelectedLocationID { get; set; }
         int SelectedRadioPosition { get; set; }
         RadioButton SelectedRadioButton { get; set; }
-        ICollection<Locations> UserLocations { get; set; }
+        ICollection<EvveDor.Mobile.Models.Locations> UserLocations { get; set; }
 
-        public LocationsModalAdapter(EbinderCardsFragment owner, ICollection<Locations> locations, int selectedLocationID, EbinderFilterAdapter ebinderFilterAdaptor)
+        public LocationsModalAdapter(EbinderCardsFragment owner, ICollection<EvveDor.Mobile.Models.Locations> locations, int selectedLocationID, EbinderFilterAdapter ebinderFilterAdaptor)
         {
             Owner = owner;
             SelectedLocationID = selectedLocationID;

@@ -20,7 +20,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
 {
     public class ChangePhotoDialogFragment : BottomSheetDialogFragment
     {
-        public Models.Containers.Container Container { get; set; }
+        public EvveDor.Mobile.Models.Containers.Container Container { get; set; }
         public bool takePicture = true;
         private Caller DialogCaller { get; set; }
         private BaseActivity MyContext { get; set; }
@@ -32,7 +32,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
 
         }
 
-        public ChangePhotoDialogFragment(BaseActivity context, Caller dialogCaller, Models.Containers.Container container, bool showDelete)
+        public ChangePhotoDialogFragment(BaseActivity context, Caller dialogCaller, EvveDor.Mobile.Models.Containers.Container container, bool showDelete)
         {
             MyContext = context;
             DialogCaller = dialogCaller;
@@ -40,7 +40,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             ShowDelete = showDelete;
         }
 
-        public ChangePhotoDialogFragment(BaseActivity context, Caller dialogCaller, Models.Containers.Container container, MediaFile file, bool showDelete)
+        public ChangePhotoDialogFragment(BaseActivity context, Caller dialogCaller, EvveDor.Mobile.Models.Containers.Container container, MediaFile file, bool showDelete)
         {
             MyContext = context;
             DialogCaller = dialogCaller;
@@ -118,13 +118,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             return v;
         }
         
-        public static BottomSheetDialogFragment NewInstance(BaseActivity context, Caller caller, Models.Containers.Container container, bool showDelete)
+        public static ChangePhotoDialogFragment NewInstance(BaseActivity context, Caller caller, EvveDor.Mobile.Models.Containers.Container container, bool showDelete)
         {
             var fragment = new ChangePhotoDialogFragment(context, caller, container, showDelete);
 
             return fragment;
         }
-        public static BottomSheetDialogFragment NewInstance(BaseActivity context, Caller caller, Models.Containers.Container container, MediaFile selectedImageFile, bool showDelete)
+        public static ChangePhotoDialogFragment NewInstance(BaseActivity context, Caller caller, EvveDor.Mobile.Models.Containers.Container container, MediaFile selectedImageFile, bool showDelete)
         {
             var fragment = new ChangePhotoDialogFragment(context, caller, container, selectedImageFile, showDelete);
 
@@ -242,7 +242,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
                     }
                     break;
                 case Caller.ContainerManagement:
-                    var fragment = MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.frame_layout_container_management);
+                    var fragment = MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.content_frame);
                     if(fragment != null && fragment is ContainerManagementFragment)
                     {
                         ContainerManagementFragment.RequireRefresh = true;

@@ -4,16 +4,12 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
-using EvveDor.Mobile.Interfaces.Ebinder;
 using EvveDor.Mobile.Models;
-using EvveDor.Mobile.Permissions.Ebinder.Summary.Labels.GhsContainer;
-using EvveDor.Mobile.Resources.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels.GhsContainer;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.WebServices;
 using Newtonsoft.Json;
-using Resources = EvveDor.Mobile.Resources.Resources;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 
 namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels

@@ -27,7 +27,6 @@ using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
-using EvveDor.Mobile.SydneyAndroid.Activities.SdsManagement;
 using EvveDor.Mobile.SydneyAndroid.Models;
 using Xamarin.Essentials;
 using ZXing;
@@ -275,7 +274,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
                 if (ScanningOption.ContainerFormat.Contains(result.BarcodeFormat))
                 {
                     var Permission = new EvveDor.Mobile.Permissions.Indexing.Container(UserPermissions.CurrentUser.UserRole.permissions);
-                    var ProParmission = new PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
+                    var ProParmission = new EvveDor.Mobile.Permissions.Indexing.PhysicalProperties(UserPermissions.CurrentUser.UserRole.permissions, UserPermissions.CurrentUser.UserRole.settings);
 
                     if (Permission.Access)
                     {

@@ -4,9 +4,6 @@ using Android.OS;
 using AndroidX.Fragment.App;
 using Android.Widget;
 using Autofac;
-using EvveDor.Mobile.Activities;
-using EvveDor.Mobile.BankDependency;
-using EvveDor.Mobile.Model;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Resources;
 using EvveDor.Mobile.SydneyAndroid.Activities;
@@ -36,7 +33,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
         {
             switch (buttonView.Id)
             {
-                case Resource.Id.switchWiFiOnly:
+                case Resource.Id.DownloadOnWifi:
                     try
                     {
                         if (buttonView.Pressed)
@@ -49,7 +46,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                         Android.Widget.Toast.MakeText(MyContext, "Something went wrong. Please try again.", ToastLength.Short).Show();
                     }
                     break;
-                case Resource.Id.switchNotification:
+                case Resource.Id.notificationSwitch:
                     try
                     {
                         if (buttonView.Pressed)

@@ -1,5 +1,4 @@
 using AndroidX.RecyclerView.Widget;
-using EvveDor.Mobile.Model;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Helpers;

@@ -1,9 +1,7 @@
 using EvveDor.Mobile.Interfaces;
 using EvveDor.Mobile.Interfaces.Containers;
 using EvveDor.Mobile.Interfaces.Documents;
-using EvveDor.Mobile.Managers.Containers.Inventory;
 using EvveDor.Mobile.Managers.Databases.Scan;
-using EvveDor.Mobile.Managers.Documents.SDS;
 using EvveDor.Mobile.Models.Containers;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.Scan;
@@ -21,8 +19,6 @@ using EvveDor.Mobile.Helpers;
 using DocumentManager = EvveDor.Mobile.Managers.Documents.Document;
 using ContainerManager = EvveDor.Mobile.Managers.Containers.Container;
 
-using static Android.OS.Build;
-using EvveDor.Mobile.Managers.Containers.Locations;
 
 
 namespace EvveDor.Mobile.Factories

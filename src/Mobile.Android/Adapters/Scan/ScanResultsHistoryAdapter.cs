@@ -6,12 +6,13 @@ using System.Threading.Tasks;
 using AndroidX.RecyclerView.Widget;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan;
+using EvveDor.Mobile.Helpers;
 using EvveDor.Mobile.Models.Scan;
 using Android.Views;
-using EvveDor.Mobile.SydneyAndroid.Utils;
 using Android.Widget;
 using ZXing;
 using RecyclerView = AndroidX.RecyclerView.Widget.RecyclerView;
+using ScanCellType = EvveDor.Mobile.Models.Scan.ScanResult.ScanCellType;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
 {
@@ -53,19 +54,19 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
 
         private void BindScanHistory(RecyclerView.ViewHolder holder, ScanResult scanResult, int section)
         {
-            if (scanResult.CellType == ScanResult.ScanCellType.Container)
+            if (scanResult.CellType == ScanCellType.Container)
             {
                 ContainerScanViewHolder = holder as ContainerScanViewHolder;
 
                 ContainerScanViewHolder.Barcode.Text = scanResult.Barcode;
-                ContainerScanViewHolder.Barcode.SetTag(2131558786, scanResult.ID);
+                ContainerScanViewHolder.Barcode.SetTag(Resource.Id.ContainerScanHistoryBarcode, scanResult.ID);
                 ContainerScanViewHolder.Count.Text = scanResult.Count.ToString();
                 ContainerScanViewHolder.Name.Text = scanResult.Name;
 
                 ContainerScanViewHolder.Location.Text = scanResult.Location;
 
                 ContainerScanViewHolder.Status.Text = scanResult.Status;
-                ContainerScanViewHolder.Status.SetTag(2131558752, scanResult.DocumentId);
+                ContainerScanViewHolder.Status.SetTag(Resource.Id.ContainerScanHistoryStatus, scanResult.DocumentId);
 
                 ContainerScanViewHolder.ItemChkbox.SetOnCheckedChangeListener(null);
                 ContainerScanViewHolder.ItemChkbox.SetTag(2131558760, scanResult.ID);
@@ -78,7 +79,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 ProductScanViewHolder = holder as ProductScanViewHolder;
                 ProductScanViewHolder.Name.Text = scanResult.Name;
-                ProductScanViewHolder.Name.SetTag(2131558874, scanResult.ID);
+                ProductScanViewHolder.Name.SetTag(Resource.Id.ProductScanHistoryName, scanResult.ID);
                 ProductScanViewHolder.Manufacturer.Text = scanResult.Manufacturer;
                 ProductScanViewHolder.RevisionDate.Text = scanResult.RevisionDate.HasValue ? scanResult.RevisionDate.Value.ToShortDateString() : "";
                 ProductScanViewHolder.UPCCode.Text = scanResult.UPCCode;
@@ -133,7 +134,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
                 {
                     //array index start at zero - account for header by -1
                     var carditemtype = Rows[rowKey].ElementAtOrDefault(position-1);
-                    if (carditemtype.CellType == ScanResult.ScanCellType.Container)
+                    if (carditemtype.CellType == ScanCellType.Container)
                     {
                         return Container_Item;
                     }
@@ -248,7 +249,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 var selist = scanRes.Where(x => x.ID == containerId);
                 var changesItem = selist.FirstOrDefault();
-                if (changesItem != null && changesItem.CellType == ScanResult.ScanCellType.Container)
+                if (changesItem != null && changesItem.CellType == ScanCellType.Container)
                 {
                     changesItem.Selected = !changesItem.Selected;
                     UpdateSectionSelectAll(sectionId);
@@ -330,11 +331,16 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
                         {
                             var bc = MyContext.Barcodes.ElementAt(0);
                             await App.BarcodeManager.ProcessSingleScan(bc.Key, bc.Value);
+                            result = ScanningOption.ContainerFormat.Contains(bc.Value)
+                                ? EvveDor.Mobile.Managers.Containers.Container.Containers
+                                : EvveDor.Mobile.Managers.Documents.Document.Documents;
+                            result = result ?? new List<ScanResult>();
                         }
                         break;
                 }
 
 
+                ScanResult = result;
                 SetRowSection(result);
 
                 MyContext.CancelSelection();
@@ -394,7 +400,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 var containers = (from x in Rows
                     from x2 in x.Value
-                    where x2.CellType == ScanResult.ScanCellType.Container
+                    where x2.CellType == ScanCellType.Container
                     select x2).ToList();
 
                 containers.ForEach(x => x.Selected = selected);
@@ -406,7 +412,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             if (Rows != null && Rows.Count > 0)
             {
                 var containers = (from x in Rows[Keys[section]]
-                    where x.CellType == ScanResult.ScanCellType.Container
+                    where x.CellType == ScanCellType.Container
                     select x).ToList();
 
                 containers.ForEach(x => x.Selected = selected);
@@ -419,7 +425,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 return (from x in Rows
                         from x2 in x.Value
-                        where x2.CellType == ScanResult.ScanCellType.Container
+                        where x2.CellType == ScanCellType.Container
                         select x2).ToList().Count;
             }
             else
@@ -431,7 +437,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             if (Rows != null && Rows.Count > 0)
             {
                 return (from x in Rows[Keys[section]]
-                        where x.CellType == ScanResult.ScanCellType.Container
+                        where x.CellType == ScanCellType.Container
                         select x).ToList().Count;
             }
             else
@@ -444,7 +450,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 return (from x in Rows
                         from x2 in x.Value
-                        where x2.CellType == ScanResult.ScanCellType.Container
+                        where x2.CellType == ScanCellType.Container
                         select x2).ToList().FindAll(x => x.Selected);
             }
             else
@@ -456,7 +462,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             if (Rows != null && Rows.Count > 0)
             {
                 return (from x in Rows[Keys[section]]
-                        where x.CellType == ScanResult.ScanCellType.Container
+                        where x.CellType == ScanCellType.Container
                         select x).ToList().FindAll(x => x.Selected);
             }
             else
@@ -469,7 +475,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             {
                 return (from x in Rows
                         from x2 in x.Value
-                        where x2.CellType == ScanResult.ScanCellType.Container
+                        where x2.CellType == ScanCellType.Container
                         select x2).ToList().FindAll(x => !x.Selected);
             }
             else
@@ -481,7 +487,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Scan
             if (Rows != null && Rows.Count > 0)
             {
                 return (from x in Rows[Keys[section]]
-                        where x.CellType == ScanResult.ScanCellType.Container
+                        where x.CellType == ScanCellType.Container
                         select x).ToList().FindAll(x => !x.Selected);
             }
             else

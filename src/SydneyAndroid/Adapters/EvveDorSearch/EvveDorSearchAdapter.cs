@@ -15,7 +15,6 @@ using AndroidX.RecyclerView.Widget;
 
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.Documents;
-using EvveDor.Mobile.Models.Ebinder;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Permissions.Indexing;
 
@@ -23,7 +22,6 @@ using EvveDor.Mobile.SydneyAndroid.ViewHolder.EvveDorSearch;
 
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
-using EvveDor.Mobile.SydneyAndroid.Activities.EvveDorSearch;
 using EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Listeners;

@@ -11,16 +11,11 @@ using AndroidX.AppCompat.Widget;
 
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.Documents;
-using EvveDor.Mobile.Models.Ebinder;
 using EvveDor.Mobile.Models.EvveDorSearch;
-using EvveDor.Mobile.Models.Role;
 using EvveDor.Mobile.Permissions.Document;
-using EvveDor.Mobile.Permissions.Ebinder;
 
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
-using EvveDor.Mobile.SydneyAndroid.Activities.EvveDorSearch;
-using EvveDor.Mobile.SydneyAndroid.Fragments.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Listeners;
@@ -29,6 +24,7 @@ using EvveDor.Mobile.SydneyAndroid.ViewHolder;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.EvveDorSearch;
 
 using Newtonsoft.Json;
+using SearchParameters = EvveDor.Mobile.Models.EvveDorSearch.SearchParameters;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.DraraNiaSearch
 {
@@ -118,10 +114,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.DraraNiaSearch
         {
             get
             {
-                if (EvveDorSearchAdapter.ItemCount <= 0)
-                {
-                    nullResultSize = nullResultSize != 0 ? 0 : 1;
-                }
                 return EvveDorSearchAdapter.ItemCount  > 0 ? EvveDorSearchAdapter.ItemCount + headerSize  : headerSize + nullResultSize;
             }
         }

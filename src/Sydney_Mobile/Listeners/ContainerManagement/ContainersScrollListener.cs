@@ -57,7 +57,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners.ContainerManagement
         {
             if (ListenerCaller == Caller.ContainerManagement)
             {
-                AndroidX.Fragment.App.Fragment fragment = ContainerManagementAdapter.MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.bodyContent);
+                AndroidX.Fragment.App.Fragment fragment = ContainerManagementAdapter.MyContext.SupportFragmentManager.FindFragmentById(Resource.Id.content_frame);
                 if (fragment != null && fragment is ContainerManagementFragment)
                 {
                     ContainerManagementFragment containerManagementFragment = (ContainerManagementFragment)fragment;

@@ -13,7 +13,6 @@ using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Fragments;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
-using EvveDor.Mobile.SydneyAndroid.Helpers.Cache;
 using EvveDor.Mobile.SydneyAndroid.Listeners;
 using EvveDor.Mobile.SydneyAndroid.Models;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder;
@@ -300,9 +299,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                     || MyContext.permissionsToRequest.Contains(Android.Manifest.Permission.WriteExternalStorage))
                 {
                     //Request permissions, if they are granted document will be saved/removed/synced
-                    MyContext.MakePermissionRequest(isOpenRequest: false,
-                                fileDownloadCaller: BaseActivity.StoragePermissionRequest.EbinderAdapter,
-                                requestedPermissions: MyContext.permissionsToRequest);
+                    MyContext.MakePermissionRequest(false,
+                                BaseActivity.StoragePermissionRequest.EbinderAdapter,
+                                MyContext.permissionsToRequest);
                 }
                 else
                 {
@@ -430,9 +429,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                         || MyContext.permissionsToRequest.Contains(Android.Manifest.Permission.WriteExternalStorage))
                     {
                         //Request permissions, if they are granted document will be saved/removed/synced
-                        MyContext.MakePermissionRequest(isOpenRequest: true,
-                                    fileDownloadCaller: BaseActivity.StoragePermissionRequest.EbinderAdapter,
-                                    requestedPermissions: MyContext.permissionsToRequest);
+                        MyContext.MakePermissionRequest(true,
+                                    BaseActivity.StoragePermissionRequest.EbinderAdapter,
+                                    MyContext.permissionsToRequest);
                     }
                     else
                     {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using Android.Graphics;
 using Google.Android.Material.Snackbar;
 using EvveDor.Mobile.Helpers;
-using EvveDor.Mobile.State;
-using EvveDor.Mobile.Utilities;
 using ZXing;
 
 namespace EvveDor.Mobile.Helpers

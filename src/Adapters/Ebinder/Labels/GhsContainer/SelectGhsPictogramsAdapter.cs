@@ -6,6 +6,7 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using EvveDor.Mobile.Models.Documents.Labels.Ghs;
+using EvveDor.Mobile.Models.Documents.Labels.IndexingModels;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels;
 using EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer;
 using EvveDor.Mobile.SydneyAndroid.Interfaces;
@@ -19,11 +20,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder.Labels.GhsContainer
         private SelectGhsPictogramsFragment MyContext { get; set; }
         private static int ghsPictogram_Item = 1;
 
-        public Models.Documents.Labels.IndexingModels.IndexingResult
+        public IndexingResult
             <LabelGhs> Rows { get; set; }
 
         public SelectGhsPictogramsAdapter(SelectGhsPictogramsFragment context, 
-            Models.Documents.Labels.IndexingModels.IndexingResult<LabelGhs> rows)
+            IndexingResult<LabelGhs> rows)
         {
             MyContext = context;
             Rows = rows;

@@ -8,11 +8,9 @@ using static AndroidX.RecyclerView.Widget.RecyclerView;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.ContainerManagement.Collections;
-using EvveDor.Mobile.Services.ContainerManagement;
 using Android.Widget;
 using Android.OS;
 using System.Net;
-using static EvveDor.Mobile.SydneyAndroid.Adapters.Locations.LocationAdapter;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Collections
 {
@@ -81,7 +79,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Collections
             }
         }
 
-        void BindData(CollectionsCardViewholder holder, Models.Containers.Collections.Collection collection)
+        void BindData(CollectionsCardViewholder holder, EvveDor.Mobile.Models.Containers.Collections.Collection collection)
         {
             holder.CollectionName.Text = collection?.collection_name ?? "";
             holder.Description.Text = collection?.description ?? "";

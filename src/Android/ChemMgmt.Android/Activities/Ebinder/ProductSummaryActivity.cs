@@ -7,14 +7,10 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using Autofac;
-using EvveDor.Mobile.App;
 using EvveDor.Mobile.Helpers;
 using EvveDor.Mobile.Interfaces.EvveDorSearch;
 using EvveDor.Mobile.Models;
-using EvveDor.Mobile.Models.Containers.ContainerGroups;
-using EvveDor.Mobile.Models.Containers.EquipmentTypes;
 using EvveDor.Mobile.Models.Database;
-using EvveDor.Mobile.Models.Database.Container;
 using EvveDor.Mobile.Models.Database.Events;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.EvveDorSearch;
@@ -23,22 +19,17 @@ using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.Permissions.Document.Labels;
 using EvveDor.Mobile.Permissions.Indexing;
 using EvveDor.Mobile.Repositories;
-using EvveDor.Mobile.Repositories.Containers;
 using EvveDor.Mobile.Repositories.Events;
 using EvveDor.Mobile.Resources;
 using EvveDor.Mobile.Settings;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels;
-using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.ShareUrl;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Container;
-using EvveDor.Mobile.SydneyAndroid.Fragments.Inventory;
 using EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch;
-using EvveDor.Mobile.SydneyAndroid.Fragments.Scan;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Listeners;
 using EvveDor.Mobile.SydneyAndroid.Models;
-using EvveDor.Mobile.USelect;
 using EvveDor.Mobile.WebServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -361,7 +352,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
             this.ShowProgressbar(true, "", "Searching...");
             try
             {
-                var scanResult = await this.App.BarcodeManager.GetContainersByDocument(this.documentId);
+                var scanResult = await App.BarcodeManager.GetContainersByDocument(this.documentId);
                 if (scanResult != null)
                 {
                     if (scanResult.Count == 1)
@@ -428,7 +419,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                 }
                 else
                 {
-                    var task = await this.App.DocumentsRepository.GetDocumentAsync(this.CUID, this.documentId);
+                    var task = await App.DocumentsRepository.GetDocumentAsync(this.CUID, this.documentId);
                     savedDoc = task;
                     await GetDocument(savedDoc, this.documentId);
 
@@ -599,7 +590,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                     }
 
                     ListViewItemAdapter itemAdapter = new ListViewItemAdapter(this, this, rows);
-                    ListViewHeaderAdapter headerAdapter = new ListViewHeaderAdapter(this, itemAdapter, isScannedDoc ? ListViewHeaderAdapter.AdapterOwner.ProductSummaryScan : this.FromEvveDorSearch ? ListViewHeaderAdapter.AdapterOwner.EvveDorSearch : ListViewHeaderAdapter.AdapterOwner.Default);
+                    ListViewHeaderAdapter headerAdapter = new ListViewHeaderAdapter(this, itemAdapter, isScannedDoc ? ListViewHeaderAdapter.AdapterOwner.ProductDetails : this.FromEvveDorSearch ? ListViewHeaderAdapter.AdapterOwner.EvvedorSearch : ListViewHeaderAdapter.AdapterOwner.ProductSummary);
                     foreach (KeyValuePair<string, List<ListViewCell>> entry in rows)
                     {
                         headerAdapter.AddSection(entry.Key, entry.Value);
@@ -727,7 +718,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                     AddDocumentToEbinder();
                 }
 
-                this.App.EventRepository.SaveEventAsync(new Models.EventTracker { datetime = DateTime.UtcNow, Online = this.CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 33 });
+                App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = this.CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 33 });
             }
             catch (WebException e)
             {
@@ -799,7 +790,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                         }
                     }
                 }
-                this.App.EventRepository.SaveEventAsync(new Models.EventTracker { datetime = DateTime.UtcNow, Online = CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 34 });
+                App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 34 });
             }
             catch (Exception)
             {
@@ -852,7 +843,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                 Toast.MakeText(this, e.Message, ToastLength.Short).Show();
             }
 
-            this.App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = this.CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 12 });
+            App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = this.CheckNetworkConnectivity(), PageId = 5, TrackingEventId = 12 });
         }
 
         protected override async void OnCreate(Bundle savedInstanceState)
@@ -906,7 +897,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
 
                 if (FromEvveDorSearch)
                 {
-                   this.App.EventRepository.SaveEventAsync(new Models.EventTracker
+                   App.EventRepository.SaveEventAsync(new EventTracker
                     {
                         datetime = DateTime.UtcNow,
                         Online = CheckNetworkConnectivity(),
@@ -1213,7 +1204,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
 
         private void UpdateEbinderDocumentStatus(bool show, bool saved, bool isRemoval = false)
         {
-            RunOnUiThread(() => { EvveDor.Mobile.SydneyAndroid.Fragments.EbinderFragment.ebinderFragment.EbinderCardsFragment.EbinderFilterAdapter.NotifyDataSetChanged(); });
+            RunOnUiThread(() => { EvveDor.Mobile.SydneyAndroid.Fragments.EbinderFragment.ebinderFragment?.EbinderCardsFragment?.EbinderFilterAdapter?.NotifyDataSetChanged(); });
         }
 
         public async void UpdatePreviousVersions(PreviousVersionListing selectedVersion)

@@ -5,7 +5,6 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
 
 using EvveDor.Mobile.SydneyAndroid.Adapters.Scan;
-using EvveDor.Mobile.SydneyAndroid.Controls;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
 using EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan;
 

@@ -7,8 +7,6 @@ using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Adapters.DraraNiaSearch;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
-using EvveDor.Mobile.SydneyAndroid.Helpers.Ebinder;
-using EvveDor.Mobile.SydneyAndroid.Helpers.EvveDorSearch;
 using System;
 
 namespace EvveDor.Mobile.SydneyAndroid.Listeners

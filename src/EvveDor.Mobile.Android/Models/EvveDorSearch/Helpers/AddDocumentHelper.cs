@@ -23,11 +23,11 @@ namespace EvveDor.Mobile.Models.EvveDorSearch.Helpers
     {
         private string ApiId { get; }
         private string ApiKey { get; }
-        private User CurrentUser { get; set; }
+        private Users.User CurrentUser { get; set; }
         public HashSet<int> SelectedDocumentIds { get; set; } = new HashSet<int>();
         public HashSet<int> SelectedLocationIds { get; set; } = new HashSet<int>();
 
-        public AddDocumentHelper(string apiId, string apiKey, User currentUser)
+        public AddDocumentHelper(string apiId, string apiKey, Users.User currentUser)
         {
             ApiId = apiId;
             ApiKey = apiKey;

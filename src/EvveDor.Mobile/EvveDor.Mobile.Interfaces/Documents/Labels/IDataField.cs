@@ -34,7 +34,9 @@ namespace EvveDor.Mobile.Interfaces.Documents.Labels
         Nfpa,
         Hmis,
         FirstAid,
-        UpcCode
+        UpcCode,
+        ProductState = 30,
+        Custom = 31
     }
 
     public interface IDataField

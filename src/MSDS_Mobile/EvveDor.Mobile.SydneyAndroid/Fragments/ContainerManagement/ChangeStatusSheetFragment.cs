@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Fragment.App;
 using Google.Android.Material.BottomSheet;
-using EvveDor.Mobile.Extensions.Permissions;
 using EvveDor.Mobile.Models.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Collections;
@@ -95,7 +94,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
                 {
                     case Caller.ContainerManagement:
                         {
-                            var Fragment = ((FragmentActivity)MyContext).SupportFragmentManager.FindFragmentById(Resource.Id.container_management_framelayout);
+                            var Fragment = ((FragmentActivity)MyContext).SupportFragmentManager.FindFragmentById(Resource.Id.content_frame);
                             ContainerManagementFragment.RequireRefresh = true;
                             ((ContainerManagementFragment)Fragment).UpdateStatus(this.Container, containerStatus);
                             break;
@@ -121,7 +120,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             {
                 case Caller.ContainerManagement:
                     {
-                        return ((ContainerManagementFragment)((FragmentActivity)MyContext).SupportFragmentManager.FindFragmentById(Resource.Id.container_management_framelayout)).SelectedContainersHaveStatus(ContainerStatus.Inactive);
+                        return ((ContainerManagementFragment)((FragmentActivity)MyContext).SupportFragmentManager.FindFragmentById(Resource.Id.content_frame)).SelectedContainersHaveStatus(ContainerStatus.Inactive);
                     }
                 case Caller.BarcodeSearch:
                 case Caller.ScanResultHistory:

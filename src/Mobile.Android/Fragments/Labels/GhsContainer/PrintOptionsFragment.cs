@@ -23,7 +23,7 @@ using EvveDor.Mobile.SydneyAndroid.Models;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder.Labels.GhsContainer;
 using EvveDor.Mobile.SydneyAndroid.Listeners.Lables.GhsContainer;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
-using EvveDor.Mobile.Models.Documents.Labels.LabelEnums;
+using CellLabelType = EvveDor.Mobile.Models.Documents.Labels.LabelEnums.CellLabelType;
 using EvveDor.Mobile.Models.Documents.Labels.Helpers.Ghs;
 using EvveDor.Mobile.Interfaces.Documents.Labels;
 using EvveDor.Mobile.Models;
@@ -245,7 +245,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
             string defaultFontSize = printOptionsHelper.GetDefaultFontSize(labelSize);
             BuildFontSizeSpinner(FontSizesValues, defaultFontSize);
             PrintOptionsAdapter = new PrintOptionsAdapter(this, diagramCount, labelSize);
-            GridLayoutManager layoutManager = new GridLayoutManager(GhsContainerContext, columnCount);
+            GridLayoutManager layoutManager = new GridLayoutManager(GhsContainerContext, System.Math.Max(1, columnCount));
             PrintOptionsRecycler.SetItemAnimator(new DefaultItemAnimator());
             PrintOptionsRecycler.AddItemDecoration(new PrintOptionsItemDecoration(10));
             PrintOptionsRecycler.AddOnScrollListener(new PrintOptionsRecyclerViewListener(PrintOptionsAdapter));

@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using EvveDor.Mobile.Controllers;
 using EvveDor.Mobile.Helpers;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.SydneyAndroid.Activities;

@@ -1,6 +1,5 @@
 using Android.Views;
 using Android.Widget;
-using EvveDor.Mobile.Helpers.Locations;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
@@ -18,12 +17,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
         int SelectedRadioPosition { get; set; }
         RadioButton SelectedRadioButton { get; set; }
 
-        List<Models.Locations> parents = new List<Models.Locations>();
+        List<EvveDor.Mobile.Models.Locations> parents = new List<EvveDor.Mobile.Models.Locations>();
 
-        public  List<Models.Locations> UserLocations { get; set; }
+        public  List<EvveDor.Mobile.Models.Locations> UserLocations { get; set; }
 
 
-        public SelectLocationAdapter(SelectLocationsActivity owner, ICollection<Models.Locations> userLocations)
+        public SelectLocationAdapter(SelectLocationsActivity owner, ICollection<EvveDor.Mobile.Models.Locations> userLocations)
         {
             this.Owner = owner;
             UserLocations = userLocations.ToList();
@@ -57,13 +56,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             return UserLocations.FindAll(x => x.assigned == true).Count;
         }
 
-        public List<Models.Locations> GetSelected()
+        public List<EvveDor.Mobile.Models.Locations> GetSelected()
         {
             return UserLocations.FindAll(x => x.selected == true);
         }
 
 
-        public List<Models.Locations> GetAssignedSelected()
+        public List<EvveDor.Mobile.Models.Locations> GetAssignedSelected()
         {
             return UserLocations.FindAll(x => x.selected == true && x.assigned == true);
         }
@@ -74,7 +73,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
         }
 
 
-        public List<Models.Locations> GetDeselected()
+        public List<EvveDor.Mobile.Models.Locations> GetDeselected()
         {
             return UserLocations.FindAll(x => x.selected == false);
         }
@@ -93,7 +92,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             NotifyDataSetChanged();
         }
 
-        private void DeSelectChildren(bool isChecked, Models.Locations location)
+        private void DeSelectChildren(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             var childLocation = UserLocations.Where(x => x.parent_id == location.id)?.FirstOrDefault();
             if (childLocation != null)
@@ -108,7 +107,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             }
         }
 
-        private void SelectParent(bool isChecked, Models.Locations location)
+        private void SelectParent(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             var parentLocation = UserLocations.Where(x => x.id == location.parent_id)?.FirstOrDefault();
             if (parentLocation != null)
@@ -123,7 +122,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             }
         }
 
-        private List<Models.Locations> GetParents(Models.Locations location)
+        private List<EvveDor.Mobile.Models.Locations> GetParents(EvveDor.Mobile.Models.Locations location)
         {
             var parentLocation = UserLocations.Where(x => x.id == location.parent_id)?.FirstOrDefault();
             if (parentLocation != null)
@@ -139,7 +138,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             return parents;
         }
 
-        public void OnCheckBoxChecked(bool isChecked, Models.Locations location)
+        public void OnCheckBoxChecked(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             location.selected = isChecked;
             Owner.AddDocumentHelper.AddRemoveLocationId(isChecked, location.id);
@@ -159,7 +158,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             NotifyDataSetChanged();
         }
 
-        public void OnRadioChecked(bool isChecked, Models.Locations location)
+        public void OnRadioChecked(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
             var prevSelected = UserLocations.Where(x => x.selected == true)?.SingleOrDefault();
             if (prevSelected != null)
@@ -173,7 +172,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             var assignedLocationIds = GetAssignedSelected().Select(x => x.id).ToList();
 
             Owner.AddDocumentHelper.SelectedLocationIds = new HashSet<int>();
-            parents = new List<Models.Locations>();
+            parents = new List<EvveDor.Mobile.Models.Locations>();
             parents.Add(location);
             var parentIds = GetParents(location).Select(x => x.id).ToList();
             Owner.AddDocumentHelper.AddRemoveLocationIds(isChecked,  parentIds, false);
@@ -182,7 +181,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             Owner.UpdateSelectedCount(assignedLocationIds.Count());
         }
 
-        private string GetAncestorName(Models.Locations item)
+        private string GetAncestorName(EvveDor.Mobile.Models.Locations item)
         {
             if (!string.IsNullOrEmpty(item.location_ancestors))
             {
@@ -197,7 +196,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
                 Owner.ActivityCaller == SelectLocationsActivity.Caller.ModifyContainer ||
                 Owner.ActivityCaller == SelectLocationsActivity.Caller.MoveContainer)
             {
-                Models.Locations location = UserLocations.ElementAt(e.Position)??null;
+                EvveDor.Mobile.Models.Locations location = UserLocations.ElementAt(e.Position)??null;
                 if (location != null && location.assigned)
                 {
                     location.ancestor_names = GetAncestorName(location);
@@ -219,7 +218,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
             }
         }
 
-        private bool IsLocationSelected(Models.Locations location)
+        private bool IsLocationSelected(EvveDor.Mobile.Models.Locations location)
         {
             if(Owner.ActivityCaller == SelectLocationsActivity.Caller.ModifyContainer || 
                 Owner.ActivityCaller == SelectLocationsActivity.Caller.ContainerSearchFilter ||

@@ -122,7 +122,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                 TableRows = LabelSizeHelper.BuildLabelSizeList();
                 SelectLabelSizeAdapter = new SelectLabelSizeAdapter(this, TableRows);
                 SelectLabelSizeList.Adapter = SelectLabelSizeAdapter;
-                App.EventRepository.SaveEventAsync(new Models.EventTracker()
+                App.EventRepository.SaveEventAsync(new EventTracker()
                 {
                     datetime = DateTime.UtcNow,
                     Online = GhsContainerContext.CheckNetworkConnectivity(),

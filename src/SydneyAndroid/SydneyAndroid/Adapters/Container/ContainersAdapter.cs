@@ -18,11 +18,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
     public class ContainersAdapter : BaseAdapter
     {
 
-        public List<Models.Containers.Container> Containers { get; set; }
+        public List<EvveDor.Mobile.Models.Containers.Container> Containers { get; set; }
 
         private ContainersActivity MyContext { get; set; }
 
-        public ContainersAdapter(ContainersActivity context, List<Models.Containers.Container> containers)
+        public ContainersAdapter(ContainersActivity context, List<EvveDor.Mobile.Models.Containers.Container> containers)
         {
             MyContext = context;
             Containers = containers;

@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using EvveDor.Mobile.DataServices;
 using EvveDor.Mobile.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary;

@@ -3,11 +3,10 @@ using AndroidX.RecyclerView.Widget;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Permissions.Indexing;
-using EvveDor.Mobile.Permissions.UserPermissions;
+using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
-using EvveDor.Mobile.SydneyAndroid.Extensions.Repository;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Models;
 using System;
@@ -57,7 +56,7 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan
                                 await App.BarcodeManager.GetContainerProperties();
                             }
 
-                            ContainerResult result = await App.BarcodeManager.GetContainer(containerId, context.isMultiScan);
+                            var result = await App.BarcodeManager.GetContainer(containerId, context.isMultiScan);
                             if (result != null)
                             {
                                 DisplayContainersScreen(context, docId, containerId, displayProductSummary);

@@ -3,10 +3,9 @@ using AndroidX.RecyclerView.Widget;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Permissions.Document;
-using EvveDor.Mobile.Permissions.UserPermissions;
+using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Activities.Scan;
-using EvveDor.Mobile.SydneyAndroid.Extensions.Repository;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Models;
 using System;
@@ -49,7 +48,7 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan
                                 await App.BarcodeManager.GetContainerProperties();
                             }
 
-                            DocumentResult result = await App.BarcodeManager.GetDocument(documentId, context.isMultiScan, retrieveIngredients: true);
+                            var result = await App.BarcodeManager.GetDocument(documentId, context.isMultiScan, true);
                             if (result != null)
                                 OpenProductSummary(context, documentId);
 
@@ -109,7 +108,7 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan
                         Documents document = new Documents(UserPermissions.CurrentUser.UserRole.permissions);
                         if (document.CanViewDocument)
                         {
-                            DocumentResult result = await App.BarcodeManager.GetDocument(documentId, context.ActivityCaller != ScanResultsHistoryActivity.Caller.ScanHistory, retrieveIngredients: true);
+                            var result = await App.BarcodeManager.GetDocument(documentId, context.ActivityCaller != ScanResultsHistoryActivity.Caller.ScanHistory, true);
                             if(result != null)
                                 OpenProductSummary(context, documentId);
 

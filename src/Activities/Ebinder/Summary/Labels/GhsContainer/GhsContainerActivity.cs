@@ -51,6 +51,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels.GhsCont
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
 
+                // a new wizard: no page of an earlier one is on the back stack
+                SelectLabelSizeFragment.IsActive = SelectGhsPictogramsFragment.IsActive = NoGhsPictogramsFragment.IsActive = false;
+                SelectDataFieldsFragment.IsActive = OtherLabelInformationFragment.IsActive = PrintOptionsFragment.IsActive = false;
+
                 var menuNumber = Intent.GetIntExtra("GhsLabelItem", 0);
                 LoadFragment(menuNumber);
             }

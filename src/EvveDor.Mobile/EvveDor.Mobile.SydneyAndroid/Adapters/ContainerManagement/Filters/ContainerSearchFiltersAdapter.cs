@@ -7,13 +7,8 @@ using Android.Widget;
 using Android.Runtime;
 using Android.OS;
 using EvveDor.Mobile.Models.Containers;
-using EvveDor.Mobile.Activities.Ebinder;
-using EvveDor.Mobile.Models.Helpers.Ebinder;
 using EvveDor.Mobile.Models.Helpers.Containers;
-using EvveDor.Mobile.Models.Helpers.Locations;
-using EvveDor.Mobile.Models.Locations;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
-using EvveDor.Mobile.Activities.Locations;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
 using EvveDor.Mobile.SydneyAndroid.Activities.Groups;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Filters;
@@ -123,12 +118,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Filters
             {
                 case "Product":
                     var productIntent = new Intent(this.Owner, typeof(ProductsActivity));
-                    productIntent.PutExtra("ActivityCaller", (int)ProductsActivity.ActivityCaller.ContainerSearch);
+                    productIntent.PutExtra("ActivityCaller", (int)ProductsActivity.Caller.ContainerSearch);
                     Owner.StartActivity(productIntent);
                     break;
                 case "Location":
                     var locationintent = new Intent(this.Owner, typeof(SelectLocationsActivity));
-                    locationintent.PutExtra("ActivityCaller", (int)SelectLocationsActivity.ActivityCaller.ContainerSearch);
+                    locationintent.PutExtra("ActivityCaller", (int)SelectLocationsActivity.Caller.ContainerSearchFilter);
                     locationintent.PutExtra("SelectedLocation", JsonConvert.SerializeObject(App.SearchFilterHelperFactory.SelectedLocation));
                     Owner.StartActivity(locationintent);
                     break;

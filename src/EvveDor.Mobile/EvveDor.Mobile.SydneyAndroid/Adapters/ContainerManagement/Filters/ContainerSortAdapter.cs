@@ -7,16 +7,11 @@ using Android.Runtime;
 using Android.OS;
 using Android.App;
 using EvveDor.Mobile.Models.Helpers.Containers;
-using EvveDor.Mobile.Services.Common;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using Android.Graphics;
-using EvveDor.Mobile.Activities.SDSManagement;
-using EvveDor.Mobile.Models.Ocr;
-using EvveDor.Mobile.Services.Ebinder;
 using Newtonsoft.Json;
-using EvveDor.Mobile.Services.TemporaryStorage;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Filters;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Filters

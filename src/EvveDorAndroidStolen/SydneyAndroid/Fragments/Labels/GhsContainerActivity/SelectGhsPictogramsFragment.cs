@@ -136,7 +136,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                 itemTouchHelper1.AttachToRecyclerView(GhsPictogramsRecycler);
                 GhsContainerContext.ShowProgressbar(false, "", "Loading...");
                
-                App.EventRepository.SaveEventAsync(new Models.EventTracker()
+                App.EventRepository.SaveEventAsync(new EventTracker()
                 {
                     datetime = DateTime.UtcNow,
                     Online = GhsContainerContext.CheckNetworkConnectivity(),

@@ -9,22 +9,17 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using EvveDor.Mobile.Interfaces.EvveDorSearch;
-using EvveDor.Mobile.Interfaces.Service;
 using EvveDor.Mobile.Managers.EvveDorSearch;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Models.EvveDorSearch.Helpers;
-using EvveDor.Mobile.Models.Role;
 using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.Permissions.EvveDorSearch;
 using EvveDor.Mobile.Settings;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
-using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Tags;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
-using EvveDor.Mobile.SydneyAndroid.Helpers.Ebinder;
-using EvveDor.Mobile.SydneyAndroid.Wrappers;
 using EvveDor.Mobile.WebServices;
 using Newtonsoft.Json;
 using System;
@@ -39,7 +34,7 @@ using Timer = System.Timers.Timer;
 using Toolbar = AndroidX.AppCompat.Widget.Toolbar;
 using PopupMenu = AndroidX.AppCompat.Widget.PopupMenu;
 using static Android.Widget.TextView;
-using AppContant = EvveDor.Mobile.App;
+using SearchParameters = EvveDor.Mobile.Models.EvveDorSearch.SearchParameters;
 
 namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
 {
@@ -237,7 +232,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
                     AddDocumentToEbinder();
                 }
 
-                App.EventRepository.SaveEventAsync(new Models.EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 33 });
+                App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 33 });
             }
             catch (WebException e)
             {
@@ -346,7 +341,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
             SearchParam.PageSize = 25;
             SearchParam.SearchTerm = FromEbinderNullResult ? EbinderSearchTerm : SearchBar.Text;
             SearchParam.ManualSearch = false;
-            SearchParam.IsRealViewer = MyContext.CurrentUser.UserRole.type == Models.Role.RoleType.Viewer;
+            SearchParam.IsRealViewer = MyContext.CurrentUser.UserRole.type == Role.RoleType.Viewer;
             SearchParam.NarrowFilters = NarrowFilters;
             SearchParam.SortFieldID = SearchParam.GetSelectedSortField90(MyContext.GetEvveDorSearchSortBy());
             SearchParam.CategoryID = MyContext.CategoryID;
@@ -473,7 +468,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
 
                 this.AddDocumentHelper = new AddDocumentHelper(MyContext.APIID, MyContext.APIKEY, MyContext.CurrentUser);
                 MyContext.ShowProgressbar(false);
-                App.EventRepository.SaveEventAsync(new Models.EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 27 });
+                App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 27 });
             }
             catch (Exception e)
             {
@@ -582,7 +577,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
                     }
                 }
 
-                App.EventRepository.SaveEventAsync(new Models.EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 27 });
+                App.EventRepository.SaveEventAsync(new EventTracker { datetime = DateTime.UtcNow, Online = MyContext.CheckNetworkConnectivity(), PageId = 28, TrackingEventId = 27 });
             }
             catch (Exception e)
             {

@@ -8,9 +8,6 @@ using Android.Widget;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.ApprovalWorkFlow;
 using EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow;
-using EvveDor.Mobile.SydneyAndroid.Adapters.Registry;
-using EvveDor.Mobile.SydneyAndroid.Adapters.Roles;
-using EvveDor.Mobile.SydneyAndroid.Adapters.Training;
 using EvveDor.Mobile.SydneyAndroid.Fragments;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 

@@ -11,9 +11,6 @@ using EvveDor.Mobile.Models.ApprovalWorkFlow;
 using EvveDor.Mobile.Models.ApprovalWorkFlow.Helper;
 using EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow;
 using EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow;
-using EvveDor.Mobile.SydneyAndroid.Adapters.Registry;
-using EvveDor.Mobile.Utilities.Document;
-using EvveDor.Mobile.Utilities.Session;
 
 namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
 {

@@ -19,7 +19,6 @@ using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.Containers;
 using EvveDor.Mobile.Models.Documents;
 using EvveDor.Mobile.Resources;
-using EvveDor.Mobile.Resources.ImageManagement;
 using EvveDor.Mobile.SydneyAndroid;
 using EvveDor.Mobile.SydneyAndroid.Activities;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement;
@@ -30,7 +29,6 @@ using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Container;
 using EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement;
 using EvveDor.Mobile.SydneyAndroid.Models;
-using EvveDor.Mobile.SydneyAndroid.Resources;
 using Newtonsoft.Json;
 using Plugin.Media.Abstractions;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
@@ -194,7 +192,17 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			if (typeSpinnerAdapter != null)
 			{
 				ContainerTypeCoachTextView.Visibility = e.Position == 0 ? ViewStates.Visible : ViewStates.Gone;
-				this.containerType.Text = GetContainerType().ElementAtOrDefault(e.Position).name;
+				var type = GetContainerType().ElementAtOrDefault(e.Position);
+				if (type == null && MyContext is ModifyContainerActivity)
+				{
+					// the last item, "Add New": ask for the new type's name (dialog 30)
+					App.DialogFragmentHelper = new DialogFragmentHelper(MyContext);
+					App.DialogFragmentHelper.DialogID = 30;
+					App.DialogFragmentHelper.ModifyContainerActivity = (ModifyContainerActivity) MyContext;
+					App.DialogFragmentHelper.Show(((AndroidX.Fragment.App.FragmentActivity) MyContext).SupportFragmentManager, null);
+					return;
+				}
+				this.containerType.Text = type?.name ?? "";
 				SetCreateMenuItemText();
 				ToggleOptionsMenu();
 			}
@@ -204,7 +212,7 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 		{
 			int selectedIndex = 0;
 			SpinnerItem = new List<SpinnerItems>();
-			foreach (Models.Containers.Types tmp in GetContainerType())
+			foreach (EvveDor.Mobile.Models.Containers.Types tmp in GetContainerType())
 			{
 				SpinnerItem.Add(new SpinnerItems {ID = tmp.user_id, Name = tmp.name});
 				if (!createNew && tmp.name == Container.ContainerTypeName)
@@ -233,7 +241,7 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			int selectedIndex = 0;
 			this.unitofMeasureSpinner.ItemSelected += ContainerUom_ItemSelected;
 			SpinnerItem = new List<SpinnerItems>();
-			foreach (Models.Containers.UnitofMeasure tmp in App.BarcodeManager.ContainerUoms)
+			foreach (EvveDor.Mobile.Models.Containers.UnitofMeasure tmp in App.BarcodeManager.ContainerUoms)
 			{
 				SpinnerItem.Add(new SpinnerItems {ID = tmp.id, Name = tmp.name});
 				if (!createNew && tmp.name == Container.ContainerUom)
@@ -251,7 +259,7 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			int selectedIndex = 0;
 			this.statusSpinner.ItemSelected += ContainerStatus_ItemSelected;
 			SpinnerItem = new List<SpinnerItems>();
-			foreach (Models.Containers.Status tmp in App.BarcodeManager.ContainerStatuses)
+			foreach (EvveDor.Mobile.Models.Containers.Status tmp in App.BarcodeManager.ContainerStatuses)
 			{
 				SpinnerItem.Add(new SpinnerItems
 				{
@@ -276,7 +284,7 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			{
 				ID = 0, Name = "Select Pressure"
 			});
-			foreach (Models.Containers.Pressure tmp in App.BarcodeManager.ContainerPressures)
+			foreach (EvveDor.Mobile.Models.Containers.Pressure tmp in App.BarcodeManager.ContainerPressures)
 			{
 				SpinnerItem.Add(new SpinnerItems { ID = tmp.id, Name = tmp.name });
 				if (!createNew && tmp.name == Container.ContainerPressure)
@@ -298,7 +306,7 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			{
 				ID = 0, Name = "Select Temperature"
 			});
-			foreach (Models.Containers.Temperature tmp in App.BarcodeManager.ContainerTemperatures)
+			foreach (EvveDor.Mobile.Models.Containers.Temperature tmp in App.BarcodeManager.ContainerTemperatures)
 			{
 				SpinnerItem.Add(new SpinnerItems { ID = tmp.id, Name = tmp.name });
 				if (!createNew && tmp.name == Container.ContainerTemp)
@@ -533,14 +541,14 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 			productName.Click += (object a, EventArgs b) =>
 			{
 				Intent intent = new Intent(MyContext, typeof(ProductsActivity));
-				intent.PutExtra("ActivityCaller", (int) ProductsActivity.ActivityCaller.SelectProduct);
+				intent.PutExtra("ActivityCaller", (int) ProductsActivity.Caller.SelectProduct);
 				this.MyContext.StartActivity(intent);
 			};
 
 			locationName.Click += (object a, EventArgs b) =>
 			{
 				Intent intent = new Intent(MyContext, typeof(SelectLocationsActivity));
-				intent.PutExtra("ActivityCaller", (int) SelectLocationsActivity.ActivityCaller.EbinderAddProduct);
+				intent.PutExtra("ActivityCaller", (int) SelectLocationsActivity.Caller.ModifyContainer);
 				Locations location = null;
 				if (MyContext is ModifyContainerActivity)
 				{

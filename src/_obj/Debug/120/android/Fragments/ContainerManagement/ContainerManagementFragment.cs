@@ -25,7 +25,6 @@ using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Filters;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement;
-using EvveDor.Mobile.SydneyAndroid.Dialogs;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement;
 using EvveDor.Mobile.SydneyAndroid.Listeners.ContainerManagement;
@@ -398,12 +397,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
                     containerPermission = new ContainerPermission(MyContext.CurrentUser.UserRole.permissions);
                     if (!containerPermission.Access)
                     {
+                        MyContext.ShowProgressbar(false, "", "Searching...");
                         Toast.MakeText(MyContext, "You do not have access to this feature. Please contact your administrator for assistance.", ToastLength.Short).Show();
                         return;
                     }
 
                     ContainerSearchResult results = await ApplicationStart.ContainerManager.SearchContainers(App.SearchFilterHelperFactory.SearchParam);
-                    Containers = results != null && results.containers != null ? results.containers.ToList() : null;
+                    Containers = results != null && results.containers != null ? results.containers.ToList() : new List<Container>();
                     TotalResultCount = results != null ? results.total_result_count : 0;
                     UpdateResultCount(false, 0);
 

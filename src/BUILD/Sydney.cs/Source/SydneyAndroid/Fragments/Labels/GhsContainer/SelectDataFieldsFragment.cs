@@ -182,7 +182,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                 };
                 InitRecylerview();
                 GhsContainerContext.ShowProgressbar(false, "", "Loading...");
-                      _ = App.EventRepository.SaveEventAsync(new EventTracker()
+                      App.EventRepository.SaveEventAsync(new EventTracker()
                 {
                     datetime = DateTime.UtcNow,
                     Online = GhsContainerContext.CheckNetworkConnectivity(),

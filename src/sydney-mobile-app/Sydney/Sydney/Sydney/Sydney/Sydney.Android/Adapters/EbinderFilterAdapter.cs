@@ -73,10 +73,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
         {
             get
             {
-                if (EbinderAdapter.ItemCount <= 0)
-                    nullResultSize = nullResultSize != 0 ? 0 : 1;
-
-
                 if (EbinderAdapter.ItemCount > 0)
                     return this.EbinderAdapter.ItemCount + headerSize;
 
@@ -248,7 +244,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                             {
                                 foreach (var userLocation in await App.LocationsRepository.GetUserLocationsAsync(MyContext.CUID))
                                 {
-                                    var location = new Locations();
+                                    var location = new EvveDor.Mobile.Models.Locations();
                                     location.id = userLocation.UserLocationID;
                                     location.level = userLocation.LocationLevel;
                                     location.name = userLocation.LocationName;
@@ -290,7 +286,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                             {
                                 foreach (var usrgrp in await App.CustomGroupsRepository.GetUserCustomGroupsAsync(MyContext.CUID))
                                 {
-                                    var grp = new Groups();
+                                    var grp = new EvveDor.Mobile.Models.Groups();
                                     grp.description = usrgrp.CustomGroup;
                                     grp.id = usrgrp.UserCustomGroupsID;
                                     MyContext.UserCustomGroups.Add(grp);

@@ -1,0 +1,29 @@
+using Android.Content;
+using AndroidX.RecyclerView.Widget;
+using Fragment = AndroidX.Fragment.App.Fragment;
+
+namespace EvveDor.Mobile.SydneyAndroid.Helpers
+{
+    /// <summary>
+    /// The vertical layout of the card lists of the search fragments (eBinder, EvveDor search, containers);
+    /// it keeps the fragment and the list it lays out.
+    /// </summary>
+    public class MyLinearLayoutManager : LinearLayoutManager
+    {
+        public enum Caller
+        {
+            Ebinder,
+            EvveDorSearch,
+            ContainerManagement
+        }
+
+        public Fragment Fragment { get; private set; }
+        public Caller ActivityCaller { get; private set; }
+
+        public MyLinearLayoutManager(Context context, Fragment fragment, Caller caller) : base(context)
+        {
+            Fragment = fragment;
+            ActivityCaller = caller;
+        }
+    }
+}

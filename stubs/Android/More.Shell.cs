@@ -1,0 +1,112 @@
+// Stand-in for the Android platform: members used by the start-up and shell area (sign-in, drawer, BaseActivity).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+
+namespace Android.Content
+{
+    public abstract partial class Context
+    {
+        /// <summary>The stand-in device grants every permission.</summary>
+        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
+    }
+
+    [Flags]
+    public enum StartCommandFlags
+    {
+        None = 0,
+    }
+}
+
+namespace Android.App
+{
+    public partial class Activity
+    {
+        /// <summary>The stand-in grants at once: the answer is posted to OnRequestPermissionsResult.</summary>
+        public void RequestPermissions(string[] permissions, int requestCode)
+        {
+            var results = permissions.Select(p => CheckSelfPermission(p)).ToArray();
+            RunOnUiThread(() => OnRequestPermissionsResult(requestCode, permissions, results));
+        }
+    }
+
+    public partial class AlarmManager
+    {
+        public void Cancel(PendingIntent operation) => alarms.RemoveAll(a => a.Operation == operation);
+    }
+
+    /// <summary>A background component the app starts (StartService) or that an alarm starts.</summary>
+    public abstract partial class Service : ContextWrapper
+    {
+        public abstract IBinder OnBind(Intent intent);
+
+        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.NotSticky;
+    }
+
+    public enum StartCommandResult
+    {
+        NotSticky = 2,
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed partial class ServiceAttribute : Attribute
+    {
+    }
+
+    /// <summary>A dialog with a spinning wheel and a message.</summary>
+    public partial class ProgressDialog : AlertDialog
+    {
+        public ProgressDialog(Context context) : base(context) { }
+
+        internal string ProgressTitle { get; private set; }
+        internal string ProgressMessage { get; private set; }
+        internal bool Cancelable { get; private set; } = true;
+
+        public void SetTitle(string title) => ProgressTitle = title;
+        public void SetMessage(string message) => ProgressMessage = message;
+        public void SetCancelable(bool flag) => Cancelable = flag;
+    }
+}
+
+namespace Android.Net
+{
+    public enum ConnectivityType
+    {
+        Mobile = 0,
+        Wifi = 1,
+    }
+
+    public partial class ConnectivityManager
+    {
+        /// <summary>The stand-in device is on Wi-Fi.</summary>
+        public NetworkInfo ActiveNetworkInfo => NetworkInfo.Wifi;
+    }
+
+    public partial class NetworkInfo : Java.Lang.Object
+    {
+        internal static NetworkInfo Wifi { get; } = new NetworkInfo { Type = ConnectivityType.Wifi, IsConnected = true };
+
+        public ConnectivityType Type { get; private set; }
+        public bool IsConnected { get; private set; }
+    }
+}
+
+namespace Android.Content.Res
+{
+    public partial class Resources
+    {
+        /// <summary>A phone screen of density 2.625 (420 dpi).</summary>
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics { Density = 2.625f };
+    }
+}
+
+namespace Android.Util
+{
+    public partial class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; }
+    }
+}
