@@ -25,7 +25,6 @@ namespace Android.OS
 
         readonly object gate = new object();
         readonly Queue<Action> queue = new Queue<Action>();
-        readonly List<(DateTime Due, Action Action)> delayed = new List<(DateTime, Action)>();
         readonly List<Exception> errors = new List<Exception>();
         readonly Thread thread;
         bool busy;
@@ -48,15 +47,6 @@ namespace Android.OS
             lock (gate)
             {
                 queue.Enqueue(action);
-                Monitor.PulseAll(gate);
-            }
-        }
-
-        public void PostDelayed(Action action, TimeSpan delay)
-        {
-            lock (gate)
-            {
-                delayed.Add((DateTime.UtcNow + delay, action));
                 Monitor.PulseAll(gate);
             }
         }
@@ -102,8 +92,8 @@ namespace Android.OS
         }
 
         /// <summary>
-        /// Waits until no work is queued or running, no async void method of the app is pending and no
-        /// delayed work falls due before the bound, for a short quiet spell; false when the bound came first.
+        /// Waits until no work is queued or running and no async void method of the app is pending, for a
+        /// short quiet spell; false when the bound came first.
         /// </summary>
         public bool WaitIdle(TimeSpan bound)
         {
@@ -114,7 +104,7 @@ namespace Android.OS
                 while (true)
                 {
                     var now = DateTime.UtcNow;
-                    bool idle = queue.Count == 0 && !busy && operations == 0 && !delayed.Any(d => d.Due <= end);
+                    bool idle = queue.Count == 0 && !busy && operations == 0;
                     if (!idle) quietSince = null;
                     else if (quietSince == null) quietSince = now;
                     else if (now - quietSince >= Quiet) return true;
@@ -165,21 +155,13 @@ namespace Android.OS
                     while (true)
                     {
                         if (stopping) return;
-                        var now = DateTime.UtcNow;
-                        var due = delayed.Where(d => d.Due <= now).OrderBy(d => d.Due).ToList();
-                        foreach (var d in due)
-                        {
-                            delayed.Remove(d);
-                            queue.Enqueue(d.Action);
-                        }
                         if (queue.Count > 0)
                         {
                             next = queue.Dequeue();
                             busy = true;
                             break;
                         }
-                        int wait = delayed.Count == 0 ? Timeout.Infinite : (int)Math.Clamp((delayed.Min(d => d.Due) - now).TotalMilliseconds, 1, int.MaxValue);
-                        Monitor.Wait(gate, wait);
+                        Monitor.Wait(gate);
                     }
                 }
                 try

@@ -36,6 +36,12 @@ namespace Android.Content.Res
         readonly Dictionary<string, string> strings = new Dictionary<string, string>();
         readonly Dictionary<string, string[]> arrays = new Dictionary<string, string[]>();
         readonly Dictionary<string, string> colors = new Dictionary<string, string>();
+
+        /// <summary>android:imeOptions → EditorInfo action ids.</summary>
+        static readonly Dictionary<string, int> ImeActions = new Dictionary<string, int>
+        {
+            ["actionGo"] = 2, ["actionSearch"] = 3, ["actionSend"] = 4, ["actionNext"] = 5, ["actionDone"] = 6,
+        };
         readonly Dictionary<string, Type> viewTypes = new Dictionary<string, Type>();
         readonly Assembly app;
 
@@ -95,8 +101,8 @@ namespace Android.Content.Res
         /// <summary>The type and name of a resource id, or null.</summary>
         public (string Type, string Name)? NameOf(int id) => names.TryGetValue(id, out var n) ? n : ((string, string)?)null;
 
-        /// <summary>The name of an id of Resource.Id, or null.</summary>
-        public string IdName(int id) => names.TryGetValue(id, out var n) && (n.Type == "id" || n.Type == "android:id") ? n.Name : null;
+        /// <summary>The name of an id of the app's Resource.Id, or null.</summary>
+        public string IdName(int id) => names.TryGetValue(id, out var n) && n.Type == "id" ? n.Name : null;
 
         #region Values
 
@@ -386,6 +392,9 @@ namespace Android.Content.Res
             }
 
             if ((string)element.Attribute(AndroidNs + "checked") == "true" && view is CompoundButton button) button.Checked = true;
+
+            var ime = (string)element.Attribute(AndroidNs + "imeOptions");
+            if (ime != null && view is TextView field && ImeActions.TryGetValue(ime.Split('|')[0], out var action)) field.ImeOptions = (Android.Views.InputMethods.ImeAction)action;
             if ((string)element.Attribute(AndroidNs + "enabled") == "false") view.Enabled = false;
 
             var src = (string)element.Attribute(AndroidNs + "src") ?? (string)element.Attribute(AppNs + "srcCompat");

@@ -69,6 +69,9 @@ namespace Android.Widget
 
         internal IOnEditorActionListener EditorActionListener { get; private set; }
 
+        /// <summary>The keyboard's action key for this field (android:imeOptions); Done when the layout names none.</summary>
+        internal ImeAction ImeOptions { get; set; } = ImeAction.Done;
+
         public void SetTextColor(Color color) => TextColor = color;
         public void SetHintTextColor(Color color) => HintTextColor = color;
 
@@ -432,10 +435,11 @@ namespace Android.Widget
             for (int i = 0; i < count; i++) AddView(adapter.GetView(i, null, this));
         }
 
-        /// <summary>A tap on row <paramref name="position"/> (headers included).</summary>
+        /// <summary>A tap on row <paramref name="position"/> (headers included): a row view with its own click handler takes it, else ItemClick.</summary>
         internal bool PerformRowClick(int position)
         {
             if (position < 0 || position >= Children.Count) return false;
+            if (Children[position].PerformClick()) return true;
             int item = position - headerViews.Count;
             long id = adapter != null && item >= 0 && item < adapter.Count ? adapter.GetItemId(item) : -1;
             return PerformItemClick(Children[position], position, id);

@@ -24,6 +24,7 @@ namespace AndroidHost
         readonly Device device;
         readonly EvveDorApi.ApiServer api;
         readonly ScreenPrinter printer;
+        string homeBefore;
 
         Phone(Device device, EvveDorApi.ApiServer api, string dataDirectory)
         {
@@ -66,12 +67,14 @@ namespace AndroidHost
             dataDirectory = Path.GetFullPath(dataDirectory);
             Directory.CreateDirectory(dataDirectory);
             // SpecialFolder.Personal is $HOME/Documents on Linux, and "" while that folder is missing.
+            var homeBefore = Environment.GetEnvironmentVariable("HOME");
             Environment.SetEnvironmentVariable("HOME", dataDirectory);
             Directory.CreateDirectory(Path.Combine(dataDirectory, "Documents"));
 
             app ??= Assembly.Load("EvveDor.Mobile.SydneyAndroid");
             var device = new Device(app, dataDirectory);
-            var phone = new Phone(device, api, dataDirectory);
+            var phone = new Phone(device, api, dataDirectory) { homeBefore = homeBefore };
+            if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("EVVEDOR_TRACE_EXCEPTIONS"))) phone.printer.TraceExceptions();
             if (settle.HasValue) phone.Settle = settle.Value;
             try
             {
@@ -311,12 +314,13 @@ namespace AndroidHost
             v.Text = text;
         }
 
-        /// <summary>The keyboard's action key (Done, Search...) in a text field.</summary>
+        /// <summary>The keyboard's action key in a text field: the action its layout names (Search, Go...), Done by default.</summary>
         void Enter(string idName)
         {
             var v = Find(idName) as TextView ?? throw new CommandException(idName + " is not a text field");
+            Enabled(v, idName);
             v.RequestFocus();
-            v.OnEditorAction(Android.Views.InputMethods.ImeAction.Done);
+            v.OnEditorAction(v.ImeOptions);
         }
 
         void Check(string idName)
@@ -488,6 +492,7 @@ namespace AndroidHost
             });
             device.Main.WaitIdle(TimeSpan.FromSeconds(5));
             device.Dispose();
+            Environment.SetEnvironmentVariable("HOME", homeBefore);
             if (api != null)
             {
                 api.Dispose();

@@ -24,7 +24,23 @@ namespace AndroidHost
         readonly HashSet<string> alarmsTold = new HashSet<string>();
         int browserTold;
 
+        readonly List<Exception> traced = new List<Exception>();
+
         public ScreenPrinter(Device device) { this.device = device; }
+
+        /// <summary>
+        /// Every exception thrown in the app's own code, caught or not, is printed as a trace line:
+        /// the app catches and drops many, this shows them (EVVEDOR_TRACE_EXCEPTIONS=1).
+        /// </summary>
+        public void TraceExceptions()
+        {
+            AppDomain.CurrentDomain.FirstChanceException += (sender, e) =>
+            {
+                var thrower = new System.Diagnostics.StackTrace(e.Exception, false).GetFrames().Select(f => f.GetMethod()).FirstOrDefault();
+                if (thrower?.DeclaringType?.Assembly != device.App && !new System.Diagnostics.StackTrace(1, false).GetFrames().Any(f => f.GetMethod()?.DeclaringType?.Assembly == device.App)) return;
+                lock (traced) traced.Add(e.Exception);
+            };
+        }
 
         /// <summary>Where input goes: the scanner's overlay while it runs, the top dialog's views while a dialog shows, else the activity's.</summary>
         public IEnumerable<View> TouchableRoots()
@@ -99,6 +115,11 @@ namespace AndroidHost
             foreach (var missing in device.Resources.Missing.ToList())
                 if (unknownViewsTold.Add(missing)) sb.AppendLine("warning: " + missing);
             foreach (var e in device.Main.TakeErrors()) sb.AppendLine("error: " + Describe(e));
+            lock (traced)
+            {
+                foreach (var e in traced) sb.AppendLine("trace: " + Describe(e) + " " + OneLine(e.StackTrace ?? ""));
+                traced.Clear();
+            }
             return sb.ToString();
         }
 
@@ -193,6 +214,9 @@ namespace AndroidHost
                     break;
                 case ImageView image when image.ImageResource != 0:
                     sb.Append(" image ").Append(device.Resources.NameOf(image.ImageResource)?.Name ?? image.ImageResource.ToString());
+                    break;
+                case ImageView picture when picture.ImageBitmap != null:
+                    sb.Append(" picture of ").Append(picture.ImageBitmap.Data?.Length ?? 0).Append(" bytes");
                     break;
                 case Google.Android.Material.TextField.TextInputLayout layout when !string.IsNullOrEmpty(layout.Error):
                     sb.Append(" error \"").Append(OneLine(layout.Error)).Append('"');
