@@ -162,6 +162,16 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("Access to your account has been temporarily suspended.", screen);
             screen = phone.Do("dialog positive");
             Assert.Contains("== LoginActivity", screen);
+
+            // Suspended while signed in: the next request's answer signs the user out.
+            phone.Do("type username manager");
+            phone.Do("tap loginBtn");
+            lock (phone.Api.Store.Gate) UserNamed(phone.Api, "manager")["status"] = "suspended";
+            phone.Do("menu home");
+            screen = phone.Do("tap MenuContent 0");
+            Assert.Contains("Access to your account has been temporarily suspended.", screen);
+            screen = phone.Do("dialog positive");
+            Assert.Contains("== HomeActivity", screen);
         }
 
         [Fact]

@@ -79,7 +79,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
                     return;
                 }
 
-
+                ShowProgressbar(false, "", "Loading...");
 
 
                 if (string.IsNullOrEmpty(response.SsoRedirect))
