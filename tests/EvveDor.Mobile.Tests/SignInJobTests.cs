@@ -129,9 +129,11 @@ namespace EvveDor.Mobile.Tests
             screen = phone.Do("tap loginBtn");
             Assert.Contains("The Company Link does not match an account in the system.", screen);
             phone.Do("dialog positive");
+            phone.Do("back");
 
-            phone.Do("type loginURL https://app.example/link/7c1f3a52-4b9e-4d21-9a8e-2f5d6c8b1e40");
-            screen = phone.Do("tap loginBtn");
+            // The link's QR code.
+            phone.Do("tap qrCodeLogin");
+            screen = phone.Do("scan https://app.example/link/7c1f3a52-4b9e-4d21-9a8e-2f5d6c8b1e40");
             Assert.Contains("== NavigationDrawerActivity", screen);
             lock (phone.Api.Store.Gate)
                 Assert.Contains(phone.Api.Store.Sessions.OfType<JObject>(), s => (int)s["user_id"] == 107 && (bool)s["company_link"]);
