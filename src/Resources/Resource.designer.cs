@@ -103,6 +103,84 @@ namespace EvveDor.Mobile.SydneyAndroid {
 			// aapt resource value: 0x7f02000e
 			public const int tutorialPager5 = 2130837518;
 			
+			// aapt resource value: 0x7f020100
+			public const int ghs_acid = 2130837760;
+			
+			// aapt resource value: 0x7f020101
+			public const int ghs_exclamation = 2130837761;
+			
+			// aapt resource value: 0x7f020102
+			public const int ghs_explosive = 2130837762;
+			
+			// aapt resource value: 0x7f020103
+			public const int ghs_flame = 2130837763;
+			
+			// aapt resource value: 0x7f020104
+			public const int ghs_gas = 2130837764;
+			
+			// aapt resource value: 0x7f020105
+			public const int ghs_image = 2130837765;
+			
+			// aapt resource value: 0x7f020106
+			public const int ghs_oxidize = 2130837766;
+			
+			// aapt resource value: 0x7f020107
+			public const int ghs_pollution = 2130837767;
+			
+			// aapt resource value: 0x7f020108
+			public const int ghs_silhouette = 2130837768;
+			
+			// aapt resource value: 0x7f020109
+			public const int ghs_skull = 2130837769;
+			
+			// aapt resource value: 0x7f02010a
+			public const int hmis = 2130837770;
+			
+			// aapt resource value: 0x7f02010b
+			public const int label_pagination_five = 2130837771;
+			
+			// aapt resource value: 0x7f02010c
+			public const int label_pagination_four = 2130837772;
+			
+			// aapt resource value: 0x7f02010d
+			public const int label_pagination_three = 2130837773;
+			
+			// aapt resource value: 0x7f02010e
+			public const int label_pagination_two = 2130837774;
+			
+			// aapt resource value: 0x7f02010f
+			public const int nfpa = 2130837775;
+			
+			// aapt resource value: 0x7f020110
+			public const int ppe_apron = 2130837776;
+			
+			// aapt resource value: 0x7f020111
+			public const int ppe_boots = 2130837777;
+			
+			// aapt resource value: 0x7f020112
+			public const int ppe_duskmask = 2130837778;
+			
+			// aapt resource value: 0x7f020113
+			public const int ppe_faceshield = 2130837779;
+			
+			// aapt resource value: 0x7f020114
+			public const int ppe_fullsuit = 2130837780;
+			
+			// aapt resource value: 0x7f020115
+			public const int ppe_gloves = 2130837781;
+			
+			// aapt resource value: 0x7f020116
+			public const int ppe_respirator = 2130837782;
+			
+			// aapt resource value: 0x7f020117
+			public const int ppe_safetyglasses = 2130837783;
+			
+			// aapt resource value: 0x7f020118
+			public const int ppe_selfcontainedrespirator = 2130837784;
+			
+			// aapt resource value: 0x7f020119
+			public const int whmis = 2130837785;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

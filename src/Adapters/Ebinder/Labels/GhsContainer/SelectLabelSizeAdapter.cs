@@ -39,6 +39,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder.Labels.GhsContainer
         public override View GetView(int position,
           View convertView, ViewGroup parent)
         {
+            var isNewView = convertView == null;
             if (convertView == null)
             { // No view to re-use, create new
                 convertView = LayoutInflater.FromContext(Owner.GhsContainerContext)
@@ -57,18 +58,21 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder.Labels.GhsContainer
 
             convertViewData.Text = item.GhsPictogramText + ", " + item.DataFieldText + ", " + item.SizePerSheetText;
 
+            radio.Tag = position;
+            if (isNewView)
             radio.Click += (object sender, System.EventArgs e) =>
             {
-                Owner.OnSizeListItemClick(position);
+                var clickedPosition = (int)radio.Tag;
+                Owner.OnSizeListItemClick(clickedPosition);
 
-                if (position != SelectedRadioPosition)
+                if (clickedPosition != SelectedRadioPosition)
                 {
                     if(SelectedRadioButton != null)
                     SelectedRadioButton.Checked = false;
                 }
-                SelectedRadioPosition = position;
+                SelectedRadioPosition = clickedPosition;
                 
-                SelectedRadioButton = convertView.FindViewById<RadioButton>(Resource.Id.raSelectItem);
+                SelectedRadioButton = radio;
                 NotifyDataSetChanged();
             };
             if (SelectedRadioButton != null)

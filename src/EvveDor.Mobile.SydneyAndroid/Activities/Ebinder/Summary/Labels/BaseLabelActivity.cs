@@ -25,7 +25,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels
 
         public static string SelectedQuantity { get; set; } = string.Empty;
 
-        public static PrintOptionsDiagramItem SelectedPrintOptions { get; set; } = new PrintOptionsDiagramItem { FontSize = "8pt" };
+        public static PrintOptionsDiagramItem SelectedPrintOptions { get; set; } = new PrintOptionsDiagramItem();
 
         public static bool sizeUpdated;
         public static bool pictogramsUpdated;
@@ -42,7 +42,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels
             SelectedGhsPictograms = new List<LabelGhs>();
             SelectedDataField = new List<DataField>();
             SelectedQuantity = string.Empty;
-            SelectedPrintOptions = new PrintOptionsDiagramItem { FontSize = "8pt" };
+            SelectedPrintOptions = new PrintOptionsDiagramItem();
 
             sizeUpdated = false;
             pictogramsUpdated = false;
