@@ -212,6 +212,21 @@ namespace AndroidX.RecyclerView.Widget
             return true;
         }
 
+        /// <summary>The host's `drag`: a long press on row <paramref name="from"/> dragged to row <paramref name="to"/>, one row at a time, if the callback allows it.</summary>
+        internal bool PerformDrag(int from, int to)
+        {
+            var holder = RecyclerView?.FindViewHolderForAdapterPosition(from);
+            if (holder == null || !TouchCallback.IsLongPressDragEnabled || (TouchCallback.GetMovementFlags(RecyclerView, holder) & (Up | Down)) == 0) return false;
+            int step = System.Math.Sign(to - from);
+            for (int at = from; at != to; at += step)
+            {
+                var target = RecyclerView.FindViewHolderForAdapterPosition(at + step);
+                if (target == null || !TouchCallback.OnMove(RecyclerView, RecyclerView.FindViewHolderForAdapterPosition(at), target)) break;
+            }
+            TouchCallback.ClearView(RecyclerView, RecyclerView.FindViewHolderForAdapterPosition(to) ?? holder);
+            return true;
+        }
+
         public abstract partial class Callback : Java.Lang.Object
         {
             public static int MakeMovementFlags(int dragFlags, int swipeFlags) => (swipeFlags << 8) | dragFlags | ((swipeFlags | dragFlags) << 16);

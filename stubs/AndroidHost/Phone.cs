@@ -192,10 +192,11 @@ namespace AndroidHost
                 case "back": if (Scanner.IsRunning) Scanner.Cancel(); else device.Back(); break;
                 case "dialog": Args(w, 2, 2); PressDialog(w[1]); break;
                 case "swipe": Args(w, 4, 4); Swipe(w[1], Number(w[2]), w[3]); break;
+                case "drag": Args(w, 4, 4); Drag(w[1], Number(w[2]), Number(w[3])); break;
                 case "scan": Args(w, 2, 2); Scan(w[1]); break;
                 case "pick": Args(w, 2, 2); Pick(w[1]); break;
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, wait, quit)");
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, drag, scan, pick, start, wait, quit)");
             }
             return false;
         }
@@ -436,6 +437,14 @@ namespace AndroidHost
                 default:
                     throw new CommandException(idName + " cannot be swiped");
             }
+        }
+
+        /// <summary>A long press on row FROM of a recycler view, dragged to row TO (ItemTouchHelper).</summary>
+        void Drag(string idName, int from, int to)
+        {
+            var recycler = Find(idName) as RecyclerView ?? throw new CommandException(idName + " is not a recycler view");
+            var helper = recycler.TouchHelpers.FirstOrDefault() ?? throw new CommandException(idName + " rows cannot be dragged");
+            if (!helper.PerformDrag(from, to)) throw new CommandException("row " + from + " of " + idName + " cannot be dragged");
         }
 
         /// <summary>The barcode goes to the scanner running now (ZXing stand-in) as the real ZXing.Result.</summary>

@@ -121,6 +121,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels
                     case LabelEnums.CellLabelType.UserLabel:
                         UserDefinedLabelHelper = new UserDefinedLabelHelper(UserDefinedLabelHelper.Platform.Android, UserLabel);
                         rows = UserDefinedLabelHelper.GetUserDefinedData(Intent.GetStringExtra("LabelSize"));
+                        // the print options row shows the size's default font size; the label is made with it
+                        UserDefinedLabelHelper.FontSize = new PrintOptionsHelper().GetDefaultFontSize(UserLabel.size).Replace(" ", string.Empty);
                         SelectedSize = new LabelSizeItem { Size = UserLabel.size };
                         break;
 
