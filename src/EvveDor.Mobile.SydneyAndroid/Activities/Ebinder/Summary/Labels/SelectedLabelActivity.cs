@@ -211,7 +211,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels
                     rows.ElementAt(2).SubTitle = SelectedDataField.FirstOrDefault()?.type_text ?? string.Empty;
                 }
 
-                if (quantityUpdated)
+                // the quantity page clears quantityUpdated when it is passed again without typing; SelectedQuantity keeps the text
+                if (quantityUpdated || GhsContainerHelper.Quantity != SelectedQuantity)
                 {
                     GhsContainerHelper.Quantity = SelectedQuantity;
                     rows.ElementAt(3).SubTitle = SelectedQuantity;
