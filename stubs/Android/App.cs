@@ -53,7 +53,7 @@ namespace Android.App
         int GetIdentifier(string name, string type);
     }
 
-    sealed class DetachedPlatformHost : IPlatformHost
+    sealed partial class DetachedPlatformHost : IPlatformHost
     {
         public void StartActivity(Context from, Intent intent) { }
         public ComponentName ResolveActivity(Intent intent) => null;

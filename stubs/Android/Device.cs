@@ -490,7 +490,7 @@ namespace Android.App
             lock (toasts) toasts.Add(toast.Text);
         }
 
-        public bool StopService(Context from, Intent service) => false;
+        public bool StopService(Context from, Intent service) => StopRunningService(service);
 
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {

@@ -38,6 +38,56 @@ namespace Android.App
         public void Cancel(PendingIntent operation) => alarms.RemoveAll(a => a.Operation == operation);
     }
 
+    public sealed partial class PendingIntent
+    {
+        /// <summary>Sends the intent on the app's behalf: a service intent starts (or reaches) its service.</summary>
+        internal void Send()
+        {
+            var type = Intent?.Component?.ComponentType;
+            if (type != null && typeof(Service).IsAssignableFrom(type)) Application.Platform.StartService(Context, Intent);
+        }
+    }
+
+    public partial interface IPlatformHost
+    {
+        void StartService(Context from, Intent service);
+    }
+
+    sealed partial class DetachedPlatformHost
+    {
+        public void StartService(Context from, Intent service) { }
+    }
+
+    public sealed partial class Device
+    {
+        readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
+
+        /// <summary>The time of the alarms the app has set comes: each delivers its PendingIntent, on the UI thread; the number delivered.</summary>
+        public int FireAlarms()
+        {
+            var manager = Context.RunningSystemService(Context.AlarmService) as AlarmManager;
+            if (manager == null) return 0;
+            var due = manager.Alarms.Select(a => a.Operation).Where(o => o != null).ToList();
+            foreach (var operation in due) operation.Send();
+            return due.Count;
+        }
+
+        /// <summary>Starts the service the intent names (made once, until stopped) and gives it the intent.</summary>
+        public void StartService(Context from, Intent service)
+        {
+            var type = service.Component?.ComponentType;
+            if (type == null) return;
+            if (!services.TryGetValue(type, out var running)) services[type] = running = (Service)Activator.CreateInstance(type);
+            running.OnStartCommand(service, StartCommandFlags.None, 1);
+        }
+
+        bool StopRunningService(Intent service)
+        {
+            var type = service?.Component?.ComponentType;
+            return type != null && services.Remove(type);
+        }
+    }
+
     /// <summary>A background component the app starts (StartService) or that an alarm starts.</summary>
     public abstract partial class Service : ContextWrapper
     {

@@ -72,6 +72,7 @@ namespace AndroidHost
             Directory.CreateDirectory(Path.Combine(dataDirectory, "Documents"));
 
             app ??= Assembly.Load("EvveDor.Mobile.SydneyAndroid");
+            OpenDatabase(app);
             var device = new Device(app, dataDirectory);
             var phone = new Phone(device, api, dataDirectory) { homeBefore = homeBefore };
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("EVVEDOR_TRACE_EXCEPTIONS"))) phone.printer.TraceExceptions();
@@ -86,6 +87,18 @@ namespace AndroidHost
                 throw;
             }
             return phone;
+        }
+
+        /// <summary>
+        /// Each phone is a new process of the app: the app's SQLite connection, a static opened once a process,
+        /// opens again in this phone's folder (the first phone's opens with the first repository, as in the app).
+        /// </summary>
+        static void OpenDatabase(Assembly app)
+        {
+            var database = app.GetType("EvveDor.Mobile.Databases.BaseDatabase");
+            if (database?.GetField("_dbConnection", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) == null) return;
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "EvveDor.db3");
+            Activator.CreateInstance(database, path, true, true);
         }
 
         void Boot()
@@ -195,7 +208,9 @@ namespace AndroidHost
                 case "scan": Args(w, 2, 2); Scan(w[1]); break;
                 case "pick": Args(w, 2, 2); Pick(w[1]); break;
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, wait, quit)");
+                case "alarm": Args(w, 1, 1); if (device.FireAlarms() == 0) throw new CommandException("no alarm is set"); break;
+                case "timer": Args(w, 1, 1); if (ElapseTimers() == 0) throw new CommandException("no timer is running"); break;
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, alarm, timer, wait, quit)");
             }
             return false;
         }
@@ -235,8 +250,11 @@ namespace AndroidHost
             Touch(v);
             if (v is CompoundButton button)
             {
+                // The finger is still down while the button toggles, as on Android (Pressed).
+                button.Pressed = true;
                 button.Checked = !button.Checked;
                 button.PerformClick();
+                button.Pressed = false;
                 return;
             }
             if (v is EditText) v.RequestFocus();
@@ -482,6 +500,25 @@ namespace AndroidHost
             device.Launch(intent);
         }
 
+        /// <summary>
+        /// The phone's clock passes the interval of the app's running timers (System.Timers.Timer kept in a static
+        /// field): each one's Elapsed handlers run now, on the UI thread, so the phone waits for them. The number fired.
+        /// </summary>
+        int ElapseTimers()
+        {
+            var handlers = typeof(System.Timers.Timer).GetField("_onIntervalElapsed", BindingFlags.Instance | BindingFlags.NonPublic);
+            var timers = RunningTimers();
+            foreach (var timer in timers)
+                (handlers?.GetValue(timer) as System.Timers.ElapsedEventHandler)?.Invoke(timer, new System.Timers.ElapsedEventArgs(DateTime.Now));
+            return timers.Count;
+        }
+
+        List<System.Timers.Timer> RunningTimers() => Device.LoadableTypes(device.App).Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => f.FieldType == typeof(System.Timers.Timer))
+            .Select(f => f.GetValue(null) as System.Timers.Timer)
+            .Where(t => t != null && t.Enabled).ToList();
+
         #endregion
 
         public void Dispose()
@@ -491,6 +528,8 @@ namespace AndroidHost
                 foreach (var activity in device.Activities.Reverse().ToArray()) activity.Finish();
             });
             device.Main.WaitIdle(TimeSpan.FromSeconds(5));
+            // The app's process ends with the phone: its timers stop.
+            foreach (var timer in RunningTimers()) timer.Stop();
             device.Dispose();
             Environment.SetEnvironmentVariable("HOME", homeBefore);
             if (api != null)

@@ -368,8 +368,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
                             doc.document_locations = documentLocations.ToList();
                         }
 
-                        if (App.BarcodeManager == null)
-                            App.BarcodeManager = ApplicationStart.AutoFacContainer.Resolve<ProcessBarcode>();
+                        if (App.BarcodeManager == null || App.BarcodeManager.ContainerUoms == null)
+                            await MyContext.GetContainerProps();
 
                         List<EvveDor.Mobile.Models.Containers.Container> containerList = await App.BarcodeManager.GetDocumentContainers(doc.document_id);
                         if (containerList != null)
