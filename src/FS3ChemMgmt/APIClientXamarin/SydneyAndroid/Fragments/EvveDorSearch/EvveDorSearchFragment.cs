@@ -571,6 +571,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
                             }
                             else
                             {
+                                Listeners.RecyclerViewScrollListener.PageNumber = 2;
                                 this.EvveDorSearchCardFragment.EvveDorSearchFilterAdapter.RefreshDocument(data.Documents);
                             }
                         });
