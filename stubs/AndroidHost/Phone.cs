@@ -215,7 +215,8 @@ namespace AndroidHost
         /// <summary>The views with the id on screen, in order (the same id in each row of a list).</summary>
         List<View> FindAll(string idName)
         {
-            int id = device.Resources.GetIdentifier(idName, "id");
+            // A number: the id the app itself gave a view (View.Id = ...), shown as #N on the screen.
+            int id = idName.StartsWith("#") && int.TryParse(idName.Substring(1), out var own) ? own : device.Resources.GetIdentifier(idName, "id");
             if (id == 0) throw new CommandException("no id " + idName + " in Resource.Id");
             return printer.TouchableRoots().SelectMany(ScreenPrinter.VisibleViews).Where(v => v.Id == id).ToList();
         }

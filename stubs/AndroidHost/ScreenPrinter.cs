@@ -175,7 +175,7 @@ namespace AndroidHost
         }
 
         bool Worth(View view)
-            => device.Resources.IdName(view.Id) != null
+            => device.Resources.IdName(view.Id) != null || view.Id > 0
                || (view is TextView t && (!string.IsNullOrEmpty(t.Text) || !string.IsNullOrEmpty(t.Hint)))
                || Labels(view).Any()
                || view is AdapterView || view is RecyclerView || view is ViewPager || view is Android.Webkit.WebView;
@@ -185,6 +185,7 @@ namespace AndroidHost
             var sb = new StringBuilder();
             var id = device.Resources.IdName(view.Id);
             if (id != null) sb.Append(id).Append(' ');
+            else if (view.Id > 0) sb.Append('#').Append(view.Id).Append(' ');
             sb.Append(view.GetType().Name);
             switch (view)
             {

@@ -31,7 +31,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
 
         public override int Count
         {
-            get { return Rows.Values.Sum(adapter => adapter.Count) * 2; }
+            get { return Rows.Values.Sum(adapter => adapter.Count) + Rows.Count; }
         }
 
         public override long GetItemId(int position)
