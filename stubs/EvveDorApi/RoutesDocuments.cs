@@ -413,12 +413,14 @@ namespace EvveDorApi
             if (all) return s.Locations.Where(l => J.B(l["is_active"]) && r.CanLoc(J.I(l["id"]))).Select(l => J.I(l["id"])).ToList();
             if (chosen.Count == 0) return J.Ints(r.User["location_ids"]);
             if (!r.Has(P.AssignToLocations) && !r.IsViewer) throw new ApiError(403, "permission_denied", "You cannot assign documents to locations.");
+            // The app sends a chosen location with its ancestors (the user's tree shows them): those are the path, not targets.
+            var visible = VisibleLocations(r).Select(l => J.I(l["id"])).ToList();
             foreach (var id in chosen)
             {
                 var l = s.Location(id) ?? throw Api.NotFound("Location " + id);
-                if (!r.CanLoc(id) || !J.B(l["is_active"])) throw new ApiError(403, "no_location_access", "You cannot add documents to " + l["name"] + ".");
+                if ((!r.CanLoc(id) && !visible.Contains(id)) || !J.B(l["is_active"])) throw new ApiError(403, "no_location_access", "You cannot add documents to " + l["name"] + ".");
             }
-            return chosen;
+            return chosen.Where(r.CanLoc).ToList();
         }
 
         static void CheckContact(Req r, JObject b)
