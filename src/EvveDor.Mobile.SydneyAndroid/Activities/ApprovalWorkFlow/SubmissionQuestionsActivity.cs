@@ -113,7 +113,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow
         private async System.Threading.Tasks.Task LoadData()
         {
             var instructions = await ApplicationStart.ApprovalWorkflowManager.GetSubmitterInstructions(ApprovalWorkflowId);
-            InstructionText.Text = instructions != null && instructions.TryGetValue(ApprovalWorkflowId, out var text) ? text : string.Empty;
+            InstructionText.Text = instructions?.Values.FirstOrDefault() ?? string.Empty;
             InstructionText.Visibility = string.IsNullOrEmpty(InstructionText.Text) ? ViewStates.Gone : ViewStates.Visible;
 
             var attachedFiles = new List<SubmissionQuestionTableCellData>
