@@ -24,9 +24,10 @@ namespace Google.Android.Material.TextField
         public bool ErrorEnabled { get; set; }
         public string HelperText { get; set; }
 
+        /// <summary>Null while error display is off (ErrorEnabled false), as getError() on Android.</summary>
         public string Error
         {
-            get => error;
+            get => ErrorEnabled ? error : null;
             set
             {
                 error = value;

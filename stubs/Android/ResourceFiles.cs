@@ -399,6 +399,10 @@ namespace Android.Content.Res
 
             var src = (string)element.Attribute(AndroidNs + "src") ?? (string)element.Attribute(AppNs + "srcCompat");
             if (src != null && src.StartsWith("@drawable/") && view is ImageView image) image.SetImageResource(GetIdentifier(src.Substring(10), "drawable"));
+
+            // app:layoutManager="androidx.recyclerview.widget.LinearLayoutManager": the list lays out its rows without code
+            if (((string)element.Attribute(AppNs + "layoutManager"))?.EndsWith("LinearLayoutManager") == true && view is AndroidX.RecyclerView.Widget.RecyclerView list)
+                list.SetLayoutManager(new AndroidX.RecyclerView.Widget.LinearLayoutManager(view.Context));
         }
 
         /// <summary>"@+id/x", "@id/x" → Resource.Id.x; "@android:id/x" → Android.Resource.Id.</summary>

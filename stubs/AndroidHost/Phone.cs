@@ -376,6 +376,10 @@ namespace AndroidHost
             {
                 var datePicker = (dialog as DatePickerDialog) ?? (dialog as AndroidX.Fragment.App.DialogFragment)?.Dialog as DatePickerDialog
                     ?? throw new CommandException("the dialog is not a date picker");
+                // the picker keeps the date within its MinDate/MaxDate, as on Android
+                long millis = new DateTimeOffset(date).ToUnixTimeMilliseconds();
+                if (datePicker.DatePicker.MaxDate != 0 && millis > datePicker.DatePicker.MaxDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MaxDate).LocalDateTime.Date;
+                if (datePicker.DatePicker.MinDate != 0 && millis < datePicker.DatePicker.MinDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MinDate).LocalDateTime.Date;
                 datePicker.DatePicker.DateTime = date;
                 datePicker.Callback?.Invoke(datePicker, new DatePickerDialog.DateSetEventArgs(date));
                 datePicker.Dismiss();
