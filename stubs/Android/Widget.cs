@@ -308,7 +308,7 @@ namespace Android.Widget
             return true;
         }
 
-        int notifiedPosition = -1;
+        private protected int notifiedPosition = -1;
 
         /// <summary>Selects a row; ItemSelected is raised when <paramref name="notify"/> and the row differs from the one last told.</summary>
         protected void Select(int position, bool notify)
@@ -465,6 +465,7 @@ namespace Android.Widget
             set
             {
                 adapter = value;
+                notifiedPosition = -1; // a new adapter: the layout pass tells the selection again, as on Android
                 if (value != null && value.Count > 0)
                 {
                     Select(0, false);

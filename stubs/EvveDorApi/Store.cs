@@ -277,7 +277,7 @@ namespace EvveDorApi
             o["unit_of_measurement_type"] = uom?["type"];
             o["conversion_value"] = uom?["conversion_value"] ?? 0;
             o["manual_conversion"] = false;
-            o["quantity"] = J.M(c["count"]) + " x " + J.M(c["size"]) + " " + uom?["abbr"];
+            o["quantity"] = J.M(c["count"]).ToString("0.########", System.Globalization.CultureInfo.InvariantCulture) + " x " + J.M(c["size"]).ToString("0.########", System.Globalization.CultureInfo.InvariantCulture) + " " + uom?["abbr"];
             o["library_pressure"] = Pair("pressures", J.I(c["pressure"]));
             o["library_temperature"] = Pair("temperatures", J.I(c["temperature"]));
             o["location_name"] = location?["name"];

@@ -220,10 +220,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers
                     return;
                 }
 
+                int loadedStatus = Container.status;
                 ContainerFormValues.CopyTo(ModifyContainerForm, ModifyContainerHelper, Container);
                 await App.BarcodeManager.ModifyContainer(Container);
 
-                if (ModifyContainerForm.InventoryDataChanged)
+                // A status change adds (or drops) the zero record dated at the end date.
+                if (ModifyContainerForm.InventoryDataChanged || Container.status != loadedStatus)
                 {
                     await ApplicationStart.ContainerManager.UpdateInventoryData(Container.id, InventoryDataRecords);
                 }
