@@ -22,6 +22,8 @@ namespace AndroidX.RecyclerView.Widget
 
         public RecyclerView(Context context) : base(context) { }
 
+        internal const int RowWidth = 1080, RowHeight = 200;
+
         public bool HasFixedSize { get; set; }
 
         /// <summary>The bound rows, by adapter position.</summary>
@@ -64,8 +66,19 @@ namespace AndroidX.RecyclerView.Widget
 
         public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
 
+        /// <summary>The rows changed one by one since the last layout; null when the whole list changed.</summary>
+        internal HashSet<int> ChangedRows { get; private set; }
+
+        void RequestLayout(int changedRow)
+        {
+            ChangedRows = new HashSet<int> { changedRow };
+            layoutRequested = true;
+            Android.App.Application.Platform.Post(LayoutChildren);
+        }
+
         internal void RequestLayout()
         {
+            ChangedRows = null;
             if (layoutRequested) return;
             layoutRequested = true;
             Android.App.Application.Platform.Post(LayoutChildren);
@@ -75,6 +88,9 @@ namespace AndroidX.RecyclerView.Widget
         void LayoutChildren()
         {
             layoutRequested = false;
+            // a swiped row is cleaned up when the list lays out again (clearView), as on Android
+            foreach (var helper in TouchHelpers) helper.CleanUpSwiped(ChangedRows);
+            ChangedRows = null;
             if (adapter == null || layoutManager == null) return;
             var old = new List<ViewHolder>(holders);
             holders.Clear();
@@ -91,6 +107,11 @@ namespace AndroidX.RecyclerView.Widget
                 }
                 holder.AdapterPosition = position;
                 holder.LayoutPosition = position;
+                // notional geometry: rows one under the other, a phone's width wide
+                holder.ItemView.Left = 0;
+                holder.ItemView.Right = RowWidth;
+                holder.ItemView.Top = position * RowHeight;
+                holder.ItemView.Bottom = (position + 1) * RowHeight;
                 adapter.OnBindViewHolder(holder, position);
                 holders.Add(holder);
                 AddView(holder.ItemView);
@@ -109,7 +130,11 @@ namespace AndroidX.RecyclerView.Widget
             public abstract void OnBindViewHolder(ViewHolder holder, int position);
 
             public void NotifyDataSetChanged() => Changed();
-            public void NotifyItemChanged(int position) => Changed();
+            public void NotifyItemChanged(int position)
+            {
+                foreach (var rv in Observers.ToArray()) rv.ChangedRows?.Add(position);
+                foreach (var rv in Observers.ToArray()) if (!rv.layoutRequested) rv.RequestLayout(position);
+            }
             public void NotifyItemMoved(int fromPosition, int toPosition) => Changed();
             public void NotifyItemRemoved(int position) => Changed();
             public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Changed();
@@ -207,9 +232,27 @@ namespace AndroidX.RecyclerView.Widget
             int swipeFlags = (TouchCallback.GetMovementFlags(RecyclerView, holder) >> 8) & 0xff;
             int relative = direction == Left ? Start : End;
             if ((swipeFlags & (direction | relative)) == 0) return false;
+            // the row is drawn swiped all the way (its band under it), then the swipe is told
+            var canvas = new Android.Graphics.Canvas();
+            int width = holder.ItemView.Right - holder.ItemView.Left;
+            TouchCallback.OnChildDraw(canvas, RecyclerView, holder, direction == Left ? -width : width, 0, ActionStateSwipe, false);
             TouchCallback.OnSwiped(holder, (swipeFlags & direction) != 0 ? direction : relative);
-            TouchCallback.ClearView(RecyclerView, holder);
+            Swiped = holder;
+            Band = canvas.LastRect;
             return true;
+        }
+
+        /// <summary>The row swiped last and the band drawn for it (in the list's coordinates), until the list lays out again.</summary>
+        internal RecyclerView.ViewHolder Swiped { get; private set; }
+        internal Android.Graphics.Rect Band { get; private set; }
+
+        internal void CleanUpSwiped(ICollection<int> changedRows)
+        {
+            if (Swiped == null || (changedRows != null && !changedRows.Contains(Swiped.AdapterPosition))) return;
+            var holder = Swiped;
+            Swiped = null;
+            Band = null;
+            TouchCallback.ClearView(RecyclerView, holder);
         }
 
         public abstract partial class Callback : Java.Lang.Object

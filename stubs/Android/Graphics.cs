@@ -87,7 +87,14 @@ namespace Android.Graphics
 
         internal IReadOnlyList<string> Operations => operations;
 
-        public void DrawRect(Rect r, Paint paint) => operations.Add($"rect {r.Left},{r.Top},{r.Right},{r.Bottom} {paint.Color}");
+        /// <summary>The last rectangle drawn (a swiped row's band).</summary>
+        internal Rect LastRect { get; private set; }
+
+        public void DrawRect(Rect r, Paint paint)
+        {
+            LastRect = r;
+            operations.Add($"rect {r.Left},{r.Top},{r.Right},{r.Bottom} {paint.Color}");
+        }
 
         public void DrawText(string text, float x, float y, Paint paint) => operations.Add($"text \"{text}\" {x},{y} {paint.Color}");
     }

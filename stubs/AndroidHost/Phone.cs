@@ -287,6 +287,17 @@ namespace AndroidHost
                     return;
                 case RecyclerView recycler:
                     var holder = recycler.FindViewHolderForAdapterPosition(n) ?? throw new CommandException(idName + " has no row " + n);
+                    var swiped = recycler.TouchHelpers.FirstOrDefault(h => h.Swiped == holder && h.Band != null);
+                    if (swiped != null && !longTap)
+                    {
+                        // a swiped row shows its band: the tap lands on the band
+                        var at = new int[2];
+                        recycler.GetLocationOnScreen(at);
+                        float x = at[0] + (swiped.Band.Left + swiped.Band.Right) / 2, y = at[1] + (swiped.Band.Top + swiped.Band.Bottom) / 2;
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, x, y));
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, x, y));
+                        return;
+                    }
                     Touch(holder.ItemView);
                     bool done = longTap ? holder.ItemView.PerformLongClick() : holder.ItemView.PerformClick();
                     if (!done) throw new CommandException("row " + n + " of " + idName + " does nothing when tapped; tap an id inside it");
