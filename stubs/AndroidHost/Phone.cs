@@ -307,6 +307,17 @@ namespace AndroidHost
                     return;
                 case RecyclerView recycler:
                     var holder = recycler.FindViewHolderForAdapterPosition(n) ?? throw new CommandException(idName + " has no row " + n);
+                    var swiped = recycler.TouchHelpers.FirstOrDefault(h => h.Swiped == holder && h.Band != null);
+                    if (swiped != null && !longTap)
+                    {
+                        // a swiped row shows its band: the tap lands on the band
+                        var at = new int[2];
+                        recycler.GetLocationOnScreen(at);
+                        float x = at[0] + (swiped.Band.Left + swiped.Band.Right) / 2, y = at[1] + (swiped.Band.Top + swiped.Band.Bottom) / 2;
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, x, y));
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, x, y));
+                        return;
+                    }
                     Touch(holder.ItemView);
                     bool done = longTap ? holder.ItemView.PerformLongClick() : holder.ItemView.PerformClick();
                     if (!done) throw new CommandException("row " + n + " of " + idName + " does nothing when tapped; tap an id inside it");
@@ -396,6 +407,10 @@ namespace AndroidHost
             {
                 var datePicker = (dialog as DatePickerDialog) ?? (dialog as AndroidX.Fragment.App.DialogFragment)?.Dialog as DatePickerDialog
                     ?? throw new CommandException("the dialog is not a date picker");
+                // the picker keeps the date within its MinDate/MaxDate, as on Android
+                long millis = new DateTimeOffset(date).ToUnixTimeMilliseconds();
+                if (datePicker.DatePicker.MaxDate != 0 && millis > datePicker.DatePicker.MaxDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MaxDate).LocalDateTime.Date;
+                if (datePicker.DatePicker.MinDate != 0 && millis < datePicker.DatePicker.MinDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MinDate).LocalDateTime.Date;
                 datePicker.DatePicker.DateTime = date;
                 datePicker.Callback?.Invoke(datePicker, new DatePickerDialog.DateSetEventArgs(date));
                 datePicker.Dismiss();
