@@ -72,6 +72,19 @@ namespace Android.Widget
         /// <summary>The keyboard's action key for this field (android:imeOptions); Done when the layout names none.</summary>
         internal ImeAction ImeOptions { get; set; } = ImeAction.Done;
 
+        /// <summary>A tap on a text with links (LinkMovementMethod) reaches its clickable span.</summary>
+        public override bool PerformClick()
+        {
+            if (MovementMethod is LinkMovementMethod && textFormatted is SpannableString spannable)
+                foreach (var span in spannable.Spans)
+                    if (span.What is Android.Text.Style.ClickableSpan link)
+                    {
+                        link.OnClick(this);
+                        return true;
+                    }
+            return base.PerformClick();
+        }
+
         public void SetTextColor(Color color) => TextColor = color;
         public void SetHintTextColor(Color color) => HintTextColor = color;
 
