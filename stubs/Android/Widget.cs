@@ -203,7 +203,21 @@ namespace Android.Widget
 
     public partial class RadioButton : CompoundButton
     {
-        public RadioButton(Context context) : base(context) { }
+        public RadioButton(Context context) : base(context)
+        {
+            CheckedChange += (sender, e) =>
+            {
+                if (!e.IsChecked || !(Parent is RadioGroup group)) return;
+                foreach (var other in group.Children)
+                    if (other != this && other is RadioButton radio) radio.Checked = false;
+            };
+        }
+    }
+
+    /// <summary>Radio buttons of which one at most is checked.</summary>
+    public partial class RadioGroup : LinearLayout
+    {
+        public RadioGroup(Context context) : base(context) { }
     }
 
     /// <summary>An image: the resource id or bitmap it shows.</summary>
