@@ -690,7 +690,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                         await MyContext.GetProductSummaryModules();
                     }
 
-                    if (MyContext.CurrentUser.URLLinkSetting == null)
+                    if (MyContext.CurrentUser.URLLinkSetting?.account_guid == null)
                     {
                         await MyContext.GetShareUrlLinkSetting();
                     }
