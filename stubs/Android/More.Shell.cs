@@ -81,13 +81,27 @@ namespace Android.Net
 
     public partial class ConnectivityManager
     {
-        /// <summary>The stand-in device is on Wi-Fi.</summary>
-        public NetworkInfo ActiveNetworkInfo => NetworkInfo.Wifi;
+        NetworkInfo active = NetworkInfo.Wifi;
+
+        /// <summary>The stand-in device is on Wi-Fi until the host switches it; null while offline.</summary>
+        public NetworkInfo ActiveNetworkInfo => active;
+
+        /// <summary>The host's `network` command: the registered callbacks hear of the change, as on Android.</summary>
+        internal void SwitchNetwork(NetworkInfo network)
+        {
+            active = network;
+            foreach (var callback in new List<NetworkCallback>(Callbacks))
+            {
+                if (network == null) callback.OnLost(Network.Default);
+                else callback.OnAvailable(Network.Default);
+            }
+        }
     }
 
     public partial class NetworkInfo : Java.Lang.Object
     {
         internal static NetworkInfo Wifi { get; } = new NetworkInfo { Type = ConnectivityType.Wifi, IsConnected = true };
+        internal static NetworkInfo Mobile { get; } = new NetworkInfo { Type = ConnectivityType.Mobile, IsConnected = true };
 
         public ConnectivityType Type { get; private set; }
         public bool IsConnected { get; private set; }

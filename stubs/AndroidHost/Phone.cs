@@ -195,7 +195,8 @@ namespace AndroidHost
                 case "scan": Args(w, 2, 2); Scan(w[1]); break;
                 case "pick": Args(w, 2, 2); Pick(w[1]); break;
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, wait, quit)");
+                case "network": Args(w, 2, 2); SwitchNetwork(w[1]); break;
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, network, wait, quit)");
             }
             return false;
         }
@@ -226,6 +227,16 @@ namespace AndroidHost
         }
 
         /// <summary>A tap: touch events to the activity, then the click (a two-state button toggles first).</summary>
+        /// <summary>Puts the device on Wi-Fi, on mobile data or offline.</summary>
+        void SwitchNetwork(string kind)
+        {
+            var network = kind == "wifi" ? Android.Net.NetworkInfo.Wifi
+                : kind == "mobile" ? Android.Net.NetworkInfo.Mobile
+                : kind == "off" ? null
+                : throw new CommandException("network wifi|mobile|off");
+            ((Android.Net.ConnectivityManager)Top.GetSystemService(Android.Content.Context.ConnectivityService)).SwitchNetwork(network);
+        }
+
         void Tap(string idName) => Tap(Find(idName), idName);
 
         void Tap(View v, string idName)
