@@ -71,7 +71,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			{
 				if (caller == PdfDownloadListener.FileDownloadCaller.EbinderAdapter)
 				{
-					Holder.ProductName.SetTag(Resource.Id.tag_ProductSaved, false);
+					Holder.ProductName.SetTag(Resource.Id.Preferences, false);
 					Holder.DocumentStatus = EbinderCardViewHolder.Status.notsaved;
 				}
 
@@ -120,7 +120,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 					var imageID = MyContext.Resources.GetIdentifier(imageName, "drawable", MyContext.PackageName);
 					CloudDownload.SetImageResource(imageID);
 					CloudDownload.Visibility = Android.Views.ViewStates.Visible;
-					CloudDownload.SetTag(Resource.Id.tag_DocumentStatus, imageName);
+					CloudDownload.SetTag(Resource.Id.cloud_download, imageName);
 				}
 			});
 		}
@@ -130,7 +130,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			if (!show)
 			{
 				Holder.DocumentStatus = EbinderCardViewHolder.Status.saved;
-				Holder.ProductName.SetTag(Resource.Id.tag_ProductSaved, true);
+				Holder.ProductName.SetTag(Resource.Id.Preferences, true);
 			}
 			else
 			{
@@ -157,7 +157,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 					var imageID = MyContext.Resources.GetIdentifier(imageName, "drawable", MyContext.PackageName);
 					Holder.Download.SetImageResource(imageID);
 					Holder.Download.Visibility = Android.Views.ViewStates.Visible;
-					Holder.Download.SetTag(Resource.Id.tag_DocumentStatus, imageName);
+					Holder.Download.SetTag(Resource.Id.table, imageName);
 				}
 			});
 		}

@@ -979,7 +979,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                             ebinderCards.Position + 1);
                 if (ebinderCards.Holder != null)
                 {
-                    ebinderCards.Holder.ProductName.SetTag(Resource.Id.productName, false);
+                    ebinderCards.Holder.ProductName.SetTag(Resource.Id.Preferences, false);
                     MyContext.HideShowProgress(false, MyContext, ebinderCards.Holder, true);
                 }
 
@@ -1150,7 +1150,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                             cardHolder.Position + 1);
                     if (cardHolder.Holder != null)
                     {
-                        cardHolder.Holder.ProductName.SetTag(Resource.Id.productName, true);
+                        cardHolder.Holder.ProductName.SetTag(Resource.Id.Preferences, true);
                         MyContext.HideShowProgress(false, MyContext, cardHolder.Holder, false);
                     }
 

@@ -1,0 +1,234 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using AndroidHost;
+using EvveDor.Mobile.Databases;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace EvveDor.Mobile.Tests
+{
+    /// <summary>
+    /// The eBinder tab and the product summary, from the program's start (manager signs in and lands on the eBinder).
+    /// </summary>
+    [Collection("App")]
+    public class EbinderJobTests
+    {
+        static Phone SignIn()
+        {
+            var phone = Phone.Start();
+            ClearSavedDocuments();
+            phone.Do("tap usernameLogin");
+            phone.Do("type username manager");
+            phone.Do("type password Passw0rd!");
+            var screen = phone.Do("tap loginBtn");
+            Assert.Contains("11 Documents (0 Selected)", screen);
+            return phone;
+        }
+
+        /// <summary>The screen once it shows <paramref name="text"/> (saves and removals finish off the UI thread).</summary>
+        static string WaitFor(Phone phone, string text)
+        {
+            var screen = phone.Screen();
+            for (int i = 0; i < 100 && !screen.Contains(text); i++)
+            {
+                Thread.Sleep(100);
+                screen = phone.Screen();
+            }
+            Assert.Contains(text, screen);
+            return screen;
+        }
+
+        /// <summary>
+        /// The app opens its SQLite file once a process (BaseDatabase._dbConnection): the documents an earlier
+        /// test saved are removed, as on a phone with a fresh data folder.
+        /// </summary>
+        static void ClearSavedDocuments()
+        {
+            var db = BaseDatabase._dbConnection;
+            if (db == null) return;
+            foreach (var table in new[] { "Documents", "DocumentLocations", "DocumentCustomGroups", "DocumentContainer", "DocumentHistoryAction", "DocumentBannedIngredientCount" })
+                if (db.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name = ?", table).Result > 0)
+                    db.ExecuteAsync("DELETE FROM " + table).Wait();
+        }
+
+        static long Count(string table) => BaseDatabase._dbConnection.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM " + table).Result;
+
+        static string SavedPdf(Phone phone, string name) => Path.Combine(phone.DataDirectory, "files", "103", name);
+
+        /// <summary>The card of the product (cards hold the product name and its cloud button).</summary>
+        static string Card(string screen, string product)
+        {
+            var at = screen.IndexOf("productName TextView \"" + product + "\"", StringComparison.Ordinal);
+            Assert.True(at >= 0, product + " is not listed");
+            var end = screen.IndexOf("ebinderCard", at, StringComparison.Ordinal);
+            return end < 0 ? screen.Substring(at) : screen.Substring(at, end - at);
+        }
+
+        [Fact]
+        public void TheListShowsTheServersDocumentsAndLoadsTheNextPageAtTheEnd()
+        {
+            using var phone = Phone.Start();
+            lock (phone.Api.Store.Gate)
+            {
+                var acetone = (JObject)phone.Api.Store.Ebinder.First;
+                for (int i = 1; i <= 20; i++)
+                {
+                    var copy = (JObject)acetone.DeepClone();
+                    copy["ebinder_document_id"] = 6000 + i;
+                    phone.Api.Store.Ebinder.Add(copy);
+                }
+            }
+            phone.Do("tap usernameLogin");
+            phone.Do("type username manager");
+            phone.Do("type password Passw0rd!");
+            var screen = phone.Do("tap loginBtn");
+
+            Assert.Contains("31 Documents (0 Selected)", screen);
+            Assert.Contains("productName TextView \"Toluene\"", screen);
+            Assert.Contains("casNo TextView \"67-64-1\"", screen);
+            Assert.Contains("manufacturerAlias TextView \"Apex\"", screen);
+            Assert.Contains("revisionDate TextView \"03/15/2023\"", screen);
+            // 25 a page: the second page came when the list reached its end (the filter header is row 0).
+            Assert.Contains("ebinder_list RecyclerView rows 32", screen);
+        }
+
+        [Fact]
+        public void SearchByCategoryClearAndTheNullResultLinkToEvveDorSearch()
+        {
+            using var phone = SignIn();
+
+            var screen = phone.Do("tap categoryLayout");
+            Assert.Contains("popup menu: 0 allCategories \"All Categories\", 1 productName \"Product Name\"", screen);
+            phone.Do("dialog 1");
+            phone.Do("type searchBar acetone");
+            screen = phone.Do("enter searchBar");
+            Assert.Contains("selectedCategoryText TextView \"Product Name\"", screen);
+            Assert.Contains("1 Documents (0 Selected)", screen);
+            Assert.Contains("productName TextView \"Acetone\"", screen);
+
+            screen = phone.Do("tap clearSearchText");
+            Assert.Contains("searchBar EditText hint \"Search your eBinder\"", screen);
+
+            phone.Do("type searchBar zzzz");
+            screen = phone.Do("enter searchBar");
+            Assert.Contains("0 Documents (0 Selected)", screen);
+            Assert.Contains("Your eBinder has 0 possible matches", screen);
+            Assert.Contains("evvedor_no_saved_search_tip_evvedor TextView", screen);
+
+            screen = phone.Do("tap evvedor_no_saved_search_tip_evvedor");
+            Assert.Contains("== NavigationDrawerActivity \"EvveDor Search\"", screen);
+            Assert.Contains("searchViewEdittext EditText \"zzzz\"", screen);
+        }
+
+        [Fact]
+        public void EachFilterShowsItsChipAndItsRemoveButtonUndoesIt()
+        {
+            using var phone = SignIn();
+
+            phone.Do("tap selectFilters");
+            phone.Do("dialog 0");
+            phone.Do("tap list_item_radio 2");
+            var screen = phone.Do("dialog positive");
+            Assert.Contains("selectedLocationName TextView \" Lab 101\"", screen);
+            Assert.Contains("6 Documents", screen);
+
+            phone.Do("tap selectFilters");
+            phone.Do("dialog 1");
+            screen = phone.Do("tap inActiveRadioButton");
+            Assert.Contains("allRadioButton RadioButton \"All\" [ ]", screen);
+            screen = phone.Do("dialog positive");
+            Assert.Contains("selectedStatus TextView \" Not in Use\"", screen);
+            Assert.Contains("0 Documents", screen);
+            screen = phone.Do("tap removeStatus");
+            Assert.DoesNotContain("selectedStatus", screen);
+            screen = phone.Do("tap removeLocation");
+            Assert.DoesNotContain("selectedLocationName", screen);
+            Assert.Contains("11 Documents", screen);
+
+            phone.Do("tap selectFilters");
+            phone.Do("dialog 2");
+            phone.Do("tap filter_rb 2");
+            screen = phone.Do("dialog positive");
+            Assert.Contains("selectedGroupName TextView \" Cleaning Supplies\"", screen);
+            var grouped = Regex.Match(screen, @"(\d+) Documents").Groups[1].Value;
+            Assert.NotEqual("11", grouped);
+            screen = phone.Do("tap removeGroup");
+            Assert.Contains("11 Documents", screen);
+
+            phone.Do("tap selectFilters");
+            screen = phone.Do("dialog 3");
+            Assert.Contains("achievedFilter RelativeLayout", screen);
+            Assert.Contains("1 Documents", screen);
+            screen = phone.Do("tap removeArchieved");
+            Assert.Contains("11 Documents", screen);
+
+            phone.Do("tap selectFilters");
+            screen = phone.Do("dialog 4");
+            Assert.Contains("offlineFilter RelativeLayout", screen);
+            Assert.Contains("0 Documents", screen);
+            Assert.Contains("Only the documents saved to this device were searched.", screen);
+            screen = phone.Do("tap removeOffline");
+            Assert.Contains("11 Documents", screen);
+
+            phone.Do("tap selectFilters");
+            phone.Do("dialog 5");
+            screen = phone.Do("tap sort_by_filter_listview 1");
+            Assert.Contains("selectedSortBy TextView \" Product Name Z - A\"", screen);
+            Assert.True(screen.IndexOf("\"Toluene\"", StringComparison.Ordinal) < screen.IndexOf("\"Acetone\"", StringComparison.Ordinal));
+            screen = phone.Do("tap removeSortBy");
+            Assert.DoesNotContain("selectedSortBy", screen);
+            Assert.True(screen.IndexOf("\"Acetone\"", StringComparison.Ordinal) < screen.IndexOf("\"Toluene\"", StringComparison.Ordinal));
+        }
+
+        [Fact]
+        public void SelectingShowsTheActionBarAndShareSendsTheLinks()
+        {
+            using var phone = SignIn();
+
+            var screen = phone.Do("tap ebinderItemChk 0");
+            Assert.Contains("11 Documents (1 Selected)", screen);
+            Assert.Contains("download_action ImageButton", screen);
+            Assert.Contains("shareDocumentUrl ImageButton", screen);
+
+            screen = phone.Do("tap selectAll");
+            Assert.Contains("11 Documents (11 Selected)", screen);
+            Assert.Contains("selectAll Button \"Deselect All\"", screen);
+
+            screen = phone.Do("tap shareDocumentUrl");
+            Assert.Contains("shared: TEXT=b4e2d9c0-5f31-4a7e-8c66-0d9f1e2a3b57/ebinder/pdf/?productID=301", screen);
+
+            screen = phone.Do("tap selectAll");
+            Assert.Contains("11 Documents (0 Selected)", screen);
+            Assert.DoesNotContain("buttonActionToolbar", screen);
+        }
+
+        [Fact]
+        public void SaveToDeviceFromTheCardAndFromTheActionBar()
+        {
+            using var phone = SignIn();
+
+            phone.Do("tap download 0");
+            WaitFor(phone, "Acetone");
+            for (int i = 0; i < 100 && !(File.Exists(SavedPdf(phone, "LIB-1001.pdf")) && Count("DocumentHistoryAction") == 1); i++)
+                Thread.Sleep(100);
+            Assert.True(File.Exists(SavedPdf(phone, "LIB-1001.pdf")));
+            Assert.Equal(1, Count("Documents"));
+            Assert.Equal(3, Count("DocumentLocations"));
+            Assert.Equal(2, Count("DocumentCustomGroups"));
+            Assert.True(Count("DocumentContainer") > 0);
+            Assert.Equal(1, Count("DocumentBannedIngredientCount"));
+
+            phone.Do("tap ebinderItemChk 1");
+            phone.Do("tap ebinderItemChk 2");
+            phone.Do("tap download_action");
+            for (int i = 0; i < 150 && Count("DocumentHistoryAction") < 3; i++)
+                Thread.Sleep(100);
+            Assert.Equal(3, Count("Documents"));
+            Assert.Equal(3, Count("DocumentHistoryAction"));
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(phone.DataDirectory, "files", "103"), "*.pdf").Length);
+        }
+    }
+}
