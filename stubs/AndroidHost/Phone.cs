@@ -246,7 +246,10 @@ namespace AndroidHost
             Touch(v);
             if (v is CompoundButton button)
             {
+                // As on Android, the button is pressed while the tap toggles it.
+                button.Pressed = true;
                 button.Checked = !button.Checked;
+                button.Pressed = false;
                 button.PerformClick();
                 return;
             }
