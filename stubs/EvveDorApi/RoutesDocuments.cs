@@ -56,6 +56,13 @@ namespace EvveDorApi
                 var lib = s.Eb(r.Id()) is JObject eb ? s.Lib(J.I(eb["document_id"])) : s.Lib(r.Id());
                 if (lib == null) throw Api.NotFound("Document");
                 var product = J.I(r.B["product_id"], J.I(lib["product_id"]));
+                // An eBinder document's other versions are the eBinder's documents of the product, by eBinder id
+                // (as the app's offline look-up, DocumentsDatabase.GetPreviousVersions, and mobile_documents/{id}).
+                if (s.Eb(r.Id()) != null)
+                    return new JArray(s.Ebinder.OfType<JObject>()
+                        .Where(e => J.I(e["ebinder_document_id"]) != r.Id() && r.CanDoc(e) && J.I(s.Lib(J.I(e["document_id"]))["product_id"]) == product)
+                        .Select(e => s.Lib(J.I(e["document_id"]))).OrderByDescending(l => J.D(l["revision_date"]))
+                        .Select(l => { var o = PreviousVersion(r, l); o["document_id"] = o["user_document_id"]; return o; }));
                 return new JArray(s.Library.OfType<JObject>()
                     .Where(l => J.I(l["product_id"]) == product && J.I(l["document_id"]) != J.I(lib["document_id"]))
                     .OrderByDescending(l => J.D(l["revision_date"])).Select(l => PreviousVersion(r, l)));

@@ -32,13 +32,14 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			EbinderCardsFragment = ebinderCardsFragment;
 		}
 
-		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment = null)
+		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment = null, string libraryId = null)
 		{
 			CloudDownload = cloudDownload;
 			SavingProgress = savingProgress;
 			MyContext = context;
 			DocumentId = documentId;
 			EbinderCardsFragment = ebinderCardsFragment;
+			LibraryId = libraryId;
 		}
 
 		public DocumentsManager(BaseActivity context, EbinderCardViewHolder holder, int documentId, string libraryId, EbinderCardsFragment ebinderCardsFragment)

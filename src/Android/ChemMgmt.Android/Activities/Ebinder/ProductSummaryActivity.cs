@@ -1107,7 +1107,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
         {
             try
             {
-                DocumentHelper = new DocumentsManager(this, DocumentDetail.document_id, SavingProgress, CloudDownload);
+                DocumentHelper = new DocumentsManager(this, DocumentDetail.document_id, SavingProgress, CloudDownload, libraryId: DocumentDetail.library_id);
                 await DocumentHelper.Delete(PdfDownloadListener.FileDownloadCaller.ProductSummary);
 
                 UpdateEbinderDocumentStatus(false, false, true);
