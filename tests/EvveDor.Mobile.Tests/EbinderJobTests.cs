@@ -54,6 +54,14 @@ namespace EvveDor.Mobile.Tests
                     db.ExecuteAsync("DELETE FROM " + table).Wait();
         }
 
+        /// <summary>Waits (saves and removals run off the UI thread) until the condition holds.</summary>
+        static void Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 150 && !condition(); i++)
+                Thread.Sleep(100);
+            Assert.True(condition());
+        }
+
         static long Count(string table) => BaseDatabase._dbConnection.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM " + table).Result;
 
         static string SavedPdf(Phone phone, string name) => Path.Combine(phone.DataDirectory, "files", "103", name);
@@ -206,29 +214,185 @@ namespace EvveDor.Mobile.Tests
         }
 
         [Fact]
-        public void SaveToDeviceFromTheCardAndFromTheActionBar()
+        public void SaveToDeviceFromTheCardAndFromTheActionBarWithItsRules()
         {
             using var phone = SignIn();
 
             phone.Do("tap download 0");
-            WaitFor(phone, "Acetone");
-            for (int i = 0; i < 100 && !(File.Exists(SavedPdf(phone, "LIB-1001.pdf")) && Count("DocumentHistoryAction") == 1); i++)
-                Thread.Sleep(100);
-            Assert.True(File.Exists(SavedPdf(phone, "LIB-1001.pdf")));
+            Until(() => File.Exists(SavedPdf(phone, "LIB-1001.pdf")) && Count("DocumentHistoryAction") == 1);
             Assert.Equal(1, Count("Documents"));
             Assert.Equal(3, Count("DocumentLocations"));
             Assert.Equal(2, Count("DocumentCustomGroups"));
             Assert.True(Count("DocumentContainer") > 0);
             Assert.Equal(1, Count("DocumentBannedIngredientCount"));
 
+            // Several from the action bar; the PDF of Compressed Nitrogen cannot be written (a folder holds its name).
+            Directory.CreateDirectory(Path.Combine(phone.DataDirectory, "cache", "LIB-1013.pdf"));
             phone.Do("tap ebinderItemChk 1");
             phone.Do("tap ebinderItemChk 2");
             phone.Do("tap download_action");
-            for (int i = 0; i < 150 && Count("DocumentHistoryAction") < 3; i++)
-                Thread.Sleep(100);
-            Assert.Equal(3, Count("Documents"));
-            Assert.Equal(3, Count("DocumentHistoryAction"));
-            Assert.Equal(3, Directory.GetFiles(Path.Combine(phone.DataDirectory, "files", "103"), "*.pdf").Length);
+            var screen = WaitFor(phone, "The following products could not be downloaded:");
+            Assert.Contains("ListItem TextView \"Compressed Nitrogen\"", screen);
+            Until(() => Count("DocumentHistoryAction") == 2);
+            Assert.True(File.Exists(SavedPdf(phone, "LIB-1016.pdf")));
+            Assert.False(File.Exists(SavedPdf(phone, "LIB-1013.pdf")));
+            screen = phone.Do("dialog positive");
+            Assert.DoesNotContain("could not be downloaded", screen);
+
+            // Wi-Fi only (Settings) on mobile data: nothing is saved.
+            phone.Do("menu home");
+            phone.Do("tap MenuContent 3");
+            Assert.Contains("DownloadOnWifi SwitchCompat [x]", phone.Do("tap DownloadOnWifi"));
+            phone.Do("menu home");
+            phone.Do("tap MenuContent 0");
+            phone.Do("network mobile");
+            screen = phone.Do("tap download 3");
+            Assert.Contains("toast: Your current settings are to download over WiFi only.", screen);
+            Assert.Equal(2, Count("Documents"));
+        }
+
+        [Fact]
+        public void RemoveFromDeviceFromTheCardAndFromTheActionBar()
+        {
+            using var phone = SignIn();
+            phone.Do("tap ebinderItemChk 0");
+            phone.Do("tap ebinderItemChk 1");
+            phone.Do("tap ebinderItemChk 2");
+            phone.Do("tap download_action");
+            Until(() => Count("DocumentHistoryAction") == 3 && Directory.GetFiles(Path.Combine(phone.DataDirectory, "files", "103")).Length == 3);
+            WaitFor(phone, "11 Documents (0 Selected)");
+
+            var screen = phone.Do("tap download 0");
+            Assert.Contains("Are you sure you want to remove this product?", screen);
+            phone.Do("dialog positive");
+            Until(() => Count("Documents") == 2 && !File.Exists(SavedPdf(phone, "LIB-1001.pdf")));
+            Assert.Equal(1, BaseDatabase._dbConnection.ExecuteScalarAsync<long>("SELECT COUNT(*) FROM DocumentHistoryAction WHERE DocumentHistoryActionID = 2 AND UserDocumentID = 5001").Result);
+
+            phone.Do("tap ebinderItemChk 1");
+            screen = phone.Do("tap ebinderItemChk 2");
+            Assert.Contains("delete_action ImageButton", screen);
+            screen = phone.Do("tap delete_action");
+            Assert.Contains("dialog DialogFragmentHelper", screen);
+            phone.Do("dialog positive");
+            Until(() => Count("Documents") == 0 && Count("DocumentLocations") == 0 && Count("DocumentContainer") == 0);
+            Assert.Empty(Directory.GetFiles(Path.Combine(phone.DataDirectory, "files", "103")));
+        }
+
+        [Fact]
+        public void OpenTheSdsOnlineAndTheSavedCopyOffline()
+        {
+            using var phone = SignIn();
+
+            var screen = phone.Do("tap pdfIconLayout 0");
+            Assert.Contains("opened: android.intent.action.VIEW content://com.evvedor.eBinder.fileprovider/files/LIB-1001.pdf (application/pdf)", screen);
+            Assert.True(File.Exists(Path.Combine(phone.DataDirectory, "cache", "LIB-1001.pdf")));
+
+            phone.Do("tap download 0");
+            Until(() => File.Exists(SavedPdf(phone, "LIB-1001.pdf")) && Count("Documents") == 1);
+            File.Delete(Path.Combine(phone.DataDirectory, "cache", "LIB-1001.pdf"));
+            phone.Do("network off");
+            phone.Do("dialog positive");
+            screen = phone.Do("tap pdfIconLayout 0");
+            Assert.Contains("opened: android.intent.action.VIEW content://com.evvedor.eBinder.fileprovider/files/LIB-1001.pdf", screen);
+        }
+
+        [Fact]
+        public void OfflineShowsTheSavedListAndSearchesItAndOnlineAgainHidesTheBar()
+        {
+            using var phone = SignIn();
+            phone.Do("tap ebinderItemChk 0");
+            phone.Do("tap ebinderItemChk 1");
+            phone.Do("tap download_action");
+            Until(() => Count("DocumentHistoryAction") == 2);
+            WaitFor(phone, "11 Documents (0 Selected)");
+
+            var screen = phone.Do("network off");
+            Assert.Contains("connectionText TextView \"No Internet Connection\"", screen);
+            Assert.Contains("You are offline. You can only view and search for saved eBinder documents.", screen);
+            screen = phone.Do("dialog positive");
+            Assert.Contains("2 Documents (0 Selected)", screen);
+            Assert.Contains("removeOffline ImageButton [disabled]", screen);
+
+            phone.Do("type searchBar nitrogen");
+            screen = phone.Do("enter searchBar");
+            Assert.Contains("1 Documents (0 Selected)", screen);
+            Assert.Contains("productName TextView \"Compressed Nitrogen\"", screen);
+            Assert.DoesNotContain("\"Acetone\"", screen);
+
+            screen = phone.Do("network wifi");
+            Assert.Contains("connectionText TextView \"Connected\"", screen);
+            Assert.Contains("You are online.", screen);
+            screen = phone.Do("dialog positive");
+            Assert.Contains("removeOffline ImageButton", screen);
+            Assert.DoesNotContain("removeOffline ImageButton [disabled]", screen);
+            Until(() => !phone.Screen().Contains("connectionToolbar"));
+
+            phone.Do("tap clearSearchText");
+            screen = phone.Do("tap removeOffline");
+            Assert.Contains("11 Documents (0 Selected)", screen);
+        }
+
+        [Fact]
+        public void ProductSummaryFromACard()
+        {
+            using var phone = Phone.Start();
+            ClearSavedDocuments();
+            lock (phone.Api.Store.Gate)
+            {
+                // Acetone's 2019 SDS is an archived version in the eBinder.
+                var version = (JObject)phone.Api.Store.Ebinder.First.DeepClone();
+                version["ebinder_document_id"] = 5099;
+                version["document_id"] = 1002;
+                version["is_archived"] = true;
+                phone.Api.Store.Ebinder.Add(version);
+            }
+            phone.Do("tap usernameLogin");
+            phone.Do("type username manager");
+            phone.Do("type password Passw0rd!");
+            phone.Do("tap loginBtn");
+
+            var screen = phone.Do("tap ebinder_list 1");
+            Assert.Contains("== ProductSummaryActivity", screen);
+            Assert.Contains("product_name TextView \"Acetone\"", screen);
+            Assert.Contains("header1_textview TextView \"Product Details\"", screen);
+            Assert.Contains("cell_text TextView \"67-64-1\"", screen);
+            Assert.Contains("header1_textview TextView \"SDS Information\"", screen);
+            Assert.Contains("header1_textview TextView \"Activity\"", screen);
+            Assert.Contains("header1_textview TextView \"Other Versions\"", screen);
+            Assert.Contains("cell_date TextView \"06/01/2019\"", screen);
+
+            Assert.Contains("opened: android.intent.action.VIEW content://com.evvedor.eBinder.fileprovider/files/LIB-1001.pdf", phone.Do("tap view_button"));
+
+            phone.Do("tap cloud_download");
+            Until(() => File.Exists(SavedPdf(phone, "LIB-1001.pdf")) && Count("Documents") == 1);
+            Thread.Sleep(300);
+            screen = phone.Do("tap cloud_download");
+            Assert.Contains("Are you sure you want to remove this product?", screen);
+            phone.Do("dialog positive");
+            Until(() => Count("Documents") == 0 && !File.Exists(SavedPdf(phone, "LIB-1001.pdf")));
+
+            screen = phone.Do("tap view_actions");
+            Assert.Contains("action_view_inventory \"View Inventory\"", screen);
+            screen = phone.Do("dialog 1");
+            Assert.Contains("shared: TEXT=b4e2d9c0-5f31-4a7e-8c66-0d9f1e2a3b57/ebinder/pdf/?productID=301", screen);
+
+            phone.Do("tap view_actions");
+            screen = phone.Do("dialog 0");
+            Assert.Contains("== InventoryActivity", screen);
+            Assert.Contains("location_name_listview TextView \"Lab 101\"", screen);
+            screen = phone.Do("tap inventoryList 0");
+            Assert.Contains("== ContainersActivity \"Lab 101\"", screen);
+            Assert.Contains("txtContainerBarcode TextView \"NW-9001\"", screen);
+            phone.Do("back");
+            phone.Do("back");
+
+            phone.Do("tap view_actions");
+            Assert.Contains("== GenerateLabelsActivity", phone.Do("dialog 2"));
+            phone.Do("back");
+
+            screen = phone.Do("tap documentSummary_layout 17");
+            Assert.Contains("cell_text TextView \"06/01/2019\"", screen);
+            Assert.Contains("cell_date TextView \"03/15/2023\"", screen);
         }
     }
 }
