@@ -230,6 +230,7 @@ namespace Android.App
             System.IO.Directory.CreateDirectory(dataDirectory);
             Resources = new ResourceFiles(app);
             Context.ResetSystemServices();
+            StatFs.DeviceFreeBytes = null;
             Main = new UiThread();
             Application.Platform = this;
         }

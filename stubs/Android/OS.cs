@@ -44,4 +44,21 @@ namespace Android.OS
     public static partial class Environment
     {
     }
+
+    /// <summary>
+    /// The free and total bytes of the file system holding a path (the real disk's), unless the host's
+    /// `storage` command set the device's free bytes.
+    /// </summary>
+    public partial class StatFs : Java.Lang.Object
+    {
+        readonly System.IO.DriveInfo drive;
+
+        public StatFs(string path) { drive = new System.IO.DriveInfo(System.IO.Path.GetPathRoot(path)); }
+
+        /// <summary>The free bytes the host set; null for the disk's own.</summary>
+        internal static long? DeviceFreeBytes { get; set; }
+
+        public long AvailableBytes => DeviceFreeBytes ?? drive.AvailableFreeSpace;
+        public long TotalBytes => drive.TotalSize;
+    }
 }

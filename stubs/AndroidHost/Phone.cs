@@ -196,7 +196,8 @@ namespace AndroidHost
                 case "pick": Args(w, 2, 2); Pick(w[1]); break;
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
                 case "network": Args(w, 2, 2); SwitchNetwork(w[1]); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, network, wait, quit)");
+                case "storage": Args(w, 2, 2); Android.OS.StatFs.DeviceFreeBytes = w[1] == "disk" ? (long?)null : Number(w[1]) * 1024L * 1024L; break;
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, network, storage, wait, quit)");
             }
             return false;
         }

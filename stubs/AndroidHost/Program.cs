@@ -26,7 +26,7 @@ namespace AndroidHost
             {
                 Console.WriteLine("API " + phone.ApiUrl + ", data folder " + phone.DataDirectory);
                 Console.WriteLine("Commands: screen, tap ID [N], longtap ID [N], type ID TEXT, enter ID, check ID, select ID N, menu ID|home, back,");
-                Console.WriteLine("          dialog positive|negative|neutral|N|YYYY-MM-DD, swipe ID N left|right, scan BARCODE, pick FILE, start ACTIVITY|URI, network wifi|mobile|off, wait, quit");
+                Console.WriteLine("          dialog positive|negative|neutral|N|YYYY-MM-DD, swipe ID N left|right, scan BARCODE, pick FILE, start ACTIVITY|URI, network wifi|mobile|off, storage MB|disk, wait, quit");
                 Console.Write(phone.Screen());
                 string line;
                 while ((line = Console.ReadLine()) != null)

@@ -249,6 +249,20 @@ namespace EvveDor.Mobile.Tests
             screen = phone.Do("tap download 3");
             Assert.Contains("toast: Your current settings are to download over WiFi only.", screen);
             Assert.Equal(2, Count("Documents"));
+
+            // 5 MB free: one document is refused; several ask first (dialog 24), then list what was not saved.
+            phone.Do("network wifi");
+            phone.Do("storage 5");
+            screen = phone.Do("tap download 3");
+            Assert.Contains("toast: You do not have sufficient disk space to complete this request.", screen);
+            phone.Do("tap ebinderItemChk 3");
+            phone.Do("tap ebinderItemChk 4");
+            phone.Do("tap download_action");
+            WaitFor(phone, "title \"Insufficient Space\"");
+            phone.Do("dialog positive");
+            screen = WaitFor(phone, "The following products could not be downloaded:");
+            Assert.Contains("ListItem TextView \"Epoxy Resin Part A\"", screen);
+            Assert.Equal(2, Count("Documents"));
         }
 
         [Fact]
