@@ -359,6 +359,11 @@ namespace EvveDor.Mobile.Tests
                 version["document_id"] = 1002;
                 version["is_archived"] = true;
                 phone.Api.Store.Ebinder.Add(version);
+                // Toluene holds an ingredient the company bans (banned by the settings, documents auto-banned).
+                var toluene = phone.Api.Store.Eb(5005);
+                toluene["has_banned_ingredient"] = true;
+                toluene["banned_document_source_id"] = 2;
+                foreach (var role in phone.Api.Store.Roles) role["auto_ban_document"] = true;
             }
             phone.Do("tap usernameLogin");
             phone.Do("type username manager");
@@ -407,6 +412,13 @@ namespace EvveDor.Mobile.Tests
             screen = phone.Do("tap documentSummary_layout 17");
             Assert.Contains("cell_text TextView \"06/01/2019\"", screen);
             Assert.Contains("cell_date TextView \"03/15/2023\"", screen);
+            phone.Do("back");
+
+            screen = phone.Do("tap ebinder_list 11");
+            Assert.Contains("product_name TextView \"Toluene\"", screen);
+            Assert.Contains("This product contains 1 ingredient(s) that are banned by your company.", screen);
+            screen = phone.Do("back");
+            Assert.Contains("bannedIcon", Card(screen, "Toluene"));
         }
     }
 }

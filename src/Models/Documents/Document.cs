@@ -54,6 +54,7 @@ namespace EvveDor.Mobile.Models.Documents
             Queue = 3
         }
 
+        [JsonProperty]
         public BannedDocumentSourceID banned_document_source_id { get; set; }
 
         [JsonProperty]
