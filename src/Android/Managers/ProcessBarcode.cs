@@ -131,9 +131,9 @@ namespace EvveDor.Mobile.Managers
             return await _ProcessBarcode.ProcessMultiScan(barcodes);
         }
 
-        public void SaveScannedBarcodeResults()
+        public Task SaveScannedBarcodeResults()
         {
-            _ProcessBarcode.SaveScannedBarcodeResults();
+            return _ProcessBarcode.SaveScannedBarcodeResults();
         }
 
         public Task SaveUpdateContainerBarcode(ScanResult container)

@@ -61,7 +61,7 @@ namespace EvveDor.Mobile.Interfaces
 
         Task<List<ScanResult>> ProcessMultiScan(Dictionary<string, BarcodeFormat> barcodes);
 
-        void SaveScannedBarcodeResults();
+        Task SaveScannedBarcodeResults();
 
         Task SaveUpdateContainerBarcode(ScanResult container);
 

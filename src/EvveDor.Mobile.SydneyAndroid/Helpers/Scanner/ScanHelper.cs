@@ -369,7 +369,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
             }
             else if (ScanningOption.ContainerFormat.Contains(format))
             {
-                if (format == BarcodeFormat.CODE_128)
+                if (format == BarcodeFormat.QR_CODE)
                 {
                     App.EventRepository.SaveEventAsync(new EventTracker()
                     {
@@ -406,7 +406,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
             }
             else if (ScanningOption.ContainerFormat.Contains(format))
             {
-                if (format == BarcodeFormat.CODE_128)
+                if (format == BarcodeFormat.QR_CODE)
                 {
                     App.EventRepository.SaveEventAsync(new EventTracker()
                     {
@@ -442,11 +442,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
                         await MyContext.GetContainerProps();
                     }
 
+                    Container.ContainerData = null;
+                    Document.DocumentData = null;
                     await App.BarcodeManager.ProcessSingleScan(result.Text, result.BarcodeFormat);
+                    await App.BarcodeManager.SaveScannedBarcodeResults();
 
                     DisplayScanResult(result.BarcodeFormat, result.Text);
                     SaveSingleScanEvents(result.BarcodeFormat);
-                    App.BarcodeManager.SaveScannedBarcodeResults();
                     return;
                 }
             }

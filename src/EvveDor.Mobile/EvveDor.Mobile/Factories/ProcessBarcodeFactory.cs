@@ -434,9 +434,9 @@ namespace EvveDor.Mobile.Factories
             return null;
         }
 
-        public void SaveScannedBarcodeResults()
+        public Task SaveScannedBarcodeResults()
         {
-            Task.Factory.StartNew(async () =>
+            return Task.Factory.StartNew(async () =>
             {
                 if (ContainerManager.ContainerData != null)
                 {
@@ -449,7 +449,7 @@ namespace EvveDor.Mobile.Factories
                     await ApplicationStart.ScanHistoryManager.SaveItemAsync(this.Token.CUID, ConvertDocument(DocumentManager.DocumentData), null);
                     await SaveScannedDocument(DocumentManager.DocumentData.document_id);
                 }
-            });
+            }).Unwrap();
         }
 
         public async Task SaveUpdateContainerBarcode(ScanResult container)

@@ -114,8 +114,8 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.Scan
 
                             if (context.ActivityCaller != ScanResultsHistoryActivity.Caller.ScanHistory && result != null)
                             {
+                                await App.BarcodeManager.SaveScannedBarcodeResults();
                                 await new PDF(context, documentId).DownloadDocumentPDF(); // handle viewing offline scanned in case the barcode is already download and can be viewed offline
-                                App.BarcodeManager.SaveScannedBarcodeResults();
                             }
                         }
                         else
