@@ -41,6 +41,17 @@ namespace Android.Content
             }
         }
 
+        /// <summary>The app's cache folder, under the platform's data folder.</summary>
+        public virtual Java.IO.File CacheDir
+        {
+            get
+            {
+                var path = System.IO.Path.Combine(Android.App.Application.DataDirectory, "cache");
+                System.IO.Directory.CreateDirectory(path);
+                return new Java.IO.File(path);
+            }
+        }
+
         public virtual Java.Lang.Object GetSystemService(string name)
         {
             if (name == LayoutInflaterService) return inflater ??= new Android.Views.LayoutInflater(this);

@@ -81,8 +81,10 @@ namespace Android.Net
 
     public partial class ConnectivityManager
     {
-        /// <summary>The stand-in device is on Wi-Fi.</summary>
-        public NetworkInfo ActiveNetworkInfo => NetworkInfo.Wifi;
+        /// <summary>The stand-in device is on Wi-Fi, or has no network while Offline is set (tests set it).</summary>
+        public static bool Offline { get; set; }
+
+        public NetworkInfo ActiveNetworkInfo => Offline ? null : NetworkInfo.Wifi;
     }
 
     public partial class NetworkInfo : Java.Lang.Object
