@@ -157,7 +157,8 @@ namespace EvveDorApi
                     if (id == null || !s.Blobs.TryGetValue(id, out var bytes)) throw Api.NotFound("Container image");
                     return new FileAnswer { ContentType = J.S(c["mime_type"]) ?? "image/jpeg", Bytes = bytes };
                 });
-            Api.On(app, s, "DELETE", "container_image/{id:int}", r => { r.NeedContainerModify(); ClearImage(s, Get(r, r.Id())); return null; });
+            // the app deletes the image after the container itself: a container already gone has nothing left to clear
+            Api.On(app, s, "DELETE", "container_image/{id:int}", r => { r.NeedContainerModify(); if (s.Container(r.Id()) != null) ClearImage(s, Get(r, r.Id())); return null; });
             Api.On(app, s, "DELETE", "container_image", r =>
             {
                 r.NeedContainerModify();
