@@ -189,7 +189,7 @@ namespace AndroidHost
                 case "check": Args(w, 2, 2); Check(w[1]); break;
                 case "select": Args(w, 3, 3); SelectItem(w[1], Number(w[2])); break;
                 case "menu": Args(w, 2, 2); ChooseMenu(w[1]); break;
-                case "back": if (Scanner.IsRunning) Scanner.Cancel(); else device.Back(); break;
+                case "back": if (Scanner.Covers(device.Top)) Scanner.Cancel(); else device.Back(); break;
                 case "dialog": Args(w, 2, 2); PressDialog(w[1]); break;
                 case "swipe": Args(w, 4, 4); Swipe(w[1], Number(w[2]), w[3]); break;
                 case "scan": Args(w, 2, 2); Scan(w[1]); break;
@@ -255,7 +255,7 @@ namespace AndroidHost
         {
             var at = new int[2];
             v.GetLocationOnScreen(at);
-            if (device.TopDialog != null || Scanner.IsRunning) return;
+            if (device.TopDialog != null || Scanner.Covers(device.Top)) return;
             Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, at[0], at[1]));
             Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, at[0], at[1]));
         }

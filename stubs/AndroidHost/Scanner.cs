@@ -18,6 +18,20 @@ namespace AndroidHost
 
         public static bool IsRunning => Active != null;
 
+        static object seen, under;
+
+        /// <summary>
+        /// Whether the scanner covers the screen: the scanner screen is an activity, so one the app starts
+        /// from the overlay (search, history, a result) comes over it; back from there shows the scanner again.
+        /// </summary>
+        public static bool Covers(object top)
+        {
+            var active = Active;
+            if (active == null) return false;
+            if (!ReferenceEquals(active, seen)) { seen = active; under = top; }
+            return ReferenceEquals(top, under);
+        }
+
         /// <summary>The app's overlay over the camera picture, when it gave one.</summary>
         public static View Overlay
         {

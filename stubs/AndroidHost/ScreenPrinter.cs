@@ -45,7 +45,7 @@ namespace AndroidHost
         /// <summary>Where input goes: the scanner's overlay while it runs, the top dialog's views while a dialog shows, else the activity's.</summary>
         public IEnumerable<View> TouchableRoots()
         {
-            if (Scanner.IsRunning)
+            if (Scanner.Covers(device.Top))
             {
                 var overlay = Scanner.Overlay;
                 return overlay == null ? Enumerable.Empty<View>() : new[] { overlay };
@@ -99,7 +99,7 @@ namespace AndroidHost
             }
             var dialog = device.TopDialog;
             if (dialog != null) PrintDialog(sb, dialog);
-            if (Scanner.IsRunning)
+            if (Scanner.Covers(device.Top))
             {
                 sb.AppendLine("scanner: the camera is scanning (scan BARCODE; back cancels)" + (Scanner.IsTorchOn ? ", torch on" : ""));
                 if (Scanner.Overlay != null) PrintTree(sb, Scanner.Overlay, 1);
