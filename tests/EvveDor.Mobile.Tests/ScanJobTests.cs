@@ -232,16 +232,13 @@ namespace EvveDor.Mobile.Tests
         }
 
         [Fact]
-        public void OfflineScanOpensASavedDocumentAndASavedContainer()
+        public void OfflineScanOpensASavedDocumentAndGivesTheMessageForOneNotSaved()
         {
             using var phone = SignIn();
 
+            // a scan keeps the document for offline use
             phone.Do("menu action_scan");
             phone.Do("scan " + IpaUpc);
-            phone.Do("wait");
-            phone.Do("back");
-            phone.Do("menu action_scan");
-            phone.Do("scan NW-9003");
             phone.Do("wait");
             phone.Do("back");
 
@@ -255,8 +252,9 @@ namespace EvveDor.Mobile.Tests
 
                 phone.Do("back");
                 phone.Do("menu action_scan");
-                screen = phone.Do("scan NW-9003");
-                Assert.Contains("== EditViewContainerActivity \"IPA wash bottle\"", screen);
+                screen = phone.Do("scan " + AcetoneUpc);
+                Assert.DoesNotContain("ProductSummaryActivity", screen);
+                Assert.Contains("toast: Your search returned no results. Please try your search again.", screen);
             }
             finally
             {
