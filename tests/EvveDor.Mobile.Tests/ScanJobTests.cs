@@ -232,7 +232,7 @@ namespace EvveDor.Mobile.Tests
         }
 
         [Fact]
-        public void OfflineScanOpensASavedDocumentAndGivesTheMessageForOneNotSaved()
+        public void OfflineScanOpensASavedDocumentAndGivesTheMessageForAnUnknownBarcode()
         {
             using var phone = SignIn();
 
@@ -252,7 +252,7 @@ namespace EvveDor.Mobile.Tests
 
                 phone.Do("back");
                 phone.Do("menu action_scan");
-                screen = phone.Do("scan " + AcetoneUpc);
+                screen = phone.Do("scan " + UnknownUpc);
                 Assert.DoesNotContain("ProductSummaryActivity", screen);
                 Assert.Contains("toast: Your search returned no results. Please try your search again.", screen);
             }

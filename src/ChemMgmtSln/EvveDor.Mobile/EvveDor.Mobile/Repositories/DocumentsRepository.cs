@@ -471,6 +471,7 @@ namespace EvveDor.Mobile.Repositories
 
         public async Task ScanSavedDocument(int cuid, Result result)
         {
+            multiScanResult = new List<ScanResult>();
             var document = await GetDocumentByBarcodeAsync(cuid, result.Text);
             if (document != null)
             {
