@@ -308,8 +308,8 @@ namespace Android.Content.PM
         /// <summary>No other app is installed on the stand-in device.</summary>
         public Intent GetLaunchIntentForPackage(string packageName) => null;
 
-        /// <summary>The stand-in device has a camera without a flash.</summary>
-        public bool HasSystemFeature(string name) => name != FeatureCameraFlash;
+        /// <summary>The stand-in device has every feature asked about, a camera with a flash among them.</summary>
+        public bool HasSystemFeature(string name) => true;
     }
 }
 

@@ -42,6 +42,8 @@ namespace EvveDor.Mobile.Tests
             var screen = phone.Do("menu action_scan");
             Assert.Contains("scanner: the camera is scanning", screen);
             Assert.Contains("swScanMode SwitchCompat \"Multi-scan\" [ ]", screen);
+            Assert.Contains("scanning (scan BARCODE; back cancels), torch on", phone.Do("tap FlashButton"));
+            Assert.DoesNotContain("torch on", phone.Do("tap FlashButton"));
 
             screen = phone.Do("tap open_search");
             Assert.Contains("== BarcodeSearchActivity \"Barcode Search\"", screen);
