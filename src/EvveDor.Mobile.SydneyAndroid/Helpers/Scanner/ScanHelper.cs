@@ -445,7 +445,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
                     Container.ContainerData = null;
                     Document.DocumentData = null;
                     await App.BarcodeManager.ProcessSingleScan(result.Text, result.BarcodeFormat);
-                    await App.BarcodeManager.SaveScannedBarcodeResults();
+                    // saved before DisplayScanResult looks up the PDF; a failed save still shows the scan, as before
+                    await App.BarcodeManager.SaveScannedBarcodeResults().ContinueWith(save => { });
 
                     DisplayScanResult(result.BarcodeFormat, result.Text);
                     SaveSingleScanEvents(result.BarcodeFormat);
