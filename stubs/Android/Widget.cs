@@ -72,6 +72,19 @@ namespace Android.Widget
         /// <summary>The keyboard's action key for this field (android:imeOptions); Done when the layout names none.</summary>
         internal ImeAction ImeOptions { get; set; } = ImeAction.Done;
 
+        /// <summary>A tap on a text with links (LinkMovementMethod) reaches its clickable span.</summary>
+        public override bool PerformClick()
+        {
+            if (MovementMethod is LinkMovementMethod && textFormatted is SpannableString spannable)
+                foreach (var span in spannable.Spans)
+                    if (span.What is Android.Text.Style.ClickableSpan link)
+                    {
+                        link.OnClick(this);
+                        return true;
+                    }
+            return base.PerformClick();
+        }
+
         public void SetTextColor(Color color) => TextColor = color;
         public void SetHintTextColor(Color color) => HintTextColor = color;
 
@@ -190,7 +203,21 @@ namespace Android.Widget
 
     public partial class RadioButton : CompoundButton
     {
-        public RadioButton(Context context) : base(context) { }
+        public RadioButton(Context context) : base(context)
+        {
+            CheckedChange += (sender, e) =>
+            {
+                if (!e.IsChecked || !(Parent is RadioGroup group)) return;
+                foreach (var other in group.Children)
+                    if (other != this && other is RadioButton radio) radio.Checked = false;
+            };
+        }
+    }
+
+    /// <summary>Radio buttons of which one at most is checked.</summary>
+    public partial class RadioGroup : LinearLayout
+    {
+        public RadioGroup(Context context) : base(context) { }
     }
 
     /// <summary>An image: the resource id or bitmap it shows.</summary>
@@ -308,7 +335,7 @@ namespace Android.Widget
             return true;
         }
 
-        int notifiedPosition = -1;
+        private protected int notifiedPosition = -1;
 
         /// <summary>Selects a row; ItemSelected is raised when <paramref name="notify"/> and the row differs from the one last told.</summary>
         protected void Select(int position, bool notify)
@@ -465,6 +492,7 @@ namespace Android.Widget
             set
             {
                 adapter = value;
+                notifiedPosition = -1; // a new adapter: the layout pass tells the selection again, as on Android
                 if (value != null && value.Count > 0)
                 {
                     Select(0, false);

@@ -72,6 +72,7 @@ namespace AndroidHost
             Directory.CreateDirectory(Path.Combine(dataDirectory, "Documents"));
 
             app ??= Assembly.Load("EvveDor.Mobile.SydneyAndroid");
+            OpenDatabase(app);
             var device = new Device(app, dataDirectory);
             var phone = new Phone(device, api, dataDirectory) { homeBefore = homeBefore };
             if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("EVVEDOR_TRACE_EXCEPTIONS"))) phone.printer.TraceExceptions();
@@ -86,6 +87,18 @@ namespace AndroidHost
                 throw;
             }
             return phone;
+        }
+
+        /// <summary>
+        /// Each phone is a new process of the app: the app's SQLite connection, a static opened once a process,
+        /// opens again in this phone's folder (the first phone's opens with the first repository, as in the app).
+        /// </summary>
+        static void OpenDatabase(Assembly app)
+        {
+            var database = app.GetType("EvveDor.Mobile.Databases.BaseDatabase");
+            if (database?.GetField("_dbConnection", BindingFlags.Static | BindingFlags.Public)?.GetValue(null) == null) return;
+            var path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "EvveDor.db3");
+            Activator.CreateInstance(database, path, true, true);
         }
 
         void Boot()
@@ -192,10 +205,13 @@ namespace AndroidHost
                 case "back": if (Scanner.Covers(device.Top)) Scanner.Cancel(); else device.Back(); break;
                 case "dialog": Args(w, 2, 2); PressDialog(w[1]); break;
                 case "swipe": Args(w, 4, 4); Swipe(w[1], Number(w[2]), w[3]); break;
+                case "drag": Args(w, 4, 4); Drag(w[1], Number(w[2]), Number(w[3])); break;
                 case "scan": Args(w, 2, 2); Scan(w[1]); break;
                 case "pick": Args(w, 2, 2); Pick(w[1]); break;
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, scan, pick, start, wait, quit)");
+                case "alarm": Args(w, 1, 1); if (device.FireAlarms() == 0) throw new CommandException("no alarm is set"); break;
+                case "timer": Args(w, 1, 1); if (ElapseTimers() == 0) throw new CommandException("no timer is running"); break;
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, drag, scan, pick, start, alarm, timer, wait, quit)");
             }
             return false;
         }
@@ -215,7 +231,8 @@ namespace AndroidHost
         /// <summary>The views with the id on screen, in order (the same id in each row of a list).</summary>
         List<View> FindAll(string idName)
         {
-            int id = device.Resources.GetIdentifier(idName, "id");
+            // A number: the id the app itself gave a view (View.Id = ...), shown as #N on the screen.
+            int id = idName.StartsWith("#") && int.TryParse(idName.Substring(1), out var own) ? own : device.Resources.GetIdentifier(idName, "id");
             if (id == 0) throw new CommandException("no id " + idName + " in Resource.Id");
             return printer.TouchableRoots().SelectMany(ScreenPrinter.VisibleViews).Where(v => v.Id == id).ToList();
         }
@@ -235,8 +252,11 @@ namespace AndroidHost
             Touch(v);
             if (v is CompoundButton button)
             {
+                // The finger is still down while the button toggles, as on Android (Pressed).
+                button.Pressed = true;
                 button.Checked = !button.Checked;
                 button.PerformClick();
+                button.Pressed = false;
                 return;
             }
             if (v is EditText) v.RequestFocus();
@@ -287,6 +307,17 @@ namespace AndroidHost
                     return;
                 case RecyclerView recycler:
                     var holder = recycler.FindViewHolderForAdapterPosition(n) ?? throw new CommandException(idName + " has no row " + n);
+                    var swiped = recycler.TouchHelpers.FirstOrDefault(h => h.Swiped == holder && h.Band != null);
+                    if (swiped != null && !longTap)
+                    {
+                        // a swiped row shows its band: the tap lands on the band
+                        var at = new int[2];
+                        recycler.GetLocationOnScreen(at);
+                        float x = at[0] + (swiped.Band.Left + swiped.Band.Right) / 2, y = at[1] + (swiped.Band.Top + swiped.Band.Bottom) / 2;
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, x, y));
+                        Top.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, x, y));
+                        return;
+                    }
                     Touch(holder.ItemView);
                     bool done = longTap ? holder.ItemView.PerformLongClick() : holder.ItemView.PerformClick();
                     if (!done) throw new CommandException("row " + n + " of " + idName + " does nothing when tapped; tap an id inside it");
@@ -376,6 +407,10 @@ namespace AndroidHost
             {
                 var datePicker = (dialog as DatePickerDialog) ?? (dialog as AndroidX.Fragment.App.DialogFragment)?.Dialog as DatePickerDialog
                     ?? throw new CommandException("the dialog is not a date picker");
+                // the picker keeps the date within its MinDate/MaxDate, as on Android
+                long millis = new DateTimeOffset(date).ToUnixTimeMilliseconds();
+                if (datePicker.DatePicker.MaxDate != 0 && millis > datePicker.DatePicker.MaxDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MaxDate).LocalDateTime.Date;
+                if (datePicker.DatePicker.MinDate != 0 && millis < datePicker.DatePicker.MinDate) date = DateTimeOffset.FromUnixTimeMilliseconds(datePicker.DatePicker.MinDate).LocalDateTime.Date;
                 datePicker.DatePicker.DateTime = date;
                 datePicker.Callback?.Invoke(datePicker, new DatePickerDialog.DateSetEventArgs(date));
                 datePicker.Dismiss();
@@ -438,6 +473,14 @@ namespace AndroidHost
             }
         }
 
+        /// <summary>A long press on row FROM of a recycler view, dragged to row TO (ItemTouchHelper).</summary>
+        void Drag(string idName, int from, int to)
+        {
+            var recycler = Find(idName) as RecyclerView ?? throw new CommandException(idName + " is not a recycler view");
+            var helper = recycler.TouchHelpers.FirstOrDefault() ?? throw new CommandException(idName + " rows cannot be dragged");
+            if (!helper.PerformDrag(from, to)) throw new CommandException("row " + from + " of " + idName + " cannot be dragged");
+        }
+
         /// <summary>The barcode goes to the scanner running now (ZXing stand-in) as the real ZXing.Result.</summary>
         void Scan(string barcode)
         {
@@ -482,6 +525,25 @@ namespace AndroidHost
             device.Launch(intent);
         }
 
+        /// <summary>
+        /// The phone's clock passes the interval of the app's running timers (System.Timers.Timer kept in a static
+        /// field): each one's Elapsed handlers run now, on the UI thread, so the phone waits for them. The number fired.
+        /// </summary>
+        int ElapseTimers()
+        {
+            var handlers = typeof(System.Timers.Timer).GetField("_onIntervalElapsed", BindingFlags.Instance | BindingFlags.NonPublic);
+            var timers = RunningTimers();
+            foreach (var timer in timers)
+                (handlers?.GetValue(timer) as System.Timers.ElapsedEventHandler)?.Invoke(timer, new System.Timers.ElapsedEventArgs(DateTime.Now));
+            return timers.Count;
+        }
+
+        List<System.Timers.Timer> RunningTimers() => Device.LoadableTypes(device.App).Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => f.FieldType == typeof(System.Timers.Timer))
+            .Select(f => f.GetValue(null) as System.Timers.Timer)
+            .Where(t => t != null && t.Enabled).ToList();
+
         #endregion
 
         public void Dispose()
@@ -491,6 +553,8 @@ namespace AndroidHost
                 foreach (var activity in device.Activities.Reverse().ToArray()) activity.Finish();
             });
             device.Main.WaitIdle(TimeSpan.FromSeconds(5));
+            // The app's process ends with the phone: its timers stop.
+            foreach (var timer in RunningTimers()) timer.Stop();
             device.Dispose();
             Environment.SetEnvironmentVariable("HOME", homeBefore);
             if (api != null)
