@@ -31,7 +31,7 @@ namespace EvveDor.Mobile.Tests
         /// <summary>The text lines of a label PDF the app saved (the server stand-in writes them as plain text operators).</summary>
         static string PdfText(Phone phone, string fileName)
         {
-            var path = Directory.GetFiles(Path.Combine(phone.DataDirectory, "files"), fileName, SearchOption.AllDirectories).Single();
+            var path = Directory.GetFiles(phone.DataDirectory, fileName, SearchOption.AllDirectories).Single();
             return Encoding.Latin1.GetString(File.ReadAllBytes(path));
         }
 
