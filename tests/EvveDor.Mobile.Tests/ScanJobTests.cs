@@ -197,6 +197,25 @@ namespace EvveDor.Mobile.Tests
             var container = screen.IndexOf("ContainerScanHistoryName TextView \"Acetone 4 L\"");
             var product = screen.IndexOf("ProductScanHistoryName TextView \"Isopropyl Alcohol 70%\"");
             Assert.True(container > 0 && product > container, "newest first:\n" + screen);
+
+            // another user of the phone sees only their own scans, the same document among them
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("menu home");
+            phone.Do("tap MenuContent 3");
+            phone.Do("tap logout_button");
+            phone.Do("dialog positive");
+            phone.Do("tap usernameLogin");
+            phone.Do("type username adam");
+            phone.Do("type password Passw0rd!");
+            phone.Do("tap loginBtn");
+            phone.Do("menu action_scan");
+            phone.Do("scan " + IpaUpc);
+            phone.Do("back");
+            phone.Do("menu action_scan");
+            screen = phone.Do("tap open_history");
+            Assert.Contains("ProductScanHistoryName TextView \"Isopropyl Alcohol 70%\"", screen);
+            Assert.DoesNotContain("Acetone 4 L", screen);
         }
 
         [Fact]

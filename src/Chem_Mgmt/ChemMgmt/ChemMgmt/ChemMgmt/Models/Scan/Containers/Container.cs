@@ -5,7 +5,10 @@ namespace EvveDor.Mobile.Models.Scan.Containers
 {
 	public class Container
 	{
+		// a row for each user who scanned the item
 		[PrimaryKey]
+		public string Key { get { return CUID + "-" + ID; } set { } }
+
 		public int ID { get; set; }
 
 		public string Name { get; set; }
