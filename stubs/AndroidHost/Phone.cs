@@ -211,7 +211,9 @@ namespace AndroidHost
                 case "start": Args(w, 2, 2); StartActivity(w[1]); break;
                 case "alarm": Args(w, 1, 1); if (device.FireAlarms() == 0) throw new CommandException("no alarm is set"); break;
                 case "timer": Args(w, 1, 1); if (ElapseTimers() == 0) throw new CommandException("no timer is running"); break;
-                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, drag, scan, pick, start, alarm, timer, wait, quit)");
+                case "network": Args(w, 2, 2); SwitchNetwork(w[1]); break;
+                case "storage": Args(w, 2, 2); Android.OS.StatFs.DeviceFreeBytes = w[1] == "disk" ? (long?)null : Number(w[1]) * 1024L * 1024L; break;
+                default: throw new CommandException("unknown command " + w[0] + " (screen, tap, longtap, type, enter, check, select, menu, back, dialog, swipe, drag, scan, pick, start, alarm, timer, network, storage, wait, quit)");
             }
             return false;
         }
@@ -243,6 +245,16 @@ namespace AndroidHost
         }
 
         /// <summary>A tap: touch events to the activity, then the click (a two-state button toggles first).</summary>
+        /// <summary>Puts the device on Wi-Fi, on mobile data or offline.</summary>
+        void SwitchNetwork(string kind)
+        {
+            var network = kind == "wifi" ? Android.Net.NetworkInfo.Wifi
+                : kind == "mobile" ? Android.Net.NetworkInfo.Mobile
+                : kind == "off" ? null
+                : throw new CommandException("network wifi|mobile|off");
+            ((Android.Net.ConnectivityManager)Top.GetSystemService(Android.Content.Context.ConnectivityService)).SwitchNetwork(network);
+        }
+
         void Tap(string idName) => Tap(Find(idName), idName);
 
         void Tap(View v, string idName)
@@ -255,6 +267,7 @@ namespace AndroidHost
                 // The finger is still down while the button toggles, as on Android (Pressed).
                 button.Pressed = true;
                 button.Checked = !button.Checked;
+                button.Pressed = false;
                 button.PerformClick();
                 button.Pressed = false;
                 return;

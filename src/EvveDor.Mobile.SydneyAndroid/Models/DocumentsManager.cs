@@ -32,13 +32,14 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			EbinderCardsFragment = ebinderCardsFragment;
 		}
 
-		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment = null)
+		public DocumentsManager(BaseActivity context, int documentId, ProgressBar savingProgress, ImageButton cloudDownload, EbinderCardsFragment ebinderCardsFragment = null, string libraryId = null)
 		{
 			CloudDownload = cloudDownload;
 			SavingProgress = savingProgress;
 			MyContext = context;
 			DocumentId = documentId;
 			EbinderCardsFragment = ebinderCardsFragment;
+			LibraryId = libraryId;
 		}
 
 		public DocumentsManager(BaseActivity context, EbinderCardViewHolder holder, int documentId, string libraryId, EbinderCardsFragment ebinderCardsFragment)
@@ -71,7 +72,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			{
 				if (caller == PdfDownloadListener.FileDownloadCaller.EbinderAdapter)
 				{
-					Holder.ProductName.SetTag(Resource.Id.tag_ProductSaved, false);
+					Holder.ProductName.SetTag(Resource.Id.Preferences, false);
 					Holder.DocumentStatus = EbinderCardViewHolder.Status.notsaved;
 				}
 
@@ -120,7 +121,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 					var imageID = MyContext.Resources.GetIdentifier(imageName, "drawable", MyContext.PackageName);
 					CloudDownload.SetImageResource(imageID);
 					CloudDownload.Visibility = Android.Views.ViewStates.Visible;
-					CloudDownload.SetTag(Resource.Id.tag_DocumentStatus, imageName);
+					CloudDownload.SetTag(Resource.Id.cloud_download, imageName);
 				}
 			});
 		}
@@ -130,7 +131,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 			if (!show)
 			{
 				Holder.DocumentStatus = EbinderCardViewHolder.Status.saved;
-				Holder.ProductName.SetTag(Resource.Id.tag_ProductSaved, true);
+				Holder.ProductName.SetTag(Resource.Id.Preferences, true);
 			}
 			else
 			{
@@ -157,7 +158,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
 					var imageID = MyContext.Resources.GetIdentifier(imageName, "drawable", MyContext.PackageName);
 					Holder.Download.SetImageResource(imageID);
 					Holder.Download.Visibility = Android.Views.ViewStates.Visible;
-					Holder.Download.SetTag(Resource.Id.tag_DocumentStatus, imageName);
+					Holder.Download.SetTag(Resource.Id.table, imageName);
 				}
 			});
 		}
