@@ -369,7 +369,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
             }
             else if (ScanningOption.ContainerFormat.Contains(format))
             {
-                if (format == BarcodeFormat.CODE_128)
+                if (format == BarcodeFormat.QR_CODE)
                 {
                     App.EventRepository.SaveEventAsync(new EventTracker()
                     {
@@ -406,7 +406,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
             }
             else if (ScanningOption.ContainerFormat.Contains(format))
             {
-                if (format == BarcodeFormat.CODE_128)
+                if (format == BarcodeFormat.QR_CODE)
                 {
                     App.EventRepository.SaveEventAsync(new EventTracker()
                     {
@@ -442,11 +442,14 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers.Scanner
                         await MyContext.GetContainerProps();
                     }
 
+                    Container.ContainerData = null;
+                    Document.DocumentData = null;
                     await App.BarcodeManager.ProcessSingleScan(result.Text, result.BarcodeFormat);
+                    // saved before DisplayScanResult looks up the PDF; a failed save still shows the scan, as before
+                    await App.BarcodeManager.SaveScannedBarcodeResults().ContinueWith(save => { });
 
                     DisplayScanResult(result.BarcodeFormat, result.Text);
                     SaveSingleScanEvents(result.BarcodeFormat);
-                    App.BarcodeManager.SaveScannedBarcodeResults();
                     return;
                 }
             }
