@@ -19,6 +19,9 @@ namespace Google.Android.Material.TextField
     {
         string error;
 
+        /// <summary>The floating label of the field.</summary>
+        public string Hint { get; set; }
+
         public TextInputLayout(Context context) : base(context) { }
 
         public bool ErrorEnabled { get; set; }
