@@ -253,7 +253,7 @@ namespace EvveDor.Mobile.Tests
         }
 
         [Fact]
-        public void OfflineScanOpensASavedDocumentAndGivesTheMessageForAnUnknownBarcode()
+        public void OfflineScanOpensASavedDocumentAndItsContainerAndGivesTheMessageForAnUnknownBarcode()
         {
             using var phone = SignIn();
 
@@ -270,6 +270,16 @@ namespace EvveDor.Mobile.Tests
                 var screen = phone.Do("scan " + IpaUpc);
                 Assert.Contains("== ProductSummaryActivity \"Product Details\"", screen);
                 Assert.Contains("\"Isopropyl Alcohol 70%\"", screen);
+
+                // its container, saved with it, is shown from the device: no Save after a change
+                phone.Do("back");
+                phone.Do("menu action_scan");
+                screen = phone.Do("scan NW-9003");
+                Assert.Contains("== EditViewContainerActivity \"IPA wash bottle\"", screen);
+                Assert.Contains("productName EditText \"Isopropyl Alcohol 70%\"", screen);
+                Assert.Contains("locationName EditText \"Lab 101\"", screen);
+                Assert.Contains("expDate EditText hint", screen);
+                Assert.DoesNotContain("save \"Save\"", phone.Do("type containerCount 5"));
 
                 phone.Do("back");
                 phone.Do("menu action_scan");

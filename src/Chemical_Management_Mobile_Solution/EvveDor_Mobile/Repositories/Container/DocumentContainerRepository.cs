@@ -82,7 +82,7 @@ namespace EvveDor.Mobile.Repositories.Container
                 }
                 if (string.IsNullOrEmpty(sdsContainer.ExpirationDate))
                 {
-                    container.expiration_date = DateTime.Now;
+                    container.expiration_date = null;
                 }
                 else
                 {

@@ -77,13 +77,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers
                 ActivityCaller = (Caller)Intent.GetIntExtra("ActivityCaller", (int)Caller.Inventory);
                 SelectedImageFile = null;
 
-                if (!CheckNetworkConnectivity())
-                {
-                    Toast.MakeText(this, "This option is not available while you are offline.", ToastLength.Short).Show();
-                    Finish();
-                    return;
-                }
-
                 ShowProgressbar(true, "", "Loading...");
                 await LoadContainer(Intent.GetIntExtra("SelectedContainerId", 0));
                 ShowProgressbar(false, "", "Loading...");
@@ -103,13 +96,15 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers
         private async Task LoadContainer(int containerId)
         {
             Loaded = false;
+            bool online = CheckNetworkConnectivity();
+            int documentId = Intent.GetIntExtra("documentid", 0);
 
-            if (App.BarcodeManager.ContainerStatuses == null)
+            if (online && App.BarcodeManager.ContainerStatuses == null)
             {
                 await App.BarcodeManager.GetContainerProperties();
             }
 
-            Container = await App.BarcodeManager.GetContainer(containerId, false);
+            Container = online ? await App.BarcodeManager.GetContainer(containerId, false) : await GetSavedContainer(containerId, documentId);
             if (Container == null)
             {
                 Toast.MakeText(this, "This container could not be found.", ToastLength.Short).Show();
@@ -118,14 +113,23 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers
             }
             SupportActionBar.Title = Container.name;
 
-            InventoryDataRecords = (await App.BarcodeManager.GetContainerInventory(containerId))?.ToList() ?? new List<InventoryDataRecord>();
+            if (online)
+            {
+                InventoryDataRecords = (await App.BarcodeManager.GetContainerInventory(containerId))?.ToList() ?? new List<InventoryDataRecord>();
+            }
 
             ModifyContainerHelper = new ModifyContainerHelper(Container, APIID, APIKEY, App.BarcodeManager);
-            await ModifyContainerHelper.Initialize();
-
-            int documentId = Intent.GetIntExtra("documentid", 0);
-            Document document = await App.BarcodeManager.GetDocument(documentId > 0 ? documentId : Container.document_id, false, false);
-            SelectedLocation = new Locations { id = Container.location_id, name = Container.location_name };
+            Document document;
+            if (online)
+            {
+                await ModifyContainerHelper.Initialize();
+                document = await App.BarcodeManager.GetDocument(documentId > 0 ? documentId : Container.document_id, false, false);
+            }
+            else
+            {
+                document = new Document { product_name = (await App.DocumentsRepository.GetDocumentAsync(CUID, Container.document_id))?.ProductName };
+            }
+            SelectedLocation = new Locations { id = Container.location_id, name = Container.location_name ?? Container.ContainerLocationName };
 
             var permission = new ContainerPermission(CurrentUser.UserRole.permissions);
             ModifyContainerForm = new ModifyContainerForm(this, Container, InventoryDataRecords, permission);
@@ -139,8 +143,25 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers
 
             ShownImageFile = null;
             InEditMode = false;
-            Loaded = true;
+            // Offline the saved container is only shown: changes never bring up Save.
+            Loaded = online;
             UpdateSaveItem();
+        }
+
+        /// <summary>
+        /// Offline: the container saved with its document, as the offline scan found it
+        /// (ContainerData), else its row in SQLite.
+        /// </summary>
+        private async Task<Container> GetSavedContainer(int containerId, int documentId)
+        {
+            Container scanned = EvveDor.Mobile.Managers.Containers.Container.ContainerData;
+            if (scanned != null && scanned.id == containerId)
+            {
+                return scanned;
+            }
+
+            var saved = await App.DocumentContainerRepository.GetContainerAsync(CUID, documentId, containerId);
+            return saved == null ? null : (await App.DocumentContainerRepository.GetContainerByBarcodeAsync(CUID, saved.Barcode))?.FirstOrDefault(c => c.id == containerId);
         }
 
         protected override void OnResume()
