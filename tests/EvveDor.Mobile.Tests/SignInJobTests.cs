@@ -177,6 +177,67 @@ namespace EvveDor.Mobile.Tests
         }
 
         [Fact]
+        public void AccountAdministratorAcceptsOrDeclinesTheSubscriptionAgreement()
+        {
+            using var phone = Phone.Start();
+            var subscription = phone.Api.Store.Company["subscription"];
+            lock (phone.Api.Store.Gate) subscription["agreement_accepted"] = false;
+
+            var screen = SignIn(phone, "admin");
+            Assert.Contains("accept TextView \"ACCEPT\"", screen);
+            screen = phone.Do("tap decline");
+            Assert.Contains("== DomainActivity", screen);
+            Assert.Contains("toast: The Subscription Agreement must be accepted before signing in.", screen);
+            lock (phone.Api.Store.Gate) Assert.False((bool)subscription["agreement_accepted"]);
+
+            phone.Do("back");
+            SignIn(phone, "admin");
+            screen = phone.Do("tap accept");
+            Assert.Contains("== NavigationDrawerActivity", screen);
+            lock (phone.Api.Store.Gate)
+            {
+                Assert.True((bool)subscription["agreement_accepted"]);
+                Assert.Equal(101, (int)subscription["accepted_by"]);
+            }
+        }
+
+        [Fact]
+        public void NewHireChangesThePasswordBeforeSigningIn()
+        {
+            using var phone = Phone.Start();
+
+            var screen = SignIn(phone, "newhire", "Welcome1!");
+            Assert.Contains("reEnterPassword EditText", screen);
+            phone.Do("type currentPassword Welcome1!");
+            phone.Do("type newPassword welcome");
+            phone.Do("type reEnterPassword welcome");
+            screen = phone.Do("tap save");
+            Assert.Contains("tvEightCharacter TextView \"- Between 8-32 characters.\"", screen);
+            Assert.Contains("tvOneUpperCase TextView", screen);
+            Assert.DoesNotContain("tvOneLowerCase", screen);
+            phone.Do("dialog positive");
+
+            phone.Do("type newPassword Welcome1!");
+            phone.Do("type reEnterPassword Welcome1!");
+            screen = phone.Do("tap save");
+            Assert.Contains("Password Error", screen);
+            Assert.Contains("The new password must differ from the current one.", screen);
+            phone.Do("dialog positive");
+
+            phone.Do("type newPassword Better#Pass9");
+            phone.Do("type reEnterPassword Better#Pass9");
+            screen = phone.Do("tap save");
+            Assert.Contains("== NavigationDrawerActivity", screen);
+            lock (phone.Api.Store.Gate)
+            {
+                var user = UserNamed(phone.Api, "newhire");
+                Assert.Equal("Better#Pass9", (string)user["password"]);
+                Assert.False((bool)user["must_change_password"]);
+                Assert.Contains(phone.Api.Store.Sessions.OfType<JObject>(), s => (int)s["user_id"] == 108);
+            }
+        }
+
+        [Fact]
         public void TutorialSwipesSkipsAndFinishesIntoTheDrawer()
         {
             using var phone = Phone.Start();

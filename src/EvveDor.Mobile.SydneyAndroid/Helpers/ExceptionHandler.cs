@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using Android.App;
@@ -19,6 +20,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
 
         public string Message { get; private set; }
 
+        /// <summary>The "error_codes" of the answer (invalid_password: PasswordHelper.PasswordErrorCode values).</summary>
+        public List<int> ErrorCodes { get; private set; }
+
         /// <param name="context">The activity that shows the dialog or toast.</param>
         /// <param name="exception">The exception of the request.</param>
         /// <param name="title">Title of the generic error dialog.</param>
@@ -28,7 +32,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
         /// <param name="dialogId">Dialog for errors without a dialog of their own (0: dialog 4).</param>
         public void HandleException(Activity context, Exception exception, string title = null, string defaultMessage = null, Action onHandled = null, string tag = null, int dialogId = 0)
         {
-            ReadResponse(exception);
+            if (StatusCode == null)
+                ReadResponse(exception);
 
             context.RunOnUiThread(() =>
             {
@@ -54,7 +59,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             });
         }
 
-        private void ReadResponse(Exception exception)
+        /// <summary>Reads the server's status, code, message and error codes (HandleException then shows them).</summary>
+        public void ReadResponse(Exception exception)
         {
             if (!(exception is WebException webException) || !(webException.Response is HttpWebResponse response))
                 return;
@@ -67,6 +73,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
                     var body = JObject.Parse(reader.ReadToEnd());
                     Code = (string)body["code"];
                     Message = (string)body["message"];
+                    ErrorCodes = body["error_codes"]?.ToObject<List<int>>();
                 }
             }
             catch (Exception)

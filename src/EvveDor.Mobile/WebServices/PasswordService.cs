@@ -24,5 +24,24 @@ namespace EvveDor.Mobile.WebServices
 
             return await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, false, "POST", "eBinder App"));
         }
+
+        /// <summary>
+        /// Changes the user's password (Models.Password); a weak one is refused with the PasswordHelper error codes.
+        /// </summary>
+        public async Task<HttpWebResponse> ChangePassword(string username, string currentPassword, string newPassword)
+        {
+            var methodPath = "auth/password";
+
+            await SetEnvironmentandUsername(username);
+
+            var parameters = new Models.Password
+            {
+                Username = Username,
+                CurrentPassword = currentPassword,
+                NewPassword = newPassword
+            };
+
+            return await Task.Run(() => ServiceClient.MakeRequest<HttpWebResponse>(methodPath, parameters, false, "PUT", "eBinder App"));
+        }
     }
 }
