@@ -39,13 +39,13 @@ namespace EvveDorApi
     /// <summary>Permission ids the app's permission classes check.</summary>
     public static class P
     {
-        public const int ContainerAccess = 4, ContainerModify = 42, CustomModule = 52, Documents = 101, FilterGroups = 124, FilterStatus = 130,
+        public const int ContainerAccess = 4, ContainerModify = 42, Documents = 101,
             FirstAid = 223, Ghs = 237, ProductGroups = 240, HazardRatings = 247, HealthHazards = 249, Inventory = 269, Labels = 282,
             Search = 313, PhysicalHazards = 343, PhysicalProperties = 348, PhysicalStates = 353, Ppe = 354, Precautionary = 359,
-            ProductSummary = 366, RiskPhrases = 447, SafetyPhrases = 452, TargetOrgans = 462, Whmis = 493,
+            RiskPhrases = 447, SafetyPhrases = 452, TargetOrgans = 462, Whmis = 493,
             AssignToEbinder = 542, AssignToLocations = 543, PhysicalModify = 546, MarkContainerActive = 716;
 
-        public const int AccountAdministrator = 1001, Administrator = 1002, Viewer = 1003, Manager = 1004, FreeTrial = -1;
+        public const int AccountAdministrator = 1001, Administrator = 1002, Viewer = 1003, FreeTrial = -1;
     }
 
     /// <summary>One request: the signed-in user, the body and the store.</summary>

@@ -18,10 +18,7 @@ namespace EvveDor.Mobile.Tests
         static Phone SignIn()
         {
             var phone = Phone.Start();
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            phone.Do("tap loginBtn");
+            PhoneSteps.SignIn(phone);
             return phone;
         }
 

@@ -20,10 +20,7 @@ namespace EvveDor.Mobile.Tests
         {
             var phone = Phone.Start();
             ClearSavedDocuments();
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            var screen = phone.Do("tap loginBtn");
+            var screen = PhoneSteps.SignIn(phone);
             Assert.Contains("11 Documents (0 Selected)", screen);
             return phone;
         }
@@ -89,10 +86,7 @@ namespace EvveDor.Mobile.Tests
                     phone.Api.Store.Ebinder.Add(copy);
                 }
             }
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            var screen = phone.Do("tap loginBtn");
+            var screen = PhoneSteps.SignIn(phone);
 
             Assert.Contains("31 Documents (0 Selected)", screen);
             Assert.Contains("productName TextView \"Toluene\"", screen);
@@ -365,10 +359,7 @@ namespace EvveDor.Mobile.Tests
                 toluene["banned_document_source_id"] = 2;
                 foreach (var role in phone.Api.Store.Roles) role["auto_ban_document"] = true;
             }
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            phone.Do("tap loginBtn");
+            PhoneSteps.SignIn(phone);
 
             var screen = phone.Do("tap ebinder_list 1");
             Assert.Contains("== ProductSummaryActivity", screen);

@@ -18,10 +18,7 @@ namespace EvveDor.Mobile.Tests
         /// <summary>Signs in as manager and opens Generate Labels for the eBinder's row (1 = Acetone).</summary>
         static string OpenGenerateLabels(Phone phone, int ebinderRow = 1)
         {
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            phone.Do("tap loginBtn");
+            PhoneSteps.SignIn(phone);
             phone.Do("tap ebinder_list " + ebinderRow);
             var screen = phone.Do("tap view_actions");
             Assert.Contains("action_generate_label \"Generate Label\"", screen);

@@ -22,10 +22,7 @@ namespace EvveDor.Mobile.Tests
         static Phone SignIn(string user = "manager")
         {
             var phone = Phone.Start();
-            phone.Do("tap usernameLogin");
-            phone.Do("type username " + user);
-            phone.Do("type password Passw0rd!");
-            Assert.Contains("== NavigationDrawerActivity", phone.Do("tap loginBtn"));
+            Assert.Contains("== NavigationDrawerActivity", PhoneSteps.SignIn(phone, user));
             return phone;
         }
 
@@ -205,10 +202,7 @@ namespace EvveDor.Mobile.Tests
             phone.Do("tap MenuContent 3");
             phone.Do("tap logout_button");
             phone.Do("dialog positive");
-            phone.Do("tap usernameLogin");
-            phone.Do("type username adam");
-            phone.Do("type password Passw0rd!");
-            phone.Do("tap loginBtn");
+            PhoneSteps.SignIn(phone, "adam");
             phone.Do("menu action_scan");
             phone.Do("scan " + IpaUpc);
             phone.Do("back");

@@ -16,10 +16,7 @@ namespace EvveDor.Mobile.Tests
         static Phone SignIn(string user)
         {
             var phone = Phone.Start();
-            phone.Do("tap usernameLogin");
-            phone.Do("type username " + user);
-            phone.Do("type password Passw0rd!");
-            phone.Do("tap loginBtn");
+            PhoneSteps.SignIn(phone, user);
             return phone;
         }
 
@@ -196,10 +193,7 @@ namespace EvveDor.Mobile.Tests
             // An administrator who may add to the eBinder but not to locations, and needs no approval.
             lock (phone.Api.Store.Gate)
                 ((JArray)phone.Api.Store.Role(2)["permissions"]).Where(p => (int)p == 543).ToList().ForEach(p => p.Remove());
-            phone.Do("tap usernameLogin");
-            phone.Do("type username adam");
-            phone.Do("type password Passw0rd!");
-            var screen = phone.Do("tap loginBtn");
+            var screen = PhoneSteps.SignIn(phone, "adam");
             Assert.Contains("\"EvveDor Search\"", screen);
 
             Search(phone, "xylene");

@@ -8,6 +8,7 @@ using EvveDor.Mobile.SydneyAndroid;
 using EvveDorApi;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static EvveDor.Mobile.Tests.PhoneSteps;
 using Document = EvveDor.Mobile.Models.Documents.Document;
 
 namespace EvveDor.Mobile.Tests
@@ -20,14 +21,6 @@ namespace EvveDor.Mobile.Tests
     public class ShellJobTests
     {
         const int ManagerId = 103;
-
-        static string SignIn(Phone phone, string user = "manager")
-        {
-            phone.Do("tap usernameLogin");
-            phone.Do("type username " + user);
-            phone.Do("type password Passw0rd!");
-            return phone.Do("tap loginBtn");
-        }
 
         static string Open(Phone phone, int drawerRow)
         {

@@ -5,6 +5,7 @@ using AndroidHost;
 using EvveDorApi;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static EvveDor.Mobile.Tests.PhoneSteps;
 
 namespace EvveDor.Mobile.Tests
 {
@@ -14,14 +15,6 @@ namespace EvveDor.Mobile.Tests
     [Collection("App")]
     public class SignInJobTests
     {
-        static string SignIn(Phone phone, string username, string password = "Passw0rd!")
-        {
-            phone.Do("tap usernameLogin");
-            phone.Do("type username " + username);
-            phone.Do("type password " + password);
-            return phone.Do("tap loginBtn");
-        }
-
         static JObject UserNamed(ApiServer api, string username) =>
             api.Store.Users.OfType<JObject>().First(u => (string)u["username"] == username);
 

@@ -18,10 +18,7 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("== HomeActivity", screen);
             Assert.Contains("usernameLogin", screen);
 
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            screen = phone.Do("tap loginBtn");
+            screen = PhoneSteps.SignIn(phone);
 
             Assert.Contains("== NavigationDrawerActivity", screen);
             Assert.Contains("Northwind Chemical Co.", screen);

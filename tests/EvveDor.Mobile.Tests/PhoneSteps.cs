@@ -1,0 +1,17 @@
+using AndroidHost;
+
+namespace EvveDor.Mobile.Tests
+{
+    /// <summary>The steps the job tests share.</summary>
+    static class PhoneSteps
+    {
+        /// <summary>Signs in with a username and password from the sign-in screen; the screen after "Login".</summary>
+        public static string SignIn(Phone phone, string user = "manager", string password = "Passw0rd!")
+        {
+            phone.Do("tap usernameLogin");
+            phone.Do("type username " + user);
+            phone.Do("type password " + password);
+            return phone.Do("tap loginBtn");
+        }
+    }
+}
