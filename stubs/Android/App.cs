@@ -142,18 +142,6 @@ namespace Android.App
             Application.Platform.StartActivityForResult(this, intent, requestCode);
         }
 
-        /// <summary>The result the activity that started this one for a result receives when this one finishes.</summary>
-        internal Result ResultCode { get; private set; } = Result.Canceled;
-        internal Intent ResultData { get; private set; }
-
-        public void SetResult(Result resultCode) => SetResult(resultCode, null);
-
-        public void SetResult(Result resultCode, Intent data)
-        {
-            ResultCode = resultCode;
-            ResultData = data;
-        }
-
         public void OverridePendingTransition(int enterAnim, int exitAnim) { }
 
         /// <summary>The options menu is made again on the next pass of the looper.</summary>
@@ -295,7 +283,6 @@ namespace Android.App
     {
         Canceled = 0,
         Ok = -1,
-        FirstUser = 1,
     }
 
     public partial class Dialog : Java.Lang.Object, IDialogInterface

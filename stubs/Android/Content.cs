@@ -167,7 +167,6 @@ namespace Android.Content
 
         public Intent PutExtra(string name, string value) { extras[name] = value; return this; }
         public Intent PutExtra(string name, int value) { extras[name] = value; return this; }
-        public Intent PutExtra(string name, long value) { extras[name] = value; return this; }
         public Intent PutExtra(string name, bool value) { extras[name] = value; return this; }
 
         public string GetStringExtra(string name) => extras.TryGetValue(name, out var v) ? v as string : null;

@@ -392,7 +392,7 @@ namespace Android.App
             var next = Top;
             if (next != null)
             {
-                if (callers.TryGetValue(activity, out var call) && call.Caller == next) next.PerformActivityResult(call.RequestCode, activity.ResultCode, activity.ResultData);
+                if (callers.TryGetValue(activity, out var call) && call.Caller == next) next.PerformActivityResult(call.RequestCode, Result.Canceled, null);
                 next.PerformStart();
                 next.PerformResume();
             }

@@ -623,7 +623,6 @@ namespace Android.Widget
         internal ToastLength Duration { get; }
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context, text, duration);
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context, context.GetString(resId), duration);
 
         public void Show() => Android.App.Application.Platform.ShowToast(this);
     }
