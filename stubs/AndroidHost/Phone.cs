@@ -46,9 +46,6 @@ namespace AndroidHost
         /// <summary>How long an input may take before the screen is printed anyway.</summary>
         public TimeSpan Settle { get; set; } = TimeSpan.FromSeconds(20);
 
-        /// <summary>False once the last activity has finished.</summary>
-        public bool IsRunning => device.Main.Invoke(() => device.Activities.Count > 0);
-
         /// <summary>
         /// Starts the API stand-in in this process (unless EVVEDOR_API_URL is set), makes the data folder
         /// (a fresh one unless named; HOME points at it, so the app's SQLite files land in its Documents

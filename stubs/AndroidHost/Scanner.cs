@@ -16,8 +16,6 @@ namespace AndroidHost
         /// <summary>The scanner running now, or null.</summary>
         static object Active => ScannerType?.GetProperty("Active", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(null);
 
-        public static bool IsRunning => Active != null;
-
         static object seen, under;
 
         /// <summary>
