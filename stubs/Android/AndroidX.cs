@@ -423,3 +423,43 @@ namespace AndroidX.CardView.Widget
         public CardView(Context context) : base(context) { }
     }
 }
+
+namespace AndroidX.Core.App
+{
+    public partial class NotificationCompat : Java.Lang.Object
+    {
+        public partial class Builder : Java.Lang.Object
+        {
+            string title;
+            string text;
+            Android.App.PendingIntent contentIntent;
+            bool autoCancel;
+
+            public Builder(Context context) { }
+
+            public Builder SetContentTitle(string title) { this.title = title; return this; }
+            public Builder SetContentText(string text) { this.text = text; return this; }
+            public Builder SetContentIntent(Android.App.PendingIntent intent) { contentIntent = intent; return this; }
+            public Builder SetAutoCancel(bool autoCancel) { this.autoCancel = autoCancel; return this; }
+            public Builder SetSmallIcon(int icon) => this;
+
+            public Android.App.Notification Build() => new Android.App.Notification(title, text, contentIntent, autoCancel);
+        }
+    }
+
+    /// <summary>Posts notifications; the stand-in keeps the ones shown, by id, for the host to print.</summary>
+    public partial class NotificationManagerCompat : Java.Lang.Object
+    {
+        static readonly NotificationManagerCompat instance = new NotificationManagerCompat();
+        readonly Dictionary<int, Android.App.Notification> posted = new Dictionary<int, Android.App.Notification>();
+
+        public static NotificationManagerCompat From(Context context) => instance;
+
+        internal IReadOnlyDictionary<int, Android.App.Notification> Posted => posted;
+
+        public void Notify(int id, Android.App.Notification notification)
+        {
+            lock (posted) posted[id] = notification;
+        }
+    }
+}

@@ -1,6 +1,7 @@
-// Stand-in for the Android platform: Android.App (activities, the application, dialogs, alarms, downloads).
+// Stand-in for the Android platform: Android.App (activities, the application, dialogs, alarms, downloads, services, notifications).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.Content.Res;
@@ -51,6 +52,8 @@ namespace Android.App
         string[] GetStringArray(int id);
         int GetColor(int id);
         int GetIdentifier(string name, string type);
+
+        void StartService(Context from, Intent service);
     }
 
     sealed partial class DetachedPlatformHost : IPlatformHost
@@ -73,6 +76,8 @@ namespace Android.App
         public string[] GetStringArray(int id) => new string[0];
         public int GetColor(int id) => 0;
         public int GetIdentifier(string name, string type) => 0;
+
+        public void StartService(Context from, Intent service) { }
     }
 
     /// <summary>An activity: its intent, content view, title, options menu and lifecycle.</summary>
@@ -277,6 +282,13 @@ namespace Android.App
         public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
         public virtual void OnConfigurationChanged(Configuration newConfig) { }
         public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Permission[] grantResults) { }
+
+        /// <summary>The stand-in grants at once: the answer is posted to OnRequestPermissionsResult.</summary>
+        public void RequestPermissions(string[] permissions, int requestCode)
+        {
+            var results = permissions.Select(p => CheckSelfPermission(p)).ToArray();
+            RunOnUiThread(() => OnRequestPermissionsResult(requestCode, permissions, results));
+        }
     }
 
     public enum Result
@@ -397,6 +409,8 @@ namespace Android.App
             alarms.RemoveAll(a => a.Operation == operation);
             alarms.Add((type, triggerAtMillis, intervalMillis, operation));
         }
+
+        public void Cancel(PendingIntent operation) => alarms.RemoveAll(a => a.Operation == operation);
     }
 
     public enum AlarmType
@@ -419,6 +433,15 @@ namespace Android.App
         internal Intent Intent { get; }
 
         public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent);
+
+        /// <summary>Sends the intent on the app's behalf: a service intent starts (or reaches) its service.</summary>
+        internal void Send()
+        {
+            var type = Intent?.Component?.ComponentType;
+            if (type != null && typeof(Service).IsAssignableFrom(type)) Application.Platform.StartService(Context, Intent);
+        }
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(context, intent);
     }
 
     /// <summary>Downloads by id; the stand-in holds no downloads of its own.</summary>
@@ -466,6 +489,55 @@ namespace Android.App
         public Type ParentActivity { get; set; }
         public ScreenOrientation ScreenOrientation { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
+    }
+
+    /// <summary>A background component the app starts (StartService) or that an alarm starts.</summary>
+    public abstract partial class Service : ContextWrapper
+    {
+        public abstract IBinder OnBind(Intent intent);
+
+        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.NotSticky;
+    }
+
+    public enum StartCommandResult
+    {
+        NotSticky = 2,
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed partial class ServiceAttribute : Attribute
+    {
+    }
+
+    /// <summary>A dialog with a spinning wheel and a message.</summary>
+    public partial class ProgressDialog : AlertDialog
+    {
+        public ProgressDialog(Context context) : base(context) { }
+
+        internal string ProgressTitle { get; private set; }
+        internal string ProgressMessage { get; private set; }
+        internal bool Cancelable { get; private set; } = true;
+
+        public void SetTitle(string title) => ProgressTitle = title;
+        public void SetMessage(string message) => ProgressMessage = message;
+        public void SetCancelable(bool flag) => Cancelable = flag;
+    }
+
+    /// <summary>A built notification: its texts and what a tap starts.</summary>
+    public partial class Notification : Java.Lang.Object
+    {
+        internal Notification(string title, string text, PendingIntent contentIntent, bool autoCancel)
+        {
+            Title = title;
+            Text = text;
+            ContentIntent = contentIntent;
+            AutoCancel = autoCancel;
+        }
+
+        internal string Title { get; }
+        internal string Text { get; }
+        internal PendingIntent ContentIntent { get; }
+        internal bool AutoCancel { get; }
     }
 }
 

@@ -1,6 +1,8 @@
-// Stand-in for the Android platform: Android.Content, Android.Content.PM and Android.Content.Res.
+// Stand-in for the Android platform: Android.Content, Android.Content.PM, Android.Content.Res and Android.Util.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using Android.Content.PM;
 using Android.Content.Res;
 using Android.OS;
@@ -105,6 +107,11 @@ namespace Android.Content
         {
             Android.App.Application.Platform.UnregisterReceiver(receiver);
         }
+
+        /// <summary>The stand-in device grants every permission.</summary>
+        public virtual Permission CheckSelfPermission(string permission) => Permission.Granted;
+
+        public virtual ContentResolver ContentResolver => ContentResolver.Instance;
     }
 
     public partial class ContextWrapper : Context
@@ -185,6 +192,11 @@ namespace Android.Content
         internal const string ActionChooser = "android.intent.action.CHOOSER";
         internal const string ExtraIntent = "android.intent.extra.INTENT";
         internal const string ExtraTitle = "android.intent.extra.TITLE";
+
+        public Intent PutStringArrayListExtra(string name, IList<string> value) { extras[name] = value; return this; }
+
+        /// <summary>The data URI as text (a picked document, a viewed file).</summary>
+        public string DataString => Data?.ToString();
     }
 
     public partial class ActivityNotFoundException : Exception
@@ -269,6 +281,29 @@ namespace Android.Content
         public string[] Categories { get; set; }
         public string DataScheme { get; set; }
     }
+
+    [Flags]
+    public enum StartCommandFlags
+    {
+        None = 0,
+    }
+
+    /// <summary>Content of URIs. The stand-in's documents are files: file:// URIs or plain paths.</summary>
+    public partial class ContentResolver : Java.Lang.Object
+    {
+        internal static ContentResolver Instance { get; } = new ContentResolver();
+
+        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(LocalPath(uri));
+
+        /// <summary>The MIME type, from the file's extension.</summary>
+        public string GetType(Android.Net.Uri uri)
+        {
+            var extension = Path.GetExtension(LocalPath(uri)).TrimStart('.');
+            return Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(extension.ToLower(CultureInfo.InvariantCulture));
+        }
+
+        static string LocalPath(Android.Net.Uri uri) => uri.Scheme == null || uri.Scheme == "file" ? uri.Path : throw new FileNotFoundException(uri.ToString());
+    }
 }
 
 namespace Android.Content.PM
@@ -330,5 +365,16 @@ namespace Android.Content.Res
         public string GetString(int id) => Android.App.Application.Platform.GetString(id);
 
         public int GetIdentifier(string name, string defType, string defPackage) => Android.App.Application.Platform.GetIdentifier(name, defType);
+
+        /// <summary>A phone screen of density 2.625 (420 dpi).</summary>
+        public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics { Density = 2.625f };
+    }
+}
+
+namespace Android.Util
+{
+    public partial class DisplayMetrics : Java.Lang.Object
+    {
+        public float Density { get; set; }
     }
 }

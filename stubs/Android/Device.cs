@@ -221,6 +221,7 @@ namespace Android.App
         readonly List<string> toasts = new List<string>();
         readonly List<string> outside = new List<string>();
         readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> receivers = new List<(BroadcastReceiver, IntentFilter)>();
+        readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
 
         /// <summary>Starts the device for the app in <paramref name="app"/>, its files under <paramref name="dataDirectory"/>.</summary>
         public Device(Assembly app, string dataDirectory)
@@ -491,7 +492,20 @@ namespace Android.App
             lock (toasts) toasts.Add(toast.Text);
         }
 
-        public bool StopService(Context from, Intent service) => StopRunningService(service);
+        /// <summary>Starts the service the intent names (made once, until stopped) and gives it the intent.</summary>
+        public void StartService(Context from, Intent service)
+        {
+            var type = service.Component?.ComponentType;
+            if (type == null) return;
+            if (!services.TryGetValue(type, out var running)) services[type] = running = (Service)Activator.CreateInstance(type);
+            running.OnStartCommand(service, StartCommandFlags.None, 1);
+        }
+
+        public bool StopService(Context from, Intent service)
+        {
+            var type = service?.Component?.ComponentType;
+            return type != null && services.Remove(type);
+        }
 
         public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
@@ -527,6 +541,16 @@ namespace Android.App
         {
             Main.Dispose();
             if (Application.Platform == this) Application.Platform = new DetachedPlatformHost();
+        }
+
+        /// <summary>The time of the alarms the app has set comes: each delivers its PendingIntent, on the UI thread; the number delivered.</summary>
+        public int FireAlarms()
+        {
+            var manager = Context.RunningSystemService(Context.AlarmService) as AlarmManager;
+            if (manager == null) return 0;
+            var due = manager.Alarms.Select(a => a.Operation).Where(o => o != null).ToList();
+            foreach (var operation in due) operation.Send();
+            return due.Count;
         }
     }
 }

@@ -26,6 +26,7 @@ namespace Java.Lang
 
         public static implicit operator Object(int value) => new Integer(value);
         public static implicit operator Object(string value) => value == null ? null : new String(value);
+        public static implicit operator Object(bool value) => new Boolean(value);
 
         public static explicit operator int(Object value) => Convert.ToInt32(value, CultureInfo.InvariantCulture);
     }
@@ -70,6 +71,36 @@ namespace Java.Lang
         sbyte IConvertible.ToSByte(IFormatProvider provider) => Convert.ToSByte(value);
         float IConvertible.ToSingle(IFormatProvider provider) => value;
         string IConvertible.ToString(IFormatProvider provider) => value.ToString(provider);
+        object IConvertible.ToType(Type conversionType, IFormatProvider provider) => Convert.ChangeType(value, conversionType, provider);
+        ushort IConvertible.ToUInt16(IFormatProvider provider) => Convert.ToUInt16(value);
+        uint IConvertible.ToUInt32(IFormatProvider provider) => Convert.ToUInt32(value);
+        ulong IConvertible.ToUInt64(IFormatProvider provider) => Convert.ToUInt64(value);
+    }
+
+    /// <summary>A boxed Java boolean (view tags); convertible like the Xamarin binding.</summary>
+    public sealed partial class Boolean : Object, IConvertible
+    {
+        readonly bool value;
+
+        public Boolean(bool value) { this.value = value; }
+
+        public override string ToString() => value ? "true" : "false";
+        public override bool Equals(object obj) => obj is Boolean other && other.value == value;
+        public override int GetHashCode() => value.GetHashCode();
+
+        TypeCode IConvertible.GetTypeCode() => TypeCode.Boolean;
+        bool IConvertible.ToBoolean(IFormatProvider provider) => value;
+        byte IConvertible.ToByte(IFormatProvider provider) => Convert.ToByte(value);
+        char IConvertible.ToChar(IFormatProvider provider) => Convert.ToChar(value);
+        DateTime IConvertible.ToDateTime(IFormatProvider provider) => Convert.ToDateTime(value);
+        decimal IConvertible.ToDecimal(IFormatProvider provider) => Convert.ToDecimal(value);
+        double IConvertible.ToDouble(IFormatProvider provider) => Convert.ToDouble(value);
+        short IConvertible.ToInt16(IFormatProvider provider) => Convert.ToInt16(value);
+        int IConvertible.ToInt32(IFormatProvider provider) => Convert.ToInt32(value);
+        long IConvertible.ToInt64(IFormatProvider provider) => Convert.ToInt64(value);
+        sbyte IConvertible.ToSByte(IFormatProvider provider) => Convert.ToSByte(value);
+        float IConvertible.ToSingle(IFormatProvider provider) => Convert.ToSingle(value);
+        string IConvertible.ToString(IFormatProvider provider) => ToString();
         object IConvertible.ToType(Type conversionType, IFormatProvider provider) => Convert.ChangeType(value, conversionType, provider);
         ushort IConvertible.ToUInt16(IFormatProvider provider) => Convert.ToUInt16(value);
         uint IConvertible.ToUInt32(IFormatProvider provider) => Convert.ToUInt32(value);

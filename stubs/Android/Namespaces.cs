@@ -1,9 +1,4 @@
 // Stand-in for the Android platform: namespaces the app imports without using a type of them; each holds one of its real classes, empty.
-namespace Android.Util
-{
-    public sealed partial class Log : Java.Lang.Object { }
-}
-
 namespace Android.Telephony
 {
     public partial class TelephonyManager : Java.Lang.Object { }
@@ -32,9 +27,4 @@ namespace Android.Media
 namespace Org.Json
 {
     public partial class JSONObject : Java.Lang.Object { }
-}
-
-namespace AndroidX.Core.App
-{
-    public partial class ActivityCompat : AndroidX.Core.Content.ContextCompat { }
 }

@@ -78,6 +78,25 @@ namespace Android.Net
             public virtual void OnAvailable(Network network) { }
             public virtual void OnLost(Network network) { }
         }
+
+        /// <summary>The stand-in device has no network while Offline is set (tests set it).</summary>
+        public static bool Offline { get; set; }
+
+        NetworkInfo active = NetworkInfo.Wifi;
+
+        /// <summary>The stand-in device is on Wi-Fi until the host switches it; null while offline.</summary>
+        public NetworkInfo ActiveNetworkInfo => Offline ? null : active;
+
+        /// <summary>The host's `network` command: the registered callbacks hear of the change, as on Android.</summary>
+        internal void SwitchNetwork(NetworkInfo network)
+        {
+            active = network;
+            foreach (var callback in new List<NetworkCallback>(Callbacks))
+            {
+                if (network == null) callback.OnLost(Network.Default);
+                else callback.OnAvailable(Network.Default);
+            }
+        }
     }
 
     public partial class Network : Java.Lang.Object
@@ -99,5 +118,20 @@ namespace Android.Net
 
             public NetworkRequest Build() => new NetworkRequest(transports.ToArray());
         }
+    }
+
+    public enum ConnectivityType
+    {
+        Mobile = 0,
+        Wifi = 1,
+    }
+
+    public partial class NetworkInfo : Java.Lang.Object
+    {
+        internal static NetworkInfo Wifi { get; } = new NetworkInfo { Type = ConnectivityType.Wifi, IsConnected = true };
+        internal static NetworkInfo Mobile { get; } = new NetworkInfo { Type = ConnectivityType.Mobile, IsConnected = true };
+
+        public ConnectivityType Type { get; private set; }
+        public bool IsConnected { get; private set; }
     }
 }
