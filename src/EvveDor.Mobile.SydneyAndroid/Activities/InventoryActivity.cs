@@ -7,7 +7,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using EvveDor.Mobile.Models.Documents;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Adapters;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
 using EvveDor.Mobile.WebServices;
@@ -37,12 +36,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
                 SetContentView(Resource.Layout.Inventory);
                 Title = "Inventory";
-
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
 
                 DocumentId = Intent.GetIntExtra("documentID", 0);
                 SavedDoc = Intent.GetBooleanExtra("savedDoc", false);

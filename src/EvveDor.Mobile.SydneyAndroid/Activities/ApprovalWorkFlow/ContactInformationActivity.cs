@@ -10,7 +10,6 @@ using EvveDor.Mobile.Interfaces.EvveDorSearch;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Models.EvveDorSearch.Helpers;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.Permissions.EvveDorSearch;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
@@ -51,12 +50,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
                 SetContentView(Resource.Layout.ContactInformation);
                 Title = "Contact Information";
-
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
 
                 ActivityCaller = (SelectLocationsActivity.Caller)Intent.GetIntExtra("ActivityCaller", 0);
                 ApprovalWorkflowId = Intent.GetIntExtra("ApprovalWorkflowId", 0);

@@ -16,7 +16,6 @@ using EvveDor.Mobile.Models.ApprovalWorkFlow.Helper;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Models.EvveDorSearch.Helpers;
 using EvveDor.Mobile.Models.Queue;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.Locations;
 using EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
@@ -61,13 +60,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
                 SetContentView(Resource.Layout.SubmissionQuestions);
                 Title = "Submission Questions";
-
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                MyEnvironment.Environment = GetEnvironment();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
 
                 ActivityCaller = (SelectLocationsActivity.Caller)Intent.GetIntExtra("ActivityCaller", 0);
                 ApprovalWorkflowId = Intent.GetIntExtra("ApprovalWorkflowId", 0);

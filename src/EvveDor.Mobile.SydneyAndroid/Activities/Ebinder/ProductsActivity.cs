@@ -10,7 +10,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
 using EvveDor.Mobile.Models.Documents;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Containers;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
@@ -52,11 +51,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                 SetContentView(Resource.Layout.products);
                 Title = "Select Product";
 
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
                 UserFilesPath = FilesDir.AbsolutePath + "/" + CUID.ToString();
 
                 ActivityCaller = (Caller)Intent.GetIntExtra("ActivityCaller", 0);

@@ -12,7 +12,6 @@ using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Models.EvveDorSearch.Helpers;
 using EvveDor.Mobile.Models.Location;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Locations;
 using EvveDor.Mobile.SydneyAndroid.Helpers;
@@ -59,12 +58,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Locations
                 SupportActionBar.SetDisplayHomeAsUpEnabled(true);
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
                 SetContentView(Resource.Layout.SearchLocations);
-
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
 
                 ActivityCaller = (Caller)Intent.GetIntExtra("ActivityCaller", 0);
                 var searchTerm = Intent.GetStringExtra("SearchTerm") ?? string.Empty;

@@ -14,7 +14,6 @@ using EvveDor.Mobile.Interfaces.EvveDorSearch;
 using EvveDor.Mobile.Models;
 using EvveDor.Mobile.Models.EvveDorSearch;
 using EvveDor.Mobile.Models.EvveDorSearch.Helpers;
-using EvveDor.Mobile.Permissions;
 using EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow;
 using EvveDor.Mobile.SydneyAndroid.Activities.Ebinder;
 using EvveDor.Mobile.SydneyAndroid.Adapters.Locations;
@@ -74,12 +73,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Locations
                 SupportActionBar.SetDisplayShowHomeEnabled(true);
                 SetContentView(Resource.Layout.SelectLocations);
                 Title = "Select Location";
-
-                APIID = GetAPIID();
-                APIKEY = GetAPIKEY();
-                CUID = GetCUID();
-                CurrentUser = GetCurrentUser();
-                UserPermissions.CurrentUser = CurrentUser;
 
                 ActivityCaller = (Caller)Intent.GetIntExtra("ActivityCaller", 0);
                 AddDocumentHelper = new AddDocumentHelper(APIID, APIKEY, CurrentUser);
