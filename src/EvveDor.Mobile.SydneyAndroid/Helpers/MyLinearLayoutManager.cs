@@ -5,8 +5,7 @@ using Fragment = AndroidX.Fragment.App.Fragment;
 namespace EvveDor.Mobile.SydneyAndroid.Helpers
 {
     /// <summary>
-    /// The vertical layout of the card lists of the search fragments (eBinder, EvveDor search, containers);
-    /// it keeps the fragment and the list it lays out.
+    /// The vertical layout of the card lists of the search fragments (eBinder, EvveDor search, containers).
     /// </summary>
     public class MyLinearLayoutManager : LinearLayoutManager
     {
@@ -17,13 +16,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             ContainerManagement
         }
 
-        public Fragment Fragment { get; private set; }
-        public Caller ActivityCaller { get; private set; }
-
         public MyLinearLayoutManager(Context context, Fragment fragment, Caller caller) : base(context)
         {
-            Fragment = fragment;
-            ActivityCaller = caller;
         }
     }
 }

@@ -206,7 +206,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Scan
                 }
 
                 ShowProgressbar(true, "", "Deleting");
-                await UpdateUserRole();
 
                 if (!await CheckModifyContainerPermission())
                 {

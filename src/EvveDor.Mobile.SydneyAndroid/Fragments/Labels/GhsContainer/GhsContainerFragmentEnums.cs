@@ -6,8 +6,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
     public static class GhsContainerFragmentEnums
     {
         public const int SelectLabelSize = 0;
-        public const int SelectGhsPictograms = 1;
-        public const int NoGhsPictograms = 2;
         public const int SelectDataFields = 3;
         public const int OtherLabelInformation = 4;
         public const int PrintOptions = 5;
