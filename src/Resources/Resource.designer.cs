@@ -181,6 +181,60 @@ namespace EvveDor.Mobile.SydneyAndroid {
 			// aapt resource value: 0x7f020119
 			public const int whmis = 2130837785;
 			
+			// aapt resource value: 0x7f02011a
+			public const int cloud_download = 2130837786;
+			
+			// aapt resource value: 0x7f02011b
+			public const int ic_active = 2130837787;
+			
+			// aapt resource value: 0x7f02011c
+			public const int ic_containers_nav = 2130837788;
+			
+			// aapt resource value: 0x7f02011d
+			public const int ic_containers_nav_selected = 2130837789;
+			
+			// aapt resource value: 0x7f02011e
+			public const int ic_download = 2130837790;
+			
+			// aapt resource value: 0x7f02011f
+			public const int ic_inactive = 2130837791;
+			
+			// aapt resource value: 0x7f020120
+			public const int ic_nav_search = 2130837792;
+			
+			// aapt resource value: 0x7f020121
+			public const int ic_nav_search_selected = 2130837793;
+			
+			// aapt resource value: 0x7f020122
+			public const int ic_pdf_ghs = 2130837794;
+			
+			// aapt resource value: 0x7f020123
+			public const int ic_pdf_sds = 2130837795;
+			
+			// aapt resource value: 0x7f020124
+			public const int icon_ebinder = 2130837796;
+			
+			// aapt resource value: 0x7f020125
+			public const int icon_ebinder_selected = 2130837797;
+			
+			// aapt resource value: 0x7f020126
+			public const int icon_feedback = 2130837798;
+			
+			// aapt resource value: 0x7f020127
+			public const int icon_feedback_selected = 2130837799;
+			
+			// aapt resource value: 0x7f020128
+			public const int icon_help = 2130837800;
+			
+			// aapt resource value: 0x7f020129
+			public const int icon_help_selected = 2130837801;
+			
+			// aapt resource value: 0x7f02012a
+			public const int icon_settings = 2130837802;
+			
+			// aapt resource value: 0x7f02012b
+			public const int icon_settings_selected = 2130837803;
+			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}

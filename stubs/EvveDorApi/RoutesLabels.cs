@@ -182,7 +182,7 @@ namespace EvveDorApi
                 lines.Add((string)d["name"] + "  (" + d["product_code"] + ")");
                 lines.Add(d["manufacturer_name"] + ", " + d["manufacturer_address_line_1"] + ", " + d["manufacturer_city"] + "  Emergency: " + d["manufacturer_emergency_phone"]);
             }
-            var symbols = (p["indexing_data"] as JArray ?? new JArray()).Where(i => !J.B(i["hidden"])).ToList();
+            var symbols = (p["indexing_data"] as JArray ?? new JArray()).ToList();
             if (symbols.Count > 0)
             {
                 var word = symbols.Select(i => J.S(i["signal_word"])).FirstOrDefault(w => !string.IsNullOrEmpty(w));

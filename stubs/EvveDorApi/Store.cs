@@ -194,6 +194,7 @@ namespace EvveDorApi
                 o["ebinder_document_id"] = eb["ebinder_document_id"];
                 o["access_to_ebinder_document_id"] = r.CanDoc(eb) && !J.B(eb["is_archived"]);
             }
+            o["manufacturer_alias"] = J.S(eb?["manufacturer_alias"]) ?? J.S(lib["manufacturer_name"]);
             var queued = Queue.OfType<JObject>().Where(q => J.I(q["library_document_id"]) == J.I(lib["document_id"]) && (string)q["status"] == "pending").LastOrDefault();
             o["added_to_queue"] = queued?["date"];
             o["added_to_queue_by"] = queued == null ? null : UserName(queued["user_id"]);

@@ -106,6 +106,15 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("HCl 2.5 L", screen);
             Assert.DoesNotContain("Acetone 4 L", screen);
 
+            // A status unticked in its picker no longer filters.
+            phone.Do("tap filters_btn");
+            phone.Do("tap filtersList 6");
+            phone.Do("tap checkbox 1");
+            phone.Do("back");
+            screen = phone.Do("tap save");
+            Assert.Contains("Filters (2)", screen);
+            Assert.Contains("5 Containers", screen);
+
             screen = phone.Do("tap reset_btn");
             Assert.Contains("8 Containers", screen);
             Assert.Contains("filters_btn Button \"Filters\"", screen);
@@ -120,6 +129,8 @@ namespace EvveDor.Mobile.Tests
             phone.Do("tap container_management_bottom_toolbar_item_2");
             phone.Do("type containerName Test jar");
             phone.Do("tap productName");
+            Assert.Contains("== ProductDetailsActivity", phone.Do("tap products_list 0"));
+            Assert.DoesNotContain("Loading...", phone.Do("back"));
             phone.Do("tap ebinderItemRadio 0");
             phone.Do("tap selectProduct");
             phone.Do("tap locationName");
@@ -309,7 +320,8 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("3 Containers", screen);
             Assert.DoesNotContain("Acetone 4 L", screen);
 
-            phone.Do("back");
+            // Back in the list, the collection shows its new count.
+            Assert.DoesNotContain("totalContainerCount TextView \"4\"", phone.Do("back"));
             phone.Do("back");
             phone.Do("menu actionbar_check_boxes");
             phone.Do("tap itemChkbox 4");

@@ -93,6 +93,8 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("casNo TextView \"67-64-1\"", screen);
             Assert.Contains("manufacturerAlias TextView \"Apex\"", screen);
             Assert.Contains("revisionDate TextView \"03/15/2023\"", screen);
+            Assert.Contains("pdfIcon ImageButton image ic_pdf_ghs", screen);
+            Assert.Contains("download ImageButton image cloud_download", screen);
             // 25 a page: the second page came when the list reached its end (the filter header is row 0).
             Assert.Contains("ebinder_list RecyclerView rows 32", screen);
         }
@@ -291,7 +293,7 @@ namespace EvveDor.Mobile.Tests
         {
             using var phone = SignIn();
 
-            var screen = phone.Do("tap pdfIconLayout 0");
+            var screen = phone.Do("tap pdfIcon 0");
             Assert.Contains("opened: android.intent.action.VIEW content://com.evvedor.eBinder.fileprovider/files/LIB-1001.pdf (application/pdf)", screen);
             Assert.True(File.Exists(Path.Combine(phone.DataDirectory, "cache", "LIB-1001.pdf")));
 
@@ -366,6 +368,7 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("product_name TextView \"Acetone\"", screen);
             Assert.Contains("header1_textview TextView \"Product Details\"", screen);
             Assert.Contains("cell_text TextView \"67-64-1\"", screen);
+            Assert.Contains("cell_heading TextView \"Last Verified \"\n      cell_text TextView \"06/01/2024\"", screen);
             Assert.Contains("header1_textview TextView \"SDS Information\"", screen);
             Assert.Contains("header1_textview TextView \"Activity\"", screen);
             Assert.Contains("header1_textview TextView \"Other Versions\"", screen);

@@ -169,6 +169,12 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("subTitleTextView TextView \"PPE\"", screen);
             Assert.Contains("subTitleTextView TextView \"500 mL\"", screen);
             Assert.Contains("subTitleTextView TextView \"One Label, 12pt\"", screen);
+
+            // The label prints the reordered pictograms and their signal word.
+            phone.Do("tap btnGenerateLabels");
+            var pdf = PdfText(phone, "ghs_container_label.pdf");
+            Assert.Contains("(Signal word: Danger)", pdf);
+            Assert.Contains("(Pictograms: GhsPollution, GhsExclamation", pdf);
         }
 
         [Fact]
@@ -217,6 +223,9 @@ namespace EvveDor.Mobile.Tests
         public void GenerateMakesTheUserDefinedOshaWhmisAndGhsLabels()
         {
             using var phone = Phone.Start();
+            // The OSHA label also prints Custom Text Field 2 (data field 15).
+            lock (phone.Api.Store.Gate)
+                ((JArray)phone.Api.Store.List("user_labels").OfType<JObject>().Single(l => (int)l["id"] == 1)["data_field_ids"]).Add(15);
             OpenGenerateLabels(phone);
 
             phone.Do("tap labelList 1");
@@ -235,6 +244,7 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("(Label: OSHA Secondary Container)", osha);
             Assert.Contains("(Size: Avery 5168   Font: 9pt   Start: position 1)", osha);
             Assert.Contains("(  Safety glasses)", osha);
+            Assert.Contains("(Custom Text Field 2:) Tj T* (  Cleaning glassware)", osha);
             Assert.Contains("(NFPA health 1 fire 3 reactivity 0 | HMIS health 2 flammability 3 physical 0 PPE B)", osha);
             Assert.Contains("(Hazard symbols: NFPA, HMIS)", osha);
 

@@ -163,7 +163,8 @@ namespace EvveDor.Mobile.Tests
         {
             using var phone = SignIn("manager");
             OpenSearch(phone);
-            Search(phone, "acetone");
+            // The company line: the eBinder's alias for a document in the eBinder.
+            Assert.Contains("companyName TextView \"Apex\"", Search(phone, "acetone"));
 
             var screen = phone.Do("check itemCheckbox");
             Assert.Contains("2 Products (1 Selected)", screen);
@@ -196,7 +197,11 @@ namespace EvveDor.Mobile.Tests
             var screen = PhoneSteps.SignIn(phone, "adam");
             Assert.Contains("\"EvveDor Search\"", screen);
 
-            Search(phone, "xylene");
+            // A new search drops the earlier results' selection.
+            Search(phone, "citric");
+            phone.Do("check itemCheckbox");
+            // The company line: the manufacturer's name for a document outside the eBinder.
+            Assert.Contains("companyName TextView \"Apex Chemical Corp.\"", Search(phone, "xylene"));
             phone.Do("check itemCheckbox");
             screen = phone.Do("tap addEbinder_add");
 
@@ -205,7 +210,10 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("inYourEbinderIconLayout", screen);
             Assert.DoesNotContain("itemCheckbox", screen);
             lock (phone.Api.Store.Gate)
+            {
                 Assert.NotNull(phone.Api.Store.EbOfLib(1007));
+                Assert.Null(phone.Api.Store.EbOfLib(1020));
+            }
         }
 
         [Fact]

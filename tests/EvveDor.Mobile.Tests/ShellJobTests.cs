@@ -93,6 +93,7 @@ namespace EvveDor.Mobile.Tests
                     phone.Do("tap urlLogin");
                     phone.Do("type loginURL 7c1f3a52-4b9e-4d21-9a8e-2f5d6c8b1e40");
                     phone.Do("tap loginBtn");
+                    phone.Do("tap tutorialSkip");
                     Open(phone, 3);
                     var screen = phone.Do("tap CompanyLinkLayout");
                     Assert.Contains("== CompanyLinkActivity", screen);

@@ -77,8 +77,9 @@ namespace EvveDor.Mobile.Tests
                     phone.Do("dialog positive");
 
                     phone.Do("type password Passw0rd!");
-                    screen = phone.Do("tap loginBtn");
-                    // adam's home page is EvveDor Search.
+                    // The first sign-in on the phone opens the tutorial; SKIP leads to adam's home page, EvveDor Search.
+                    Assert.Contains("== TutorialActivity", phone.Do("tap loginBtn"));
+                    screen = phone.Do("tap tutorialSkip");
                     Assert.Contains("== NavigationDrawerActivity \"EvveDor Search\"", screen);
                 }
 
@@ -127,7 +128,7 @@ namespace EvveDor.Mobile.Tests
             // The link's QR code.
             phone.Do("tap qrCodeLogin");
             screen = phone.Do("scan https://app.example/link/7c1f3a52-4b9e-4d21-9a8e-2f5d6c8b1e40");
-            Assert.Contains("== NavigationDrawerActivity", screen);
+            Assert.Contains("== TutorialActivity", screen);
             lock (phone.Api.Store.Gate)
                 Assert.Contains(phone.Api.Store.Sessions.OfType<JObject>(), s => (int)s["user_id"] == 107 && (bool)s["company_link"]);
         }
@@ -161,6 +162,7 @@ namespace EvveDor.Mobile.Tests
             // Suspended while signed in: the next request's answer signs the user out.
             phone.Do("type username manager");
             phone.Do("tap loginBtn");
+            phone.Do("tap tutorialSkip");
             lock (phone.Api.Store.Gate) UserNamed(phone.Api, "manager")["status"] = "suspended";
             phone.Do("menu home");
             screen = phone.Do("tap MenuContent 0");
@@ -186,7 +188,7 @@ namespace EvveDor.Mobile.Tests
             phone.Do("back");
             SignIn(phone, "admin");
             screen = phone.Do("tap accept");
-            Assert.Contains("== NavigationDrawerActivity", screen);
+            Assert.Contains("== TutorialActivity", screen);
             lock (phone.Api.Store.Gate)
             {
                 Assert.True((bool)subscription["agreement_accepted"]);
@@ -220,7 +222,7 @@ namespace EvveDor.Mobile.Tests
             phone.Do("type newPassword Better#Pass9");
             phone.Do("type reEnterPassword Better#Pass9");
             screen = phone.Do("tap save");
-            Assert.Contains("== NavigationDrawerActivity", screen);
+            Assert.Contains("== TutorialActivity", screen);
             lock (phone.Api.Store.Gate)
             {
                 var user = UserNamed(phone.Api, "newhire");
@@ -234,15 +236,28 @@ namespace EvveDor.Mobile.Tests
         public void TutorialSwipesSkipsAndFinishesIntoTheDrawer()
         {
             using var phone = Phone.Start();
-            SignIn(phone, "manager");
+            phone.Do("tap usernameLogin");
+            phone.Do("type username manager");
+            phone.Do("type password Passw0rd!");
 
-            var screen = phone.Do("start TutorialActivity");
+            // The first sign-in on the phone opens the tutorial.
+            var screen = phone.Do("tap loginBtn");
             Assert.Contains("page 0 of 5", screen);
             screen = phone.Do("swipe tutorialproductclassespager 0 left");
             Assert.Contains("page 1 of 5", screen);
             Assert.Contains("image tutorialPager2", screen);
             screen = phone.Do("tap tutorialSkip");
             Assert.Contains("== NavigationDrawerActivity", screen);
+
+            // A later sign-in opens the drawer.
+            phone.Do("menu home");
+            phone.Do("tap MenuContent 3");
+            phone.Do("tap logout_button");
+            Assert.Contains("== HomeActivity", phone.Do("dialog positive"));
+            phone.Do("tap usernameLogin");
+            phone.Do("type username manager");
+            phone.Do("type password Passw0rd!");
+            Assert.Contains("== NavigationDrawerActivity", phone.Do("tap loginBtn"));
 
             phone.Do("start TutorialActivity");
             for (int page = 0; page < 4; page++)
@@ -261,6 +276,7 @@ namespace EvveDor.Mobile.Tests
                 SignIn(viewer, "viewer");
                 var drawer = viewer.Do("menu home");
                 Assert.Contains("navBarTitle TextView \"Help\"", drawer);
+                Assert.Contains("navImg ImageView image icon_help", drawer);
                 Assert.DoesNotContain("\"Feedback\"", drawer);
             }
 

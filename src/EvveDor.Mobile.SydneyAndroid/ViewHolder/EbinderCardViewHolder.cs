@@ -57,6 +57,11 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder
 				pdfListener(PdfIconLayout, ItemChkbox);
 			};
 
+			PdfIcon.Click += (sender, e) =>
+			{
+				pdfListener(PdfIconLayout, ItemChkbox);
+			};
+
 			if (cloudListener != null)
 			{
 				Download.Click += (sender, e) =>

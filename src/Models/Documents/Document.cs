@@ -167,6 +167,7 @@ namespace EvveDor.Mobile.Models.Documents
 
         [JsonProperty]
         public RegulatoryFormat regulatory_format { get; set; }
+        [JsonProperty]
         public DateTime? last_verified { get; set; }
 
         [JsonProperty]

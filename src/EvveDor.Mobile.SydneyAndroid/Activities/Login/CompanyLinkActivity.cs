@@ -134,7 +134,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Login
                 });
 
                 ShowProgressbar(false);
-                var intent = new Intent(this, typeof(NavigationDrawerActivity));
+                var intent = new Intent(this, GetSignInActivity());
                 intent.SetFlags(ActivityFlags.ClearTask | ActivityFlags.NewTask);
                 StartActivity(intent);
                 Finish();

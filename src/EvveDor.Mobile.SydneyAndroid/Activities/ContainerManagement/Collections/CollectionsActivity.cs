@@ -61,6 +61,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Collection
             catch (Exception) { }
         }
 
+        protected override async void OnRestart()
+        {
+            base.OnRestart();
+            await LoadCollections();
+        }
+
         private async Task LoadCollections()
         {
             if (!CheckNetworkConnectivity())

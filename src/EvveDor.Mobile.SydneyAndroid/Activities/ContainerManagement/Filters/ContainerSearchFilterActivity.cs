@@ -186,6 +186,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Filters
 
         private void ApplyFilters()
         {
+            App.SearchFilterHelperFactory.SearchParam = null;
             App.SearchFilterHelperFactory.CreateFilterData();
             ContainerManagementFragment.DoSearch = true;
             ContainerManagementFragment.FromFilters = true;

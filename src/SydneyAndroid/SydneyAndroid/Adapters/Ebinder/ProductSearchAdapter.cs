@@ -187,6 +187,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder
                 intent.PutExtra("ActivityCaller", (int)caller);
 
                 MyContext.StartActivity(intent);
+                MyContext.ShowProgressbar(false);
 
             }
             catch(Exception exo)

@@ -557,6 +557,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
                     {
                         TotalResultCount = data.TotalResultCount;
                         HideShowResultCount(false, TotalResultCount);
+                        AddDocumentHelper.SelectedDocumentIds = new HashSet<int>();
 
                         Activity.RunOnUiThread(() =>
                         {
