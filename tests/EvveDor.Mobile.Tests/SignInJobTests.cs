@@ -236,12 +236,9 @@ namespace EvveDor.Mobile.Tests
         public void TutorialSwipesSkipsAndFinishesIntoTheDrawer()
         {
             using var phone = Phone.Start();
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
 
             // The first sign-in on the phone opens the tutorial.
-            var screen = phone.Do("tap loginBtn");
+            var screen = SignIn(phone, skipTutorial: false);
             Assert.Contains("page 0 of 5", screen);
             screen = phone.Do("swipe tutorialproductclassespager 0 left");
             Assert.Contains("page 1 of 5", screen);
@@ -254,10 +251,7 @@ namespace EvveDor.Mobile.Tests
             phone.Do("tap MenuContent 3");
             phone.Do("tap logout_button");
             Assert.Contains("== HomeActivity", phone.Do("dialog positive"));
-            phone.Do("tap usernameLogin");
-            phone.Do("type username manager");
-            phone.Do("type password Passw0rd!");
-            Assert.Contains("== NavigationDrawerActivity", phone.Do("tap loginBtn"));
+            Assert.Contains("== NavigationDrawerActivity", SignIn(phone, skipTutorial: false));
 
             phone.Do("start TutorialActivity");
             for (int page = 0; page < 4; page++)
