@@ -170,11 +170,11 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("2 Products (1 Selected)", screen);
             Assert.Contains("addEbinder_add Button \"Add to eBinder\"", screen);
 
-            screen = phone.Do("tap inYourEbinderIconLayout");
+            screen = phone.Do("tap inYourEbinderIcon");
             Assert.Contains("== ProductSummaryActivity \"Product Summary\"", screen);
             phone.Do("back");
 
-            screen = phone.Do("tap pdfIconLayout");
+            screen = phone.Do("tap pdfIcon");
             Assert.Contains("opened: android.intent.action.VIEW", screen);
             Assert.Contains("LIB-1001.pdf (application/pdf)", screen);
 

@@ -50,6 +50,11 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.EvveDorSearch
 					inYourEbinderListener(ItemChkbox, ProductName);
 				};
 
+				InYourEbinderIcon.Click += (sender, e) =>
+				{
+					inYourEbinderListener(ItemChkbox, ProductName);
+				};
+
 				ItemChkbox.Click += (sender, e) =>
 				{
 					checkBoxListerner(ItemChkbox, ProductName);
@@ -57,6 +62,11 @@ namespace EvveDor.Mobile.SydneyAndroid.ViewHolder.EvveDorSearch
 			}
 
 			PdfIconLayout.Click += (sender, e) =>
+			{
+				pdfListener(PdfIconLayout);
+			};
+
+			PdfIcon.Click += (sender, e) =>
 			{
 				pdfListener(PdfIconLayout);
 			};
