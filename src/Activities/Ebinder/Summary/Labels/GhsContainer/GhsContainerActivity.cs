@@ -23,6 +23,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder.Summary.Labels.GhsCont
 
         public override bool OnKeyDown([GeneratedEnum] Keycode keyCode, KeyEvent e)
         {
+            if (keyCode != Keycode.Back)
+                return base.OnKeyDown(keyCode, e);
             ResetSelections();
             Finish();
             return true;
