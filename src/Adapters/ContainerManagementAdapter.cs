@@ -120,7 +120,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement
                 ((Android.App.Activity)this.MyContext).RunOnUiThread(() =>
                 {
                     // UI is on main thread
-                    imageView.SetImageBitmap(container.android_image);
+                    if (imageView.GetTag(Resource.Id.ItemViewTag)?.ToString() == container.id.ToString())
+                        imageView.SetImageBitmap(container.android_image);
                 });
             }
             catch (Exception ex)
@@ -150,6 +151,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement
                 }
                 else
                 {
+                    holder.ContainerImage?.SetTag(Resource.Id.ItemViewTag, container.id);
                     if (container.file_identifier != null && container.image_status)
                     {
                         if (container.android_image == null)
