@@ -22,6 +22,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
         public int SelectedLocationID { get; set; }
         private int SelectedRadioPosition { get; set; }
         private RadioButton SelectedRadioButton { get; set; }
+        private readonly Dictionary<RadioButton, EventHandler> RadioClickHandlers = new Dictionary<RadioButton, EventHandler>();
         public LocationSearchResults SearchResult { get; set; } = new LocationSearchResults();
 
         public SearchLocationsAdapter(LocationSearchActivity owner, LocationSearchResults searchResult)
@@ -171,7 +172,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
                     locationRadio.Enabled = location.assigned;
                     locationRadio.Visibility = (!location.assigned || Owner.ActivityCaller == LocationSearchActivity.Caller.ModifyContainer || Owner.ActivityCaller == LocationSearchActivity.Caller.ContainerSearchFilter || Owner.ActivityCaller == LocationSearchActivity.Caller.MoveContainer) ? ViewStates.Gone : ViewStates.Visible;
 
-                    locationRadio.Click += (sender, e) =>
+                    EventHandler radioClickHandler;
+                    if (RadioClickHandlers.TryGetValue(locationRadio, out radioClickHandler))
+                        locationRadio.Click -= radioClickHandler;
+
+                    radioClickHandler = (sender, e) =>
                     {
                         OnRadioChecked(locationRadio.Checked, location);
 
@@ -186,6 +191,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
 
                         NotifyDataSetChanged();
                     };
+                    RadioClickHandlers[locationRadio] = radioClickHandler;
+                    locationRadio.Click += radioClickHandler;
 
                     if (SelectedRadioButton != null && locationRadio != SelectedRadioButton)
                     {
