@@ -108,7 +108,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                     menu.FindItem(Resource.Id.action_view_inventory).SetVisible(false);
                     menu.FindItem(Resource.Id.action_product_container).SetVisible(isScannedDoc);
                 }
-               var documentVersionSettings = CurrentUser.URLLinkSetting.ProductSummaryUrlVersionDisplay;
+               var documentVersionSettings = CurrentUser.URLLinkSetting?.ProductSummaryUrlVersionDisplay;
                 var documentVersionHelper = new DocumentVersionHelper(DocumentDetail);
                 var isNewestVersion = documentVersionHelper.IsNewestVersion(DocumentDetail);
                
@@ -1231,11 +1231,14 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                     ebinder_document_id = DocumentDetail.ebinder_document_id,
                     
                 };
-                newPreviousVersion.regulatory_format.is_canadian_whmis = DocumentDetail.regulatory_format.is_canadian_whmis;
-                newPreviousVersion.regulatory_format.is_eu_msds = DocumentDetail.regulatory_format.is_eu_msds;
-                newPreviousVersion.regulatory_format.is_ghs_sds = DocumentDetail.regulatory_format.is_ghs_sds;
-                newPreviousVersion.regulatory_format.is_other = DocumentDetail.regulatory_format.is_other;
-                newPreviousVersion.regulatory_format.is_us_ansi = DocumentDetail.regulatory_format.is_us_ansi;
+                if (DocumentDetail.regulatory_format != null)
+                {
+                    newPreviousVersion.regulatory_format.is_canadian_whmis = DocumentDetail.regulatory_format.is_canadian_whmis;
+                    newPreviousVersion.regulatory_format.is_eu_msds = DocumentDetail.regulatory_format.is_eu_msds;
+                    newPreviousVersion.regulatory_format.is_ghs_sds = DocumentDetail.regulatory_format.is_ghs_sds;
+                    newPreviousVersion.regulatory_format.is_other = DocumentDetail.regulatory_format.is_other;
+                    newPreviousVersion.regulatory_format.is_us_ansi = DocumentDetail.regulatory_format.is_us_ansi;
+                }
 
                 DocumentDetail.previous_versions.Add(newPreviousVersion);
                 DocumentDetail.previous_versions.Remove(selectedVersion);
