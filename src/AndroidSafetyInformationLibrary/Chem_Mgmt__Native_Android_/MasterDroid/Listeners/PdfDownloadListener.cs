@@ -34,6 +34,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
         MyBroadcastReceiver broadcastReceiver;
         long downloadId;
         bool downloadCompleted;
+        bool receiverRegistered;
 
         private Java.IO.File file;
         private string fileName;
@@ -132,6 +133,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
             }
 
             downloadCompleted = true;
+            UnregisterDownloadReceiver();
 
             Task.Run(async () =>
             {
@@ -160,6 +162,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
         public async void OnDownloadStart(string url, ApprovalWorkflowAttachment param)
         {
             Application.Context.RegisterReceiver(broadcastReceiver, new IntentFilter(DownloadManager.ActionDownloadComplete));
+            receiverRegistered = true;
 
             try
             {
@@ -222,11 +225,16 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
 
                 Crashes.TrackError(ex);
             }
+            finally
+            {
+                UnregisterDownloadReceiver();
+            }
         }
 
         public async void OnDownloadStart<T>(string url, PdfParameters<T> labelPdfParam) where T : ILabelIndexingModel
         {
             Application.Context.RegisterReceiver(broadcastReceiver, new IntentFilter(DownloadManager.ActionDownloadComplete));
+            receiverRegistered = true;
 
             try
             {
@@ -290,11 +298,16 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
 
                 Crashes.TrackError(ex);
             }
+            finally
+            {
+                UnregisterDownloadReceiver();
+            }
         }
 
         public async void OnDownloadStart(string url)
         {
             Application.Context.RegisterReceiver(broadcastReceiver, new IntentFilter(DownloadManager.ActionDownloadComplete));
+            receiverRegistered = true;
 
             try
             {
@@ -354,6 +367,18 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
 
                 Crashes.TrackError(ex);
             }
+            finally
+            {
+                UnregisterDownloadReceiver();
+            }
+        }
+
+        private void UnregisterDownloadReceiver()
+        {
+            if (!receiverRegistered)
+                return;
+            receiverRegistered = false;
+            Application.Context.UnregisterReceiver(broadcastReceiver);
         }
 
         private void PDFException()
