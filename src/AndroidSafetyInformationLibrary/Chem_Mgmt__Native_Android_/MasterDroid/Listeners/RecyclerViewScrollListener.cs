@@ -29,6 +29,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
 
         private BaseActivity MyContext { get; set; }
 
+        private bool IsLoading { get; set; }
+
         public RecyclerViewScrollListener(BaseActivity context, RecyclerView.Adapter filterAdapter, ListenerCaller caller)
         {
             MyContext = context;
@@ -41,7 +43,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
         {
             base.OnScrolled(recyclerView, dx, dy);
 
-            if (!recyclerView.CanScrollVertically(1))
+            if (!recyclerView.CanScrollVertically(1) && !IsLoading)
             {
                 onScrolledToBottom(recyclerView);
             }
@@ -86,6 +88,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                     try
                     {
                         adapter.MyContext.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
+                        IsLoading = true;
                         var results = await MyContext.GetEbinderData(PageNumber, true, adapter.MyContext.SearchBar.Text);
                         if (results.Count > 0)
                         {
@@ -99,6 +102,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                         adapter.MyContext.LoadingDocument.Visibility = Android.Views.ViewStates.Gone;
                         var handler = new ExceptionHandler();
                         handler.HandleException(MyContext, ex);
+                    }
+                    finally
+                    {
+                        IsLoading = false;
                     }
                 }
             }
@@ -126,6 +133,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                     {
                         adapter.EbinderCardsFragment.EbinderFragment.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
 
+                        IsLoading = true;
                         var results = await MyContext.GetEbinderData(PageNumber, false, adapter.EbinderCardsFragment.EbinderFragment.SearchBar.Text);
                         if (results.Count > 0)
                         {
@@ -140,6 +148,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                         adapter.EbinderCardsFragment.EbinderFragment.LoadingDocument.Visibility = Android.Views.ViewStates.Gone;
                         var handler = new ExceptionHandler();
                         handler.HandleException(MyContext, ex);
+                    }
+                    finally
+                    {
+                        IsLoading = false;
                     }
                 }
             }
@@ -169,6 +181,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                         fragment.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
 
                         fragment.InitSearchParams(PageNumber);
+                        IsLoading = true;
                         var results = await ApplicationStart.EvveDorSearchManager.GetDocuments(fragment.SearchParam);
 
                         if (results != null && results.Documents != null && results.Documents.Count > 0)
@@ -184,6 +197,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                         fragment.LoadingDocument.Visibility = Android.Views.ViewStates.Gone;
                         var handler = new ExceptionHandler();
                         handler.HandleException(MyContext, ex);
+                    }
+                    finally
+                    {
+                        IsLoading = false;
                     }
                 }
             }
