@@ -181,7 +181,6 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                     }
                 };
                 InitRecylerview();
-                GhsContainerContext.ShowProgressbar(false, "", "Loading...");
                       App.EventRepository.SaveEventAsync(new EventTracker()
                 {
                     datetime = DateTime.UtcNow,
@@ -202,29 +201,49 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
             {
                 GhsContainerContext.ShowProgressbar(false, "", "Loading...");
             }
-            GhsContainerContext.ShowProgressbar(false, "", "Loading...");
             return view;
         }
 
         private async void InitRecylerview()
         {
-            TableRowItems = await GetItems();
-            if (TableRowItems != null)
+            try
             {
-                var selectedCount = TableRowItems.Where(x => x.Selected).Count();
-                UpdateSelectedCount(selectedCount);
+                TableRowItems = await GetItems();
+                if (TableRowItems != null)
+                {
+                    var selectedCount = TableRowItems.Where(x => x.Selected).Count();
+                    UpdateSelectedCount(selectedCount);
+                }
+                if (TableRowItems == null)
+                {
+                    return;
+                }
+                var visibleDataFields = TableRowItems.Where(x => x.Hidden == false).ToList(); // only visible rows
+                SelectDataFieldsAdapter = new SelectDataFieldsAdapter(this, visibleDataFields);
+                var linearLayoutManager = new LinearLayoutManager(GhsContainerContext);
+                DataFieldsRecycler.SetItemAnimator(new DefaultItemAnimator());
+                DataFieldsRecycler.AddOnScrollListener(new DataFieldRecyclerViewListener(SelectDataFieldsAdapter));
+                DataFieldsRecycler.HasFixedSize = true;
+                DataFieldsRecycler.SetLayoutManager(linearLayoutManager);
+                DataFieldsRecycler.SetAdapter(SelectDataFieldsAdapter);
+                var mRecyclerViewHelper =
+                    new ItemTouchHelper(new MyRecyclerViewTouchHelper(SelectDataFieldsAdapter));
+                mRecyclerViewHelper.AttachToRecyclerView(DataFieldsRecycler);
             }
-            var visibleDataFields = TableRowItems.Where(x => x.Hidden == false).ToList(); // only visible rows
-            SelectDataFieldsAdapter = new SelectDataFieldsAdapter(this, visibleDataFields);
-            var linearLayoutManager = new LinearLayoutManager(GhsContainerContext);
-            DataFieldsRecycler.SetItemAnimator(new DefaultItemAnimator());
-            DataFieldsRecycler.AddOnScrollListener(new DataFieldRecyclerViewListener(SelectDataFieldsAdapter));
-            DataFieldsRecycler.HasFixedSize = true;
-            DataFieldsRecycler.SetLayoutManager(linearLayoutManager);
-            DataFieldsRecycler.SetAdapter(SelectDataFieldsAdapter);
-            var mRecyclerViewHelper =
-                new ItemTouchHelper(new MyRecyclerViewTouchHelper(SelectDataFieldsAdapter));
-            mRecyclerViewHelper.AttachToRecyclerView(DataFieldsRecycler);
+            catch (System.Net.WebException ex)
+            {
+                var exceptionHandler = new ExceptionHandler();
+
+                exceptionHandler.HandleException(GhsContainerContext, ex);
+            }
+            catch (Exception)
+            {
+                // Ignore loading errors
+            }
+            finally
+            {
+                GhsContainerContext.ShowProgressbar(false, "", "Loading...");
+            }
         }
 
         public async Task<IList<DataFieldItem>> GetItems()
