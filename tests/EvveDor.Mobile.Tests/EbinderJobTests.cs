@@ -42,7 +42,7 @@ namespace EvveDor.Mobile.Tests
         /// The app opens its SQLite file once a process (BaseDatabase._dbConnection): the documents an earlier
         /// test saved are removed, as on a phone with a fresh data folder.
         /// </summary>
-        static void ClearSavedDocuments()
+        internal static void ClearSavedDocuments()
         {
             var db = BaseDatabase._dbConnection;
             if (db == null) return;
@@ -373,6 +373,7 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("header1_textview TextView \"Activity\"", screen);
             Assert.Contains("header1_textview TextView \"Other Versions\"", screen);
             Assert.Contains("cell_date TextView \"06/01/2019\"", screen);
+            Assert.Contains("documentSummary_layout ListView rows 18", screen);
 
             Assert.Contains("opened: android.intent.action.VIEW content://com.evvedor.eBinder.fileprovider/files/LIB-1001.pdf", phone.Do("tap view_button"));
 

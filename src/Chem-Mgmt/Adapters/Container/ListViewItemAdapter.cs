@@ -36,7 +36,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
             HeaderItems = headerItems;
         }
 
-        public override int Count => HeaderItems.Values.Sum(adapter => adapter.Count) * 2;
+        public override int Count => HeaderItems.Values.Sum(adapter => adapter.Count) + HeaderItems.Count;
         
         public override long GetItemId(int position)
         {
