@@ -16,6 +16,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
         private int SelectedRadioPosition { get; set; }
         private RadioButton SelectedRadioButton { get; set; }
         private List<LocationTree> UserLocations { get; set; }
+        private Dictionary<RadioButton, EventHandler> RadioHandlers { get; } = new Dictionary<RadioButton, EventHandler>();
 
         public MoveContainerAdapter(List<LocationTree> locations, MoveContainerActivity owner, int currentLocationId)
         {
@@ -66,7 +67,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
                 locationName.SetTypeface(null, TypefaceStyle.Normal);
             }
             
-			locationRadio.Click += (object sender, EventArgs e) => {
+			EventHandler previousHandler;
+			if (RadioHandlers.TryGetValue(locationRadio, out previousHandler))
+			{
+				locationRadio.Click -= previousHandler;
+			}
+			EventHandler handler = (object sender, EventArgs e) => {
                 if (locationRadio.Enabled)
 				{
                     Owner.OnListItemClick(position);
@@ -89,6 +95,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
 				SelectedRadioButton = locationRadio;
 			}
 			
+			RadioHandlers[locationRadio] = handler;
+			locationRadio.Click += handler;
+
 			return convertView;
 		}
     }
