@@ -121,7 +121,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
 
                             if(oldList != null)
                             {
-                                var listItem = oldList.Where(x => x.ApprovalWorkflowAttachment.filename.ToLower() == item.ApprovalWorkflowAttachment.filename.ToLower()).SingleOrDefault();
+                                var listItem = oldList.Where(x => x.ApprovalWorkflowAttachment?.filename?.ToLower() == item.ApprovalWorkflowAttachment.filename?.ToLower()).SingleOrDefault();
 
                                 if (listItem != null)
                                 {
