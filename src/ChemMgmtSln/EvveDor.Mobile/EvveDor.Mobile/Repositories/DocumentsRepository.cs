@@ -130,8 +130,8 @@ namespace EvveDor.Mobile.Repositories
                     language = doc.Language,
                     last_verified = !string.IsNullOrEmpty(doc.DateLastReviewed) ? Convert.ToDateTime(doc.DateLastReviewed) : (DateTime?)null,
                     library_id = doc.LibraryID,
-                    manufacturer_alias = doc.Manufacturer,
-                    manufacturer_name = doc.ManufacturerAlias,
+                    manufacturer_alias = doc.ManufacturerAlias,
+                    manufacturer_name = doc.Manufacturer,
                     not_determined = doc.NotDetermined,
                     other = doc.Other,
                     product_code = doc.ProductCode,
@@ -514,6 +514,10 @@ namespace EvveDor.Mobile.Repositories
                         documents = results.Documents.OrderBy(d => d.product_name).ToList();
                         break;
                 }
+            }
+            if (results == null)
+            {
+                return new Models.Documents.SearchResult { Documents = documents };
             }
             results.Documents = documents;
             return results;
