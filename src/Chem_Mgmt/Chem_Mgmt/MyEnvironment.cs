@@ -58,9 +58,11 @@ namespace EvveDor.Mobile
             switch (Environment)
             {
                 case DevelopmentURL:
-                    return DevelopmentURL + guid.Remove(0, 6);
+                    return DevViewerURL + guid.Remove(0, 6);
                 case Staging1URL:
                     return Staging1ViewerURL + guid.Remove(0, 11);
+                case Staging1AURL:
+                    return Staging1AViewerURL + guid.Remove(0, Staging1AViewerURL.IndexOf('|') + 1);
                 case Staging2URL:
                     return Staging2ViewerURL + guid.Remove(0, 11);
                 default:
