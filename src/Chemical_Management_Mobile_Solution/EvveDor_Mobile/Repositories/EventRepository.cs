@@ -12,7 +12,7 @@ namespace EvveDor.Mobile.Repositories
         {
             eventDB = new EventDatabase(dbLocation);
         }
-        public async void DeleteEventsAsync()
+        public async System.Threading.Tasks.Task DeleteEventsAsync()
         {
             await eventDB.DeleteEventAsync();
         }
@@ -30,7 +30,7 @@ namespace EvveDor.Mobile.Repositories
                 return eventList;
             }
         }
-        public async void SaveEventAsync(EventTracker events)
+        public async System.Threading.Tasks.Task SaveEventAsync(EventTracker events)
         {
             await eventDB.SaveEventAsync(events);
         }
