@@ -22,33 +22,33 @@ namespace EvveDor.Mobile.Databases
             {
                 _dbConnection = new SQLiteAsyncConnection(path);
 
-                if (!dropEventTable)
+                if (dropEventTable)
                 {
-                    _dbConnection.DropTableAsync<EventTracker>();
+                    _dbConnection.DropTableAsync<EventTracker>().Wait();
                 }
-                _dbConnection.CreateTableAsync<EventTracker>();
+                _dbConnection.CreateTableAsync<EventTracker>().Wait();
 
-                _dbConnection.CreateTableAsync<DownloadOptions>();
-                _dbConnection.CreateTableAsync<Models.Database.Documents>();
-                _dbConnection.CreateTableAsync<DocumentLocations>();
+                _dbConnection.CreateTableAsync<DownloadOptions>().Wait();
+                _dbConnection.CreateTableAsync<Models.Database.Documents>().Wait();
+                _dbConnection.CreateTableAsync<DocumentLocations>().Wait();
 
-                _dbConnection.CreateTableAsync<DocumentCustomGroups>();
-                _dbConnection.CreateTableAsync<Models.Database.Locations>();
-                _dbConnection.CreateTableAsync<CustomGroups>();
+                _dbConnection.CreateTableAsync<DocumentCustomGroups>().Wait();
+                _dbConnection.CreateTableAsync<Models.Database.Locations>().Wait();
+                _dbConnection.CreateTableAsync<CustomGroups>().Wait();
 
-                _dbConnection.CreateTableAsync<SearchTermTable>();
-                _dbConnection.CreateTableAsync<DocumentHistoryAction>();
-                _dbConnection.CreateTableAsync<EbinderSearchEvent>();
-                _dbConnection.CreateTableAsync<PDFOpenEvent>();
-                _dbConnection.CreateTableAsync<ProductSummaryView>();
+                _dbConnection.CreateTableAsync<SearchTermTable>().Wait();
+                _dbConnection.CreateTableAsync<DocumentHistoryAction>().Wait();
+                _dbConnection.CreateTableAsync<EbinderSearchEvent>().Wait();
+                _dbConnection.CreateTableAsync<PDFOpenEvent>().Wait();
+                _dbConnection.CreateTableAsync<ProductSummaryView>().Wait();
 
-                _dbConnection.CreateTableAsync<Models.Scan.Containers.Container>();
-                _dbConnection.CreateTableAsync<Models.Scan.Documents.Document>();
-                _dbConnection.CreateTableAsync<DocumentContainer>();
+                _dbConnection.CreateTableAsync<Models.Scan.Containers.Container>().Wait();
+                _dbConnection.CreateTableAsync<Models.Scan.Documents.Document>().Wait();
+                _dbConnection.CreateTableAsync<DocumentContainer>().Wait();
 
-                _dbConnection.CreateTableAsync<LocalNotificationSetting>();
-                _dbConnection.CreateTableAsync<DocumentBannedIngredientCount>();
-                _dbConnection.CreateTableAsync<RecentContainerSearch>();
+                _dbConnection.CreateTableAsync<LocalNotificationSetting>().Wait();
+                _dbConnection.CreateTableAsync<DocumentBannedIngredientCount>().Wait();
+                _dbConnection.CreateTableAsync<RecentContainerSearch>().Wait();
             }
             catch(Exception ex)
             {

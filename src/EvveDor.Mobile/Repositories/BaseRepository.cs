@@ -22,7 +22,7 @@ namespace EvveDor.Mobile.Repositories
             // Every database shares the one connection that BaseDatabase opens.
             if (BaseDatabase._dbConnection == null)
             {
-                new BaseDatabase(dbLocation, true, true);
+                new BaseDatabase(dbLocation, true, false);
             }
         }
         #endregion
