@@ -79,6 +79,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
 
         private BaseActivity MyContext { get; set; }
         private UserService MyUserService { get; set; }
+        private bool forcingLogoutAfterStopFailure;
 
         public List<string> InCompleteDownloadProducts { get; set; } = new List<string>();
         public EvveDorSearchFilterAdapter EvveDorSearchFilterAdapter { get; set; }
@@ -345,7 +346,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             catch (Exception)
             {
                 ExceptionHandler = new ExceptionHandler();
-                ForceLogout(MyContext);
+                if (!forcingLogoutAfterStopFailure)
+                {
+                    forcingLogoutAfterStopFailure = true;
+                    ForceLogout(MyContext);
+                    forcingLogoutAfterStopFailure = false;
+                }
                 MyContext.Finish();
             }
         }
@@ -394,8 +400,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
             App.BarcodeManager = null;
 
             Intent intent = new Intent(MyContext, typeof(LoginActivity));
-            CloseMyDialog();
             StartActivity(intent);
+            CloseMyDialog();
         }
 
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
