@@ -53,17 +53,21 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
             documentName.Text = Groups.ElementAt(position).description;
             radioButton.Checked = Groups.ElementAt(position).id == SelectedGroupID;
 
+            bool isNewRow = radioButton.Tag == null;
+            radioButton.Tag = position;
+            if (isNewRow)
             radioButton.Click += (a, b) =>
             {
-                EbinderFilterAdaptor.OnGroupListItemClick(position);
-                SelectedGroupID = Groups.ElementAt(position).id;
+                int clickedPosition = (int)radioButton.Tag;
+                EbinderFilterAdaptor.OnGroupListItemClick(clickedPosition);
+                SelectedGroupID = Groups.ElementAt(clickedPosition).id;
             
-                if (position != SelectedRadioPosition && SelectedRadioButton != null)
+                if (clickedPosition != SelectedRadioPosition && SelectedRadioButton != null)
                 {
                     SelectedRadioButton.Checked = false;
                 }
 
-                SelectedRadioPosition = position;
+                SelectedRadioPosition = clickedPosition;
                 SelectedRadioButton = convertView.FindViewById<RadioButton>(Resource.Id.filter_rb);
                 this.NotifyDataSetChanged();
             };
