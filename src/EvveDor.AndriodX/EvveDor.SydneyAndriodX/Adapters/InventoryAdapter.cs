@@ -69,6 +69,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
             assignedImage.Visibility = _has_container ? ViewStates.Visible : ViewStates.Invisible;
             if (DocumentLocations.ElementAt(position).level == 1)
             {
+                locationLayout.LeftMargin = 40 + (DocumentLocations.ElementAt(position).level * 20) - 20;
+                locationName.Left = locationLayout.LeftMargin;
                 locationName.SetTypeface(null, TypefaceStyle.Bold);
             }
             else
