@@ -19,6 +19,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
         int SelectedRadioPosition { get; set; }
         RadioButton SelectedRadioButton { get; set; }
         ICollection<EvveDor.Mobile.Models.Locations> UserLocations { get; set; }
+        Dictionary<RadioButton, EventHandler> RadioClickHandlers { get; } = new Dictionary<RadioButton, EventHandler>();
 
         public LocationsModalAdapter(EbinderCardsFragment owner, ICollection<EvveDor.Mobile.Models.Locations> locations, int selectedLocationID, EbinderFilterAdapter ebinderFilterAdaptor)
         {
@@ -74,7 +75,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                 locationName.SetTypeface(null, TypefaceStyle.Normal);
             }
 
-            radioButton.Click += (a, b) =>
+            if (RadioClickHandlers.TryGetValue(radioButton, out var oldHandler))
+            {
+                radioButton.Click -= oldHandler;
+            }
+
+            EventHandler handler = (a, b) =>
             {
                 EbinderFilterAdaptor.OnLocationListItemClick(position);
                 SelectedLocationID = UserLocations.ElementAt(position).id;
@@ -88,6 +94,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
                 SelectedRadioButton = convertView.FindViewById<RadioButton>(Resource.Id.filter_rb);
                 this.NotifyDataSetChanged();
             };
+            RadioClickHandlers[radioButton] = handler;
+            radioButton.Click += handler;
            
             if (SelectedRadioButton != null)
             {
