@@ -40,6 +40,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
+            bool isNewView = convertView == null;
             if (convertView == null)
             {
                 convertView = LayoutInflater.FromContext(Owner).Inflate(Resource.Layout.list_item_document, parent, false);
@@ -48,6 +49,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
 
             documentName.Text = Items.ElementAt(position);
 
+            if (isNewView)
             convertView.Click += (a, b) =>
             {
               
