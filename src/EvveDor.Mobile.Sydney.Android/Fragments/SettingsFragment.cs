@@ -121,7 +121,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
             var totalstorage = MyContext.GetTotalInternalMemorySize();
             var usedstorage = foldersize + dbsize;
 
-            var factor = totalstorage / usedstorage;
+            var factor = (decimal)totalstorage / usedstorage;
 
             decimal ebinderwidth = (100 / factor) / (decimal)100 * ppixels;
 
