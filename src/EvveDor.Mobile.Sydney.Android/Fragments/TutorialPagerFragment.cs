@@ -26,7 +26,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
         {
             base.OnCreateView(inflater, container, savedInstanceState);
 
-            return this.TutorialView(inflater, container, savedInstanceState);
+            return this.TutorialView?.Invoke(inflater, container, savedInstanceState);
         }
 
         public override void OnSaveInstanceState(Bundle outState)
