@@ -94,6 +94,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ApprovalWorkFlow
             }
             catch (Exception)
             {
+                Toast.MakeText(this, "Unable to load the submission questions.", ToastLength.Short).Show();
+                Finish();
             }
             ShowProgressbar(false);
         }
