@@ -152,6 +152,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement.Collection
                 ExceptionHandler exceptionHandler = new ExceptionHandler();
                 exceptionHandler.HandleException(this, ex, null);
             }
+            catch (Exception)
+            {
+                Toast.MakeText(this, "Something went wrong. Please try again.", ToastLength.Short).Show();
+            }
             ShowProgressbar(false, "", "Saving");
         }
 
