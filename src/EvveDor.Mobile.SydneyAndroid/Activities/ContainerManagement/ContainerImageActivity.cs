@@ -98,8 +98,14 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.ContainerManagement
                         return;
                     }
                     ShowProgressbar(true, "", "Loading...");
-                    image = await ApplicationStart.ContainerImageHelperManager.GetImage(SelectedContainer);
-                    ShowProgressbar(false, "", "Loading...");
+                    try
+                    {
+                        image = await ApplicationStart.ContainerImageHelperManager.GetImage(SelectedContainer);
+                    }
+                    finally
+                    {
+                        ShowProgressbar(false, "", "Loading...");
+                    }
                 }
 
                 if (image == null)
