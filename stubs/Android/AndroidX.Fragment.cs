@@ -123,6 +123,8 @@ namespace AndroidX.Fragment.App
             Dialog?.Dismiss();
             FragmentManager?.BeginTransaction().Remove(this).Commit();
         }
+
+        public virtual void DismissAllowingStateLoss() => Dismiss();
     }
 
     /// <summary>

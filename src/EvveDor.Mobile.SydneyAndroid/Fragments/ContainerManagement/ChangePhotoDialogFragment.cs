@@ -51,6 +51,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+
+            if (MyContext == null)
+            {
+                DismissAllowingStateLoss();
+            }
         }
 
         public override void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
