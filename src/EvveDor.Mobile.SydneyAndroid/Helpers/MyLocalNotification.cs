@@ -48,7 +48,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
                 intent.PutExtra("nostorageSpace", noStorageSpace);
             }
 
-            var pendingIntent = PendingIntent.GetActivity(MyContext, NotificationId, intent, PendingIntentFlags.CancelCurrent);
+            var id = NotificationId + notificationCount++;
+            var pendingIntent = PendingIntent.GetActivity(MyContext, id, intent, PendingIntentFlags.CancelCurrent);
 
             var builder = new NotificationCompat.Builder(MyContext)
                 .SetAutoCancel(true)
@@ -57,7 +58,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
                 .SetContentText(text)
                 .SetSmallIcon(Resource.Drawable.ic_notification);
 
-            NotificationManagerCompat.From(MyContext).Notify(NotificationId + notificationCount++, builder.Build());
+            NotificationManagerCompat.From(MyContext).Notify(id, builder.Build());
         }
 
         async Task<bool> NotificationsEnabled()
