@@ -568,7 +568,7 @@ namespace EvveDor.Mobile.Models.Documents.Labels.Helpers
                 if (labelHazardRatings != null)
                 {
                     var item = new LabelIndexingModel();
-                    var itemHazard = labelHazardRatings.ElementAt(0);
+                    var itemHazard = labelHazardRatings.FirstOrDefault();
                     if (itemHazard != null)
                     {
                         item.description = itemHazard.special_precautions;
