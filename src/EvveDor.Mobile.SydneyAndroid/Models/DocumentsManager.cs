@@ -130,8 +130,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Models
         {
 			if (!show)
 			{
-				Holder.DocumentStatus = EbinderCardViewHolder.Status.saved;
-				Holder.ProductName.SetTag(Resource.Id.Preferences, true);
+				Holder.DocumentStatus = isRemoval ? EbinderCardViewHolder.Status.notsaved : EbinderCardViewHolder.Status.saved;
+				Holder.ProductName.SetTag(Resource.Id.Preferences, !isRemoval);
 			}
 			else
 			{
