@@ -85,7 +85,8 @@ namespace EvveDor.Mobile.Tests
             using var phone = SignIn();
             OpenContainers(phone);
 
-            phone.Do("tap filters_btn");
+            // the sort and filter sections with their headers, no blank rows
+            Assert.Contains("filtersList ListView rows 10", phone.Do("tap filters_btn"));
             phone.Do("tap filtersList 6");
             phone.Do("tap checkbox 1");
             phone.Do("back");

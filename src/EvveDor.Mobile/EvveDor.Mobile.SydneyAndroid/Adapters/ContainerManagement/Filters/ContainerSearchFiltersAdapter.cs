@@ -32,7 +32,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Filters
 
         public override int Count
         {
-            get { return this.Rows.Values.Sum(adapter => adapter.Count)*2; }
+            get { return this.Rows.Values.Sum(adapter => adapter.Count) + this.Rows.Count; }
         }
 
         public override long GetItemId(int position)
