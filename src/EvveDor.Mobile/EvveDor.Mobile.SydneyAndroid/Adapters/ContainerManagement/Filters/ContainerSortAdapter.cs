@@ -62,21 +62,28 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ContainerManagement.Filters
             var sortitem = ApplicationStart.SearchSortHelperManager.SortItems.ElementAt(position);
             textView.Text = String.IsNullOrEmpty(sortitem.Text) ? String.Empty : sortitem.Text;
             radioButton.Checked = sortitem.Selected;
+            radioButton.Tag = position;
 
-            radioButton.Click += (a, b) =>
+            if (convertView.Tag == null)
             {
-                Owner.SetSelection(sortitem);
-
-                if (position != SelectedRadioPosition && SelectedRadioButton != null)
+                convertView.Tag = radioButton;
+                radioButton.Click += (a, b) =>
                 {
-                    SelectedRadioButton.Checked = false;
-                }
+                    var clickedPosition = (int)radioButton.Tag;
+                    var clickedItem = ApplicationStart.SearchSortHelperManager.SortItems.ElementAt(clickedPosition);
+                    Owner.SetSelection(clickedItem);
 
-                SelectedRadioPosition = position;
-                SelectedRadioButton = convertView.FindViewById<RadioButton>(Resource.Id.radioButton);
+                    if (clickedPosition != SelectedRadioPosition && SelectedRadioButton != null)
+                    {
+                        SelectedRadioButton.Checked = false;
+                    }
 
-                NotifyDataSetChanged();
-            };
+                    SelectedRadioPosition = clickedPosition;
+                    SelectedRadioButton = radioButton;
+
+                    NotifyDataSetChanged();
+                };
+            }
 
 
             if (SelectedRadioButton != null)
