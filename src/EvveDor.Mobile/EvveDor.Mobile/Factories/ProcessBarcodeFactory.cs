@@ -496,7 +496,8 @@ namespace EvveDor.Mobile.Factories
 						List<ScanResult> cont = new List<ScanResult>();
 
 						await SetContainerProperties(containerResult.ElementAt(0));
-						cont.Add(await ConvertContainer(ContainerManager.ContainerData));
+						if (ContainerManager.ContainerData != null)
+							cont.Add(await ConvertContainer(ContainerManager.ContainerData));
                     }
                     else if (containerResult.Count > 1)
                     {
