@@ -345,6 +345,7 @@ namespace EvveDor.Mobile.Tests
         public void InventoryByLocationOpensTheLocationsContainers()
         {
             using var phone = SignIn();
+            EbinderJobTests.ClearSavedDocuments();
 
             phone.Do("tap ebinder_list 1");
             phone.Do("tap view_actions");
@@ -356,6 +357,21 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("ContainersActivity \"Lab 101\"", screen);
             Assert.Contains("txtContainerName TextView \"Acetone 4 L\"", screen);
             Assert.Contains("txtContainerBarcode TextView \"NW-9001\"", screen);
+
+            // saved to the device, the document's containers show offline as stored: none gains an expiration date
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("tap download 0");
+            phone.Do("wait");
+            phone.Do("network off");
+            phone.Do("dialog positive");
+            phone.Do("tap ebinder_list 1");
+            phone.Do("tap view_actions");
+            phone.Do("dialog 0");
+            screen = phone.Do("tap inventoryList 1");
+            Assert.Contains("txtContainerBarcode TextView \"NW-9002\"", screen);
+            Assert.Contains("txtContainerExpDate TextView\n", screen);
         }
     }
 }

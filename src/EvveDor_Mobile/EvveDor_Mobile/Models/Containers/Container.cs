@@ -221,7 +221,7 @@ namespace EvveDor.Mobile.Models.Containers
 			ContainerTypeName = container.ContainerTypeName;
 			ContainerDocTradeSecret = container.ContainerDocTradeSecret;
 			start_date = string.IsNullOrEmpty(container.StartDate)? DateTime.Now : Convert.ToDateTime(container.StartDate);
-			expiration_date = string.IsNullOrEmpty(container.ExpirationDate)? DateTime.Now : Convert.ToDateTime(container.ExpirationDate);
+			expiration_date = string.IsNullOrEmpty(container.ExpirationDate)? (DateTime?)null : Convert.ToDateTime(container.ExpirationDate);
 			container_owner_first_name = container.ContainerOwnerFirstName;
 			container_owner_last_name = container.ContainerOwnerLastName;
 			custom_field_1 = container.CustomField1;
