@@ -53,6 +53,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement.Containers
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            if (MyContext == null)
+                MyContext = Activity as BaseActivity;
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
