@@ -70,6 +70,23 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+            MyContext = MyContext ?? (Activity as BaseActivity);
+            if (savedInstanceState != null)
+            {
+                DialogCaller = (Caller)savedInstanceState.GetInt("DialogCaller");
+                SingleItemSelected = savedInstanceState.GetBoolean("SingleItemSelected");
+                Container = JsonConvert.DeserializeObject<Container>(savedInstanceState.GetString("Container") ?? "null");
+                Collection = JsonConvert.DeserializeObject<Collection>(savedInstanceState.GetString("Collection") ?? "null");
+            }
+        }
+
+        public override void OnSaveInstanceState(Bundle outState)
+        {
+            base.OnSaveInstanceState(outState);
+            outState.PutInt("DialogCaller", (int)DialogCaller);
+            outState.PutBoolean("SingleItemSelected", SingleItemSelected);
+            outState.PutString("Container", JsonConvert.SerializeObject(Container));
+            outState.PutString("Collection", JsonConvert.SerializeObject(Collection));
         }
 
         private async void SetMoveActionVisibility()

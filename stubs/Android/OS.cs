@@ -12,6 +12,12 @@ namespace Android.OS
         internal IReadOnlyDictionary<string, object> Values => values;
 
         public void PutInt(string key, int value) => values[key] = value;
+        public void PutBoolean(string key, bool value) => values[key] = value;
+        public void PutString(string key, string value) => values[key] = value;
+
+        public int GetInt(string key) => values.TryGetValue(key, out var value) ? (int)value : 0;
+        public bool GetBoolean(string key) => values.TryGetValue(key, out var value) && (bool)value;
+        public string GetString(string key) => values.TryGetValue(key, out var value) ? (string)value : null;
     }
 
     public enum BuildVersionCodes
