@@ -81,6 +81,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
 
         public List<string> inCompleteDownloadProducts = new List<string>();
 
+        private int removalCounter;
+
+        private bool removalFailed;
+
         public EbinderFragment()
         {
         }
@@ -219,11 +223,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                         var holder = (EbinderCardViewHolder)EbinderRecycler.FindViewHolderForLayoutPosition(i);
                         if (holder != null)
                         {
+                            var position = i;
                             Activity.RunOnUiThread(() =>
                             {
                                 holder.ItemChkbox.Checked = false;
+                                EbinderCardsFragment.EbinderAdapter.NotifyItemChanged(position);
                             });
-                            EbinderCardsFragment.EbinderAdapter.NotifyItemChanged(i);
                         }
                     }
                 }
@@ -715,7 +720,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                 ebinderView = inflater.Inflate(Resource.Layout.ebinder, container, false);
                 GetViewElement(ebinderView);
 
-                if (!MyContext.downloadingDocuments || !MyContext.removingDocuments)
+                if (!MyContext.downloadingDocuments && !MyContext.removingDocuments)
                 {
                     MyContext.CardData = new Dictionary<int, EbinderCards>();
                 }
@@ -892,12 +897,15 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                 MyContext.removingDocuments = true;
                 try
                 {
-                    MyContext.documentToAdd = new List<SelectedItemData>();
+                    if (!MyContext.downloadingDocuments)
+                    {
+                        MyContext.documentToAdd = new List<SelectedItemData>();
+                    }
 
-                    var docId = MyContext.documentToRemove.ElementAt(MyContext.counter);
+                    var docId = MyContext.documentToRemove.ElementAt(removalCounter);
                     document =
                         EbinderCardsFragment.EbinderAdapter.EbinderData.First(
-                            x => x.document_id == MyContext.documentToRemove.ElementAt(MyContext.counter));
+                            x => x.document_id == MyContext.documentToRemove.ElementAt(removalCounter));
                     DocumentManager = new DocumentsManager(MyContext, null, docId, document.library_id, EbinderCardsFragment);
                     await DocumentManager.Delete(PdfDownloadListener.FileDownloadCaller.EbinderFragment);
                     RemovalDone(false, document.document_id);
@@ -916,7 +924,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                         notification.ShowNotification("Documents Not Removed", "Some of the eBinder documents you selected could not be removed from your device.");
                         MyContext.removingDocuments = false;
                         MyContext.documentToRemove = new List<int>();
-                        MyContext.counter = 0;
+                        removalCounter = 0;
                         Activity.RunOnUiThread(() =>
                         {
                             Toast.MakeText(MyContext,
@@ -971,6 +979,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
 
         private void RemovalDone(bool fail, int documentId)
         {
+            removalFailed |= fail;
             var ebinderCards = GetHolder(documentId);
             if (ebinderCards != null)
             {
@@ -985,8 +994,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
 
                 MyContext.EbinderCards.MarkCardSelected(ebinderCards.Document, false, false);
             }
-            MyContext.counter += 1;
-            if (MyContext.counter <= MyContext.documentToRemove.Count - 1)
+            removalCounter += 1;
+            if (removalCounter <= MyContext.documentToRemove.Count - 1)
             {
                 RemoveFromDevice();
                 return;
@@ -998,7 +1007,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                 SearchResultCount.Text =
                     $"{MyContext.totalResultCount} Documents (0 Selected)";
             });
-            MyContext.counter = 0;
+            removalCounter = 0;
             DeSelectAll();
             if (!MyContext.CheckNetworkConnectivity() || MyContext.SelectedOffline)
             {
@@ -1006,7 +1015,15 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
             }
 
             var notification = new MyLocalNotification(MyContext);
-            notification.ShowNotification("Documents Removed", "The eBinder documents you selected have been removed from your device.");
+            if (removalFailed)
+            {
+                removalFailed = false;
+                notification.ShowNotification("Documents Not Removed", "Some of the eBinder documents you selected could not be removed from your device.");
+            }
+            else
+            {
+                notification.ShowNotification("Documents Removed", "The eBinder documents you selected have been removed from your device.");
+            }
 
         }
 
@@ -1072,6 +1089,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                         DocumentDownloadStopped(true, false);
                     }
 
+                    MyContext.downloadingDocuments = false;
+                    MyContext.counter = 0;
                     MyContext.RunOnUiThread(() =>
                     {
                         Toast.MakeText(Activity,
@@ -1111,6 +1130,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                                 SaveDocumentsToDevice();
                                 return;
                             }
+                            MyContext.counter = 0;
+                            DocumentDownloadStopped(false, false);
                         }
                     }
                     else
@@ -1195,7 +1216,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
 
         public async Task Search(string query, bool offlineSearch = false)
         {
-            if (!MyContext.downloadingDocuments || !MyContext.removingDocuments)
+            if (!MyContext.downloadingDocuments && !MyContext.removingDocuments)
             {
                 MyContext.CardData =
                     new Dictionary<int, EbinderCards>();
