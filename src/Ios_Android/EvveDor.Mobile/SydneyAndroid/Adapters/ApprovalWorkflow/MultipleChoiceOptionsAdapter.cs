@@ -67,17 +67,22 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
             var option = MultipleChoiceOptions.ElementAt(position);
             text.Text = string.IsNullOrEmpty(option.description) ? string.Empty : option.description;
             radio.Checked = option.approval_question_option_id == this.SelectedOptionID;
+            bool hasClickHandler = radio.Tag != null;
+            radio.Tag = position;
+            if (!hasClickHandler)
             radio.Click += (s, e) =>
             {
-                SelectedOptionID = option.approval_question_option_id;
-                if(position != SelectedRadioPosition && SelectedRadioButton != null)
+                var clickedPosition = (int)radio.Tag;
+                var clickedOption = MultipleChoiceOptions.ElementAt(clickedPosition);
+                SelectedOptionID = clickedOption.approval_question_option_id;
+                if(clickedPosition != SelectedRadioPosition && SelectedRadioButton != null)
                     SelectedRadioButton.Checked = false;
 
-                SelectedRadioPosition = position;
+                SelectedRadioPosition = clickedPosition;
                 SelectedRadioButton = convertView.FindViewById<RadioButton>(Resource.Id.radMultipleChoiceOption);
                 if (!dialogDismissed)
                 {
-                    Owner.OnOptionListItemClick(option);
+                    Owner.OnOptionListItemClick(clickedOption);
                     dialogDismissed = true;
                     if (App.DialogFragmentHelper != null)
                     {
