@@ -31,7 +31,14 @@ namespace EvveDor.Mobile.Factories.Helpers.PhysicalStates
 			}
 			else
 			{
-				await GetPhysicalStates();
+				try
+				{
+					await GetPhysicalStates();
+				}
+				catch (System.Exception)
+				{
+					PhysicalStatesItems = new List<PhysicalState>();
+				}
 			}
 		}
 
