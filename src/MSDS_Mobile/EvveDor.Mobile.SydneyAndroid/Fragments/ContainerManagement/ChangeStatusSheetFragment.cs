@@ -63,6 +63,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
             {
                 UpdateStatus(ContainerStatus.Waste);
             };
+            if (MyContext == null)
+            {
+                DismissAllowingStateLoss();
+                return view;
+            }
             bool hasSelectedInactiveContainers = HasSelectedInactiveContainers();
             Permissions.Indexing.Container containerPermissions = new Permissions.Indexing.Container(MyContext.CurrentUser.UserRole.permissions);
             if (!containerPermissions.CanModifyContainer || (hasSelectedInactiveContainers && !containerPermissions.CanMarkContainerActive))
