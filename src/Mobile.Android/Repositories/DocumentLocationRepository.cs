@@ -45,13 +45,10 @@ namespace EvveDor.Mobile.Repositories
 
         public async Task SaveDocumentLocationsAsync(int cuid, int documentId, List<Models.Documents.DocumentLocation> locations)
         {
-            foreach (var location in locations)
+            var hasLocations = (await DocumentLocationDatabase.GetDocumentLocationsAsync(cuid, documentId)).ToList();
+            if (hasLocations.Count > 0)
             {
-                var hasLocations = (await DocumentLocationDatabase.GetDocumentLocationsAsync(cuid, documentId)).ToList();
-                if (hasLocations.Count > 0)
-                {
-                    await DocumentLocationDatabase.DeleteDocumentLocationsAsync(hasLocations);
-                }
+                await DocumentLocationDatabase.DeleteDocumentLocationsAsync(hasLocations);
             }
                         
             for (int i = 0; i <= locations.Count - 1; i++)
