@@ -179,6 +179,16 @@ namespace EvveDor.Mobile.Tests
         [Fact]
         public void EditAContainerStatusWithEndDate()
         {
+            // a viewer sees the container's fields but cannot change them
+            using (var viewer = Phone.Start())
+            {
+                PhoneSteps.SignIn(viewer, "viewer");
+                OpenContainers(viewer);
+                var fields = viewer.Do("tap cardView 1");
+                Assert.Contains("EditViewContainerActivity \"Bleach jug\"", fields);
+                Assert.Contains("containerCount EditText \"4\" [disabled]", fields);
+            }
+
             using var phone = SignIn();
             OpenContainers(phone);
 

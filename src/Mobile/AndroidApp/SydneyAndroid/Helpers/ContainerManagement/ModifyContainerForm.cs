@@ -1064,9 +1064,9 @@ namespace  EvveDor.Mobile.SydneyAndroid.Helpers.ContainerManagement
 				this.endDate.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
 				this.expDate.SetCompoundDrawablesWithIntrinsicBounds(null, null, null, null);
 			}
-			FieldEnableDisable(Container.status != StatusArchived);
 			if (Container.status == StatusArchived)
 			{
+				FieldEnableDisable(false);
 				this.containerStatus.Enabled = Permissions.CanMarkContainerActive;
 			}
 		}
