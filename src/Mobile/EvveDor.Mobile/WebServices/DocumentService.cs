@@ -271,6 +271,7 @@ namespace EvveDor.Mobile.WebServices
             {
                 var tempSearchTermString = trimmedSearchTerm.Split(new char[] { ' ', ',', '.', ':', '\t' });
                 SearchTerms = new string[tempSearchTermString.Length];
+                SearchTerm = null;
                 for (int x = 0; x <= tempSearchTermString.Length - 1; x++)
                 {
                     var singleSearchTerm = tempSearchTermString[x];
