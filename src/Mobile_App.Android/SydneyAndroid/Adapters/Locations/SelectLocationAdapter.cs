@@ -16,6 +16,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
         public int SelectedLocationID { get; set; }
         int SelectedRadioPosition { get; set; }
         RadioButton SelectedRadioButton { get; set; }
+        Dictionary<RadioButton, EventHandler> RadioClickHandlers { get; } = new Dictionary<RadioButton, EventHandler>();
 
         List<EvveDor.Mobile.Models.Locations> parents = new List<EvveDor.Mobile.Models.Locations>();
 
@@ -94,8 +95,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
 
         private void DeSelectChildren(bool isChecked, EvveDor.Mobile.Models.Locations location)
         {
-            var childLocation = UserLocations.Where(x => x.parent_id == location.id)?.FirstOrDefault();
-            if (childLocation != null)
+            foreach (var childLocation in UserLocations.Where(x => x.parent_id == location.id).ToList())
             {
                 childLocation.selected = false;
                 Owner.AddDocumentHelper.AddRemoveLocationId(isChecked, childLocation.id);
@@ -257,7 +257,12 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
                     locationRadio.Checked = IsLocationSelected(location);
                     locationRadio.Enabled = location.assigned;
                     locationRadio.Visibility = !location.assigned? ViewStates.Invisible: ViewStates.Visible;
-                    locationRadio.Click += (sender, e) =>
+                    if (RadioClickHandlers.TryGetValue(locationRadio, out var oldHandler))
+                    {
+                        locationRadio.Click -= oldHandler;
+                    }
+
+                    EventHandler handler = (sender, e) =>
                     {
 
                         SelectedLocationID = location.id;
@@ -272,6 +277,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Locations
                         NotifyDataSetChanged();
 
                     };
+                    RadioClickHandlers[locationRadio] = handler;
+                    locationRadio.Click += handler;
                     if (SelectedRadioButton != null && locationRadio != SelectedRadioButton)
                     {
                         SelectedRadioButton = locationRadio;
