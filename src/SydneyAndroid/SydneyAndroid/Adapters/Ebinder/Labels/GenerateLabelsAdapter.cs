@@ -71,6 +71,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Ebinder.Labels
             switch (item.CellLabelType)
             {
                 case LabelEnums.CellLabelType.UserLabel:
+                    type.Visibility = ViewStates.Visible;
+                    size.Visibility = ViewStates.Visible;
                     size.Text = string.IsNullOrEmpty(item.LabelSize) ? "" : item.LabelSize;
                     break;
                 case LabelEnums.CellLabelType.GHSContainer:
