@@ -321,6 +321,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.ContainerManagement
                     ExceptionHandler exceptionHandler = new ExceptionHandler();
                     exceptionHandler.HandleException(MyContext, ex, null);
                 }
+                catch (Exception) { }
             }
             else
             {
