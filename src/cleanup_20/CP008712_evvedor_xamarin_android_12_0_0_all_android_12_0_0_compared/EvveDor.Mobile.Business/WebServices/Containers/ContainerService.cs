@@ -124,10 +124,12 @@ namespace EvveDor.Mobile.WebServices.Containers
                 MultipartFormDataContent form = new MultipartFormDataContent();
                 form.Add(content, "file", containerImageParameters.container_image_attachment.file_name);
 
-                await client.PutAsync(uri, form);
+                var result = await client.PutAsync(uri, form);
+                result.EnsureSuccessStatusCode();
             }
             catch(Exception)
             {
+                throw;
             }
           
 
@@ -189,10 +191,12 @@ namespace EvveDor.Mobile.WebServices.Containers
                 MultipartFormDataContent form = new MultipartFormDataContent();
                 form.Add(content, "file", containerImageParameters.container_image_attachment.file_name);
 
-                await client.PostAsync(uri, form);
+                var result = await client.PostAsync(uri, form);
+                result.EnsureSuccessStatusCode();
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
