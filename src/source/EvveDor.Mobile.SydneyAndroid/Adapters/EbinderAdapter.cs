@@ -136,7 +136,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
             {
                 MyContext.RunOnUiThread(() =>
                 {
-                    NotifyItemRangeRemoved(1, currentDocCount);
+                    NotifyItemRangeRemoved(0, currentDocCount);
                 });
             }
         }
@@ -198,8 +198,16 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
 
                 Mobile.Models.Database.Documents savedDocument = null;
 
+                viewHolder.ItemChkbox.SetTag(Resource.Id.table, document.document_id);
+
                 //Check if document has been saved to mobile device and set image value accordingly
                 savedDocument = await App.DocumentsRepository.GetDocumentAsync(MyContext.CUID, document.document_id);
+
+                //Holder may have been rebound to another document while the lookup ran
+                if (Convert.ToInt32(viewHolder.ItemChkbox.GetTag(Resource.Id.table)) != document.document_id)
+                {
+                    return;
+                }
 
                 string downloadImage = savedDocument == null ? MyContext.ic_cloud : MyContext.ic_download;
                 int downloadImageId = MyContext.Resources.GetIdentifier(downloadImage, "drawable", MyContext.PackageName);
