@@ -327,6 +327,8 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters
             }
             catch (Exception)
             {
+                if (this.EbinderFilterViewHolder != null)
+                    this.EbinderFilterViewHolder.SelectFilter.Enabled = true;
                 return;
             }
         }
