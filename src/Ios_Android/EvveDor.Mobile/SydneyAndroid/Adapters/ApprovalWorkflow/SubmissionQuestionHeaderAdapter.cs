@@ -128,6 +128,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
                         txtOpenDocument.Visibility = ViewStates.Visible;
                             txtSectionHeaderLabel.Text = "Attached Files";
                             txtNoLearningContent.Visibility = (rows != null) && (rows.Count > 1) ? ViewStates.Gone : ViewStates.Visible;
+                            txtOpenDocument.Click -= OpenDocument_Click;
                             txtOpenDocument.Click += OpenDocument_Click;
                     }
                     else
