@@ -85,7 +85,8 @@ namespace EvveDor.Mobile.Tests
             using var phone = SignIn();
             OpenContainers(phone);
 
-            phone.Do("tap filters_btn");
+            // the sort and filter sections with their headers, no blank rows
+            Assert.Contains("filtersList ListView rows 10", phone.Do("tap filters_btn"));
             phone.Do("tap filtersList 6");
             phone.Do("tap checkbox 1");
             phone.Do("back");
@@ -178,6 +179,16 @@ namespace EvveDor.Mobile.Tests
         [Fact]
         public void EditAContainerStatusWithEndDate()
         {
+            // a viewer sees the container's fields but cannot change them
+            using (var viewer = Phone.Start())
+            {
+                PhoneSteps.SignIn(viewer, "viewer");
+                OpenContainers(viewer);
+                var fields = viewer.Do("tap cardView 1");
+                Assert.Contains("EditViewContainerActivity \"Bleach jug\"", fields);
+                Assert.Contains("containerCount EditText \"4\" [disabled]", fields);
+            }
+
             using var phone = SignIn();
             OpenContainers(phone);
 
@@ -344,6 +355,7 @@ namespace EvveDor.Mobile.Tests
         public void InventoryByLocationOpensTheLocationsContainers()
         {
             using var phone = SignIn();
+            EbinderJobTests.ClearSavedDocuments();
 
             phone.Do("tap ebinder_list 1");
             phone.Do("tap view_actions");
@@ -355,6 +367,21 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("ContainersActivity \"Lab 101\"", screen);
             Assert.Contains("txtContainerName TextView \"Acetone 4 L\"", screen);
             Assert.Contains("txtContainerBarcode TextView \"NW-9001\"", screen);
+
+            // saved to the device, the document's containers show offline as stored: none gains an expiration date
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("back");
+            phone.Do("tap download 0");
+            phone.Do("wait");
+            phone.Do("network off");
+            phone.Do("dialog positive");
+            phone.Do("tap ebinder_list 1");
+            phone.Do("tap view_actions");
+            phone.Do("dialog 0");
+            screen = phone.Do("tap inventoryList 1");
+            Assert.Contains("txtContainerBarcode TextView \"NW-9002\"", screen);
+            Assert.Contains("txtContainerExpDate TextView\n", screen);
         }
     }
 }
