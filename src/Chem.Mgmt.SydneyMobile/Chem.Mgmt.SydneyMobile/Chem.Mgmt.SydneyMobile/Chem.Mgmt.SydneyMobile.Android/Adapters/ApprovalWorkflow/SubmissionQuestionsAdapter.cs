@@ -88,9 +88,9 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
                     {
                         convertView = LayoutInflater.FromContext(Owner).Inflate(Resource.Layout.ViewHolderAttachedFiles, container, false);
 
-                        var txtFileName = convertView.FindViewById<TextView>(Resource.Id.txtFileName) as TextView;
-                        var txtName = convertView.FindViewById<TextView>(Resource.Id.txtName) as TextView;
-                        var removeButton = convertView.FindViewById<Button>(Resource.Id.removeButton) as Button;
+                        var txtFileName = convertView.FindViewById<TextView>(Resource.Id.txtFileName);
+                        var txtName = convertView.FindViewById<TextView>(Resource.Id.txtName);
+                        var removeButton = convertView.FindViewById<Button>(Resource.Id.removeButton);
 
                         string firstName = (string.IsNullOrEmpty(item.ApprovalWorkflowAttachment.added_by_first_name)) ? string.Empty : item.ApprovalWorkflowAttachment.added_by_first_name;
                         string lastName = (string.IsNullOrEmpty(item.ApprovalWorkflowAttachment.added_by_last_name)) ? string.Empty : item.ApprovalWorkflowAttachment.added_by_last_name;
@@ -191,7 +191,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.ApprovalWorkflow
                     convertView = LayoutInflater.FromContext(Owner).Inflate(Resource.Layout.ViewHolderApprovalWorkFlowMultipleChoice, container, false);
 
                     var lblQuestionText = convertView.FindViewById(Resource.Id.lblQuestionText) as TextView;
-                    var button = convertView.FindViewById<Button>(Resource.Id.button) as Button;
+                    var button = convertView.FindViewById<Button>(Resource.Id.button);
 
                     lblQuestionText.Text = (item.ApprovalQuestion.is_required == true) ? (item.ApprovalQuestion.question_text + " (Required)") : item.ApprovalQuestion.question_text;
 
