@@ -71,17 +71,17 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
         {
             if (!(this.EvveDorSearchRecycler is null))
             {
-                var hideSubmitToEbinder = true;
+                var canSubmitDocument = true;
                 if (MyContext.CurrentUser != null && MyContext.CurrentUser.UserRole != null)
                 {
                     var permission = new EvveDorSearchPermission(MyContext.CurrentUser.UserRole.permissions);
                     
-                    hideSubmitToEbinder = MyContext.CurrentUser.IsViewer ? permission.CanSubmitToEbinder(this.EvveDorSearchFragment.AddDocumentsOption) : true;
+                    canSubmitDocument = MyContext.CurrentUser.IsViewer ? permission.CanSubmitToEbinder(this.EvveDorSearchFragment.AddDocumentsOption) : true;
                 }
 
                 this.EvveDorSearchAdapter = new EvveDorSearchAdapter(this.MyContext,
                                                                           this.EvveDorSearchResult,
-                                                                          this.EvveDorSearchFragment,hideSubmitToEbinder);
+                                                                          this.EvveDorSearchFragment,canSubmitDocument);
 
                 this.EvveDorSearchFilterAdapter = new EvveDorSearchFilterAdapter(this.MyContext,
                                                                           this.EvveDorSearchAdapter,
