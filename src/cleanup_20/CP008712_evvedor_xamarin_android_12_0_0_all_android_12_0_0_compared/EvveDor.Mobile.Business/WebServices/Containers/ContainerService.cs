@@ -102,7 +102,7 @@ namespace EvveDor.Mobile.WebServices.Containers
 
                 var handler = new HttpClientHandler();
 
-                // This is a hack to support the development server environment. That's the only place that needs to return something different 109724
+                // This is a hack to support the development server environment. That's the only place that needs to return something different
                 if (MyEnvironment.CurrentEnvironment.Contains("dev") || MyEnvironment.CurrentEnvironment.Contains("staging"))
                 {
                     handler.ServerCertificateCustomValidationCallback = (sender, cert, chain, sslPolicyErrors) =>
@@ -169,7 +169,7 @@ namespace EvveDor.Mobile.WebServices.Containers
 
                 var handler = new HttpClientHandler();
 
-                // This is a hack to support the development server environment. That's the only place that needs to return something different 109724
+                // This is a hack to support the development server environment. That's the only place that needs to return something different
                 if (MyEnvironment.CurrentEnvironment.Contains("dev") || MyEnvironment.CurrentEnvironment.Contains("staging"))
                 {
                     handler.ServerCertificateCustomValidationCallback = (sender, cert, chain, sslPolicyErrors) =>
