@@ -186,7 +186,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.Container
 
         public override bool IsEnabled(int position)
         {
-            return GetItemViewType(position) != 0;
+            return GetItemViewType(position) != TypeSectionHeader;
         }
 
         public override int ViewTypeCount =>

@@ -127,7 +127,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                         Toast.MakeText(GhsContainerContext, "No Internet Connection", ToastLength.Long).Show();
                         return;
                     }
-                    GhsContainerContext.LoadFragment(4);
+                    GhsContainerContext.LoadFragment(GhsContainerFragmentEnums.OtherLabelInformation);
                 };
 
                 button3.Click += (sender, args) =>

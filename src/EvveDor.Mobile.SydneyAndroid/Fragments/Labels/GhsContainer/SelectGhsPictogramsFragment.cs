@@ -94,7 +94,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                             Toast.MakeText(GhsContainerContext, "No Internet Connection", ToastLength.Long).Show();
                             return;
                         }
-                        GhsContainerContext.LoadFragment(3, "");
+                        GhsContainerContext.LoadFragment(GhsContainerFragmentEnums.SelectDataFields, "");
                     };
                 previousBtn.Click += (object sender, EventArgs e) =>
                     {
@@ -109,7 +109,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.Labels.GhsContainer
                             GhsContainerContext.OnBackPressed();
                             return;
                         }
-                        GhsContainerContext.LoadFragment(0, "");
+                        GhsContainerContext.LoadFragment(GhsContainerFragmentEnums.SelectLabelSize, "");
                     };
                 ReorderPictograms.Click += (object sender, EventArgs e) =>
                 {
