@@ -52,6 +52,14 @@ namespace EvveDor.Mobile.Tests
             Assert.Contains("== DomainActivity", screen);
             Assert.Contains("toast: Domain failed to validate.", screen);
 
+            // A domain that signs in on its own SSO page opens that page.
+            lock (phone.Api.Store.Gate)
+                phone.Api.Store.Company["sso_redirect"] = "https://sso.northwind.example/login";
+            phone.Do("type domainNameTxt northwind");
+            Assert.Contains("browser: https://sso.northwind.example/login", phone.Do("tap nextButton"));
+            lock (phone.Api.Store.Gate)
+                phone.Api.Store.Company["sso_redirect"] = null;
+
             phone.Do("type domainNameTxt northwind");
             screen = phone.Do("tap nextButton");
             Assert.Contains("== LoginActivity", screen);

@@ -88,6 +88,11 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities
                     intent.PutExtra("DomainName", domain);
                     this.StartActivity(intent);
                 }
+                else
+                {
+                    Intent intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse(response.SsoRedirect));
+                    this.StartActivity(intent);
+                }
             }
             catch (WebException ex)
             {

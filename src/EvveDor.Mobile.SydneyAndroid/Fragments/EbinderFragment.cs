@@ -1229,7 +1229,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments
                 (InputMethodManager)Activity.GetSystemService(Context.InputMethodService);
             inputMgr.HideSoftInputFromWindow(SearchBar.WindowToken, HideSoftInputFlags.NotAlways);
             SearchBar.ClearFocus();
-            RecyclerViewScrollListener.PageNumber = 2;
+            RecyclerViewScrollListener.PageNumber[RecyclerViewScrollListener.ListenerCaller.Ebinder] = 2;
             InitSearchParams(query);
             var searchResult = new SearchResult();
             MyContext.ShowProgressbar(true, "", "Searching...");

@@ -45,10 +45,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Helpers
                 MyContext.CheckPermission();
             }
 
-            savedDocs = await App.DocumentsRepository.GetUserDocumentsAsync(MyContext.CUID);
-
             try
             {
+                savedDocs = await App.DocumentsRepository.GetUserDocumentsAsync(MyContext.CUID);
+
                 if (savedDocs != null && savedDocs.Count() > 0)
                 {
                     documentToCheck = savedDocs.Select(doc => new EvveDor.Mobile.Models.AutoUpdate

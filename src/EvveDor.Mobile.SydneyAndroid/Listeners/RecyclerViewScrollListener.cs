@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Android.Widget;
 using AndroidX.RecyclerView.Widget;
@@ -25,7 +26,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
         //if using Ebinder screen =>EbinderFilterAdapter
         private RecyclerView.Adapter FilterAdapter { get; set; }
 
-        public static int PageNumber { get; set; }
+        public static Dictionary<ListenerCaller, int> PageNumber { get; } = new Dictionary<ListenerCaller, int>();
 
         private BaseActivity MyContext { get; set; }
 
@@ -35,7 +36,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
         {
             MyContext = context;
             FilterAdapter = filterAdapter;
-            PageNumber = 2;
+            PageNumber[caller] = 2;
             Caller = caller;
         }
 
@@ -89,10 +90,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                     {
                         adapter.MyContext.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
                         IsLoading = true;
-                        var results = await MyContext.GetEbinderData(PageNumber, true, adapter.MyContext.SearchBar.Text);
+                        var results = await MyContext.GetEbinderData(PageNumber[Caller], true, adapter.MyContext.SearchBar.Text);
                         if (results.Count > 0)
                         {
-                            PageNumber++;
+                            PageNumber[Caller]++;
                             adapter.AddDocument(results);
                         }
                         adapter.MyContext.LoadingDocument.Visibility = Android.Views.ViewStates.Gone;
@@ -134,10 +135,10 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                         adapter.EbinderCardsFragment.EbinderFragment.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
 
                         IsLoading = true;
-                        var results = await MyContext.GetEbinderData(PageNumber, false, adapter.EbinderCardsFragment.EbinderFragment.SearchBar.Text);
+                        var results = await MyContext.GetEbinderData(PageNumber[Caller], false, adapter.EbinderCardsFragment.EbinderFragment.SearchBar.Text);
                         if (results.Count > 0)
                         {
-                            PageNumber++;
+                            PageNumber[Caller]++;
                              adapter.AddDocument(results);
                             adapter.EbinderCardsFragment.EbinderAdapter.UpdateSelectedCount(false);
                         }
@@ -180,13 +181,13 @@ namespace EvveDor.Mobile.SydneyAndroid.Listeners
                     {
                         fragment.LoadingDocument.Visibility = Android.Views.ViewStates.Visible;
 
-                        fragment.InitSearchParams(PageNumber);
+                        fragment.InitSearchParams(PageNumber[Caller]);
                         IsLoading = true;
                         var results = await ApplicationStart.EvveDorSearchManager.GetDocuments(fragment.SearchParam);
 
                         if (results != null && results.Documents != null && results.Documents.Count > 0)
                         {
-                            PageNumber++;
+                            PageNumber[Caller]++;
                             adapter.AddDocument(results.Documents);
                         }
 

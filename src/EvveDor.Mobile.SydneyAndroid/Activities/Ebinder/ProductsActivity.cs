@@ -140,7 +140,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Activities.Ebinder
                     ProductSearchAdapter.RefreshDocument(documents);
                 }
 
-                RecyclerViewScrollListener.PageNumber = 2;
+                RecyclerViewScrollListener.PageNumber[RecyclerViewScrollListener.ListenerCaller.ProductSearch] = 2;
                 ShowSelectMenu();
             }
             catch (WebException ex)

@@ -277,7 +277,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Adapters.DraraNiaSearch
         {
             var searchResult = new EvveDorSearchResult();
             EvveDorSearchFragment.SearchParam.PageNumber = 1;
-            RecyclerViewScrollListener.PageNumber = 2;
+            RecyclerViewScrollListener.PageNumber[RecyclerViewScrollListener.ListenerCaller.EvveDorSearch] = 2;
 
             searchResult = await EvveDorSearchFragment.AddDocumentHelper.GetDocuments(EvveDorSearchFragment.SearchParam);
             if (searchResult != null)

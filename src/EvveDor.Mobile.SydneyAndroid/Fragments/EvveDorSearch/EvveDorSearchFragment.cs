@@ -572,7 +572,7 @@ namespace EvveDor.Mobile.SydneyAndroid.Fragments.EvveDorSearch
                             }
                             else
                             {
-                                Listeners.RecyclerViewScrollListener.PageNumber = 2;
+                                Listeners.RecyclerViewScrollListener.PageNumber[Listeners.RecyclerViewScrollListener.ListenerCaller.EvveDorSearch] = 2;
                                 this.EvveDorSearchCardFragment.EvveDorSearchFilterAdapter.RefreshDocument(data.Documents);
                             }
                         });
